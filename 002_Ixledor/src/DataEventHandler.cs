@@ -1,0 +1,1 @@
+public delegate void DataEventHandler(object p0, RangeEventArgs p1);

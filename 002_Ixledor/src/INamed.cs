@@ -1,0 +1,4 @@
+internal interface INamed
+{
+	string GetName();
+}

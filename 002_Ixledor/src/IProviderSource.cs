@@ -1,0 +1,4 @@
+internal interface IProviderSource
+{
+	IValueProvider GetProvider();
+}

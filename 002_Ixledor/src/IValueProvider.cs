@@ -1,0 +1,8 @@
+internal interface IValueProvider
+{
+	bool HasValue();
+
+	object GetValue();
+
+	void Reset();
+}

@@ -1,0 +1,8 @@
+using System;
+
+internal struct ItemSlot
+{
+	public SlotTarget Target;
+
+	public int Index;
+}

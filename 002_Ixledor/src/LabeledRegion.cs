@@ -1,0 +1,8 @@
+using System.Drawing;
+
+internal struct LabeledRegion
+{
+	public Rectangle Bounds;
+
+	public string Label;
+}

@@ -1,0 +1,6 @@
+internal struct StringPair
+{
+	public string First;
+
+	public string Second;
+}

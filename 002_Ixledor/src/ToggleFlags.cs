@@ -1,0 +1,6 @@
+internal struct ToggleFlags
+{
+	public bool IsPrimary;
+
+	public bool IsSecondary;
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Base type whose subclasses each report a fixed NodeKind through GetKind.
+/// </summary>
+internal abstract class EntryKind
+{
+	public EntryKind()
+	{
+	}
+
+	public abstract NodeKind GetKind();
+}

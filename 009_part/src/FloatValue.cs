@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds one float field; nothing else is declared here.
+/// </summary>
+internal sealed class FloatValue : TypedValue
+{
+	private float value;
+}

@@ -1,0 +1,7 @@
+internal sealed class StartupNode : NamedNode
+{
+    public StartupNode(string name)
+        : base(name)
+    {
+    }
+}
