@@ -1,0 +1,19 @@
+#!/usr/bin/env bash
+# Installs what is missing (Debian's Mono, Xvfb and the tools the tests use; NuGet packages by
+# restore), builds every project of Ixledor.sln and runs all tests under Mono and Xvfb.
+set -eu
+cd "$(dirname "$0")"
+missing=""
+for package in mono-devel xvfb xauth trayer xdotool gcc; do
+    dpkg -s "$package" >/dev/null 2>&1 || missing="$missing $package"
+done
+if [ -n "$missing" ]; then
+    sudo=""; [ "$(id -u)" = 0 ] || sudo=sudo
+    $sudo apt-get update -qq
+    DEBIAN_FRONTEND=noninteractive $sudo apt-get install -y -qq --no-install-recommends $missing
+fi
+dotnet build Ixledor.sln -nologo -v q
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+export MONO_IOMAP=all
+xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
+    tests/bin/Debug/net48/Ixledor.Tests.dll -noappdomain -parallel none "$@"
