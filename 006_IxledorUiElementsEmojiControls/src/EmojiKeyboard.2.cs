@@ -20,8 +20,9 @@ namespace Ixledor.UiElements.EmojiControls
             context.bitmaps = BuildImageMap();
 
             // Invoke needs a window handle, so this thread polls every 50 ms and blocks until the
-            // handle has been created.
-            while (!this.IsHandleCreated)
+            // handle has been created. Mono shows the handle before it marks the creating thread,
+            // so it also waits until Invoke would cross threads.
+            while (!this.IsHandleCreated || !this.InvokeRequired)
                 Thread.Sleep(50);
 
             // ShowEmojis runs on the UI thread, because controls may only be touched there.
@@ -39,6 +40,11 @@ namespace Ixledor.UiElements.EmojiControls
         {
             public Dictionary<string, Bitmap> bitmaps;
             public EmojiKeyboard keyboard;
+
+            public void ShowEmojis()
+            {
+                keyboard.PopulateTabs(bitmaps);
+            }
         }
 
         private sealed class ImageMapContext

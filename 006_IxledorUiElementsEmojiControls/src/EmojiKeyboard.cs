@@ -1,4 +1,4 @@
-using Emojis;
+using static Ixledor.UiElements.EmojiControls.Emojis;
 using LibThreading;
 using System;
 using System.Collections.Generic;
