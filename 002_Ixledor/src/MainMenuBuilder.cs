@@ -459,7 +459,7 @@ internal sealed partial class MainMenuBuilder
 		LicenseStore.TryLoadLicenseFields (out direct, out dest);
 
 		CacheFileStore m = new CacheFileStore ();
-		ProbeResult dres = m.Generate(dest, direct);
+		ProbeResult dres = m.BuildRecord(dest, direct);
 
 		bool val = true;
 		if (dres.success && System.IO.File.Exists (Ixledor.Library.Directories.Cache(AppInfoProvider.GetInstance().GetAppName()) + @"DONTTURNOFFAUTOUPDATES.txt")) {

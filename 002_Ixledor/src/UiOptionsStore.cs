@@ -2,7 +2,7 @@ using System;
 using log4net;
 using Ixledor.ui.Options;
 
-internal sealed class UiOptionsStore {
+internal sealed class UIOptionsStore {
     private static readonly ILog log;
     private static Object syncRoot;
     private static IxledorUIOptions options;
@@ -11,8 +11,8 @@ internal sealed class UiOptionsStore {
     /// syncRoot must exist before LoadOptions runs, since every load locks on it; if no file can be
     /// read, defaults are used.
     /// </summary>
-    static UiOptionsStore() {
-        log = LogManager.GetLogger(typeof(UiOptionsStore));
+    static UIOptionsStore() {
+        log = LogManager.GetLogger(typeof(UIOptionsStore));
         syncRoot = new Object();
         options = null;
         options = LoadOptions();
@@ -21,7 +21,7 @@ internal sealed class UiOptionsStore {
         }
     }
 
-    public UiOptionsStore() {
+    public UIOptionsStore() {
     }
 
     /// <summary>
@@ -34,14 +34,14 @@ internal sealed class UiOptionsStore {
     /// <summary>
     /// Reads disk again on every call instead of looking at the cached options.
     /// </summary>
-    public static bool HasOptions() {
+    public static bool HasStoredOptions() {
         return LoadOptions() != null;
     }
 
     /// <summary>
     /// Failures are logged and swallowed, so callers never see a save error.
     /// </summary>
-    public static void SaveOptions() {
+    public static void SaveCurrentOptions() {
         try {
             WriteOptions(GetOptions());
         } catch (Exception e) {
@@ -57,7 +57,7 @@ internal sealed class UiOptionsStore {
         using (Ixledor.Library.Threading.SmartLock l = new Ixledor.Library.Threading.SmartLock(StringDecryptor.aca(-671074270), syncRoot, 5000)) {
             try {
                 IxledorUIOptions result = ReadOptions(Ixledor.Library.Directories
-                                                             .Settings(InstallLocation.ddl) +
+                                                             .Settings(BuildInfo.CacheFolder) +
                                                          StringDecryptor.aca(-671074288) + Environment.UserName +
                                                          StringDecryptor.aca(-671074296));
 
@@ -120,13 +120,13 @@ internal sealed class UiOptionsStore {
             try {
                 System.Xml.Serialization.XmlSerializer x =
                     new System.Xml.Serialization.XmlSerializer(typeof(IxledorUIOptions));
-                if (!System.IO.Directory.Exists(Ixledor.Library.Directories.Settings(InstallLocation.ddl))) {
+                if (!System.IO.Directory.Exists(Ixledor.Library.Directories.Settings(BuildInfo.CacheFolder))) {
                     System.IO.Directory.CreateDirectory(
-                        Ixledor.Library.Directories.Settings(InstallLocation.ddl));
+                        Ixledor.Library.Directories.Settings(BuildInfo.CacheFolder));
                 }
 
                 System.IO.TextWriter tw =
-                    new System.IO.StreamWriter(Ixledor.Library.Directories.Settings(InstallLocation.ddl) +
+                    new System.IO.StreamWriter(Ixledor.Library.Directories.Settings(BuildInfo.CacheFolder) +
                                                StringDecryptor.aca(-671074288) + Environment.UserName +
                                                StringDecryptor.aca(-671074296));
                 x.Serialize(tw, o);
