@@ -181,14 +181,6 @@ internal sealed class TabPainter : TabRendererBase
         pen.Dispose();
     }
 }
-internal static class TypeFlags
-{
-    public static TypeKind GetKind(int value)
-    {
-        // Shift binds tighter than &, so this keeps only the top byte of value in place.
-        return (TypeKind)(value & 0xff << 24);
-    }
-}
 public static partial class AppBar
 {
     [System.Runtime.InteropServices.DllImport("SHELL32", EntryPoint = "SHAppBarMessage", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]

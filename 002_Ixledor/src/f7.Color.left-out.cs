@@ -170,3 +170,12 @@ internal sealed class PrimeCurvePoint : EncodedPayloadBase
         return new PrimeCurvePoint(Curve, doubledX, slope.Multiply(X.Subtract(doubledX)).Subtract(Y), IsCompressed);
     }
 }
+
+internal static class TypeFlags
+{
+    public static TypeKind GetKind(int value)
+    {
+        // Shift binds tighter than &, so this keeps only the top byte of value in place.
+        return (TypeKind)(value & 0xff << 24);
+    }
+}
