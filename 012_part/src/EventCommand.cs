@@ -40,7 +40,7 @@ internal sealed class EventCommand  : CommandBase2
 				Func<SharingStatus> getStatus = () => { return wcfClient.GetStatus(); };
 				// The wait ends when availability is STOPPED; a non-null result from it is
 				// returned in place of the service's last result.
-				ActionResult ar = ServiceHelpers.WaitForStatus(getStatus, (SharingStatus ss, int attempt) => { return ss.availability == SharingAvailability.STOPPED; }, Thread.Sleep, 3000, 300000);
+				ActionResult ar = ServiceHelpers.WaitForStatus(getStatus, (SharingStatus ss, int attempt) => { return ss == SharingStatus.STOPPED; }, Thread.Sleep, 3000, 300000);
 				if (ar != null)
 					return ar;
 

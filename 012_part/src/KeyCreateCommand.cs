@@ -89,5 +89,25 @@ internal sealed class KeyCreateCommand:CommandBase2
 		{
 			client = serviceClient;
 		}
+		public IxledorNOWServiceClient.IxledorNOWClientData[] GetClients()
+		{
+			return client.GetClients();
+		}
+		public void SetInternetAccess(IxledorNOWServiceClient.IxledorNOWClientData cli, bool allowed)
+		{
+			client.SetClientAccessInternet(cli, allowed);
+		}
+		public void SetLocalAccess(IxledorNOWServiceClient.IxledorNOWClientData cli, bool allowed)
+		{
+			client.SetClientAccessLocal(cli, allowed);
+		}
+		public void SetGamingModeType(IxledorNOWServiceClient.IxledorNOWClientData cli, Ixledor.NAT.GamingMode.ActionType type)
+		{
+			client.SetClientGamingModeType(cli, type);
+		}
+		public IxledorNOWServiceClient.ActionResult SetStaticIP(IxledorNOWServiceClient.IxledorNOWClientData cli)
+		{
+			return client.SetClientStaticIp(cli);
+		}
 	}
 }

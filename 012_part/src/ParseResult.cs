@@ -1,0 +1,7 @@
+/// <summary>What ServiceHelpers.ParseToggle makes of a word.</summary>
+internal enum ParseResult
+{
+	Empty,
+	Valid,
+	Invalid,
+}

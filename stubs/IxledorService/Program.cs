@@ -1,0 +1,32 @@
+// Stand-in for the product's Windows service "Ixledor", which is not in the sources. It hosts the
+// service's WCF contract on this machine (the endpoint is in IxledorService.exe.config) and keeps
+// its state in memory. The clients and adapters it reports come from the files named on the
+// command line:
+//   IxledorService.exe CLIENTS [ADAPTERS]
+// CLIENTS: one client a line: MAC, IP, host name, state (CONNECTED, DISCONNECTED, ...), tab-separated.
+// ADAPTERS: one adapter a line: GUID, name, type (Wan, WiFi, ...), 1 or 0 for internet, tab-separated.
+using System;
+using System.IO;
+using System.Linq;
+using System.ServiceModel;
+using System.Threading;
+using Microsoft.Win32;
+
+namespace IxledorService
+{
+	internal static class Program
+	{
+		private static void Main(string[] args)
+		{
+			WcfService service = new WcfService(
+				args.Length > 0 ? File.ReadAllLines(args[0]).Where(l => l.Trim().Length > 0).Select(l => l.Split('\t')) : new string[0][],
+				args.Length > 1 ? File.ReadAllLines(args[1]).Where(l => l.Trim().Length > 0).Select(l => l.Split('\t')) : new string[0][]);
+			// Registers the service where the programs look for it (008 sets its start mode there).
+			Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Services\Ixledor").Dispose();
+			ServiceHost host = new ServiceHost(service);
+			host.Open();
+			Console.WriteLine("ready");
+			Thread.Sleep(Timeout.Infinite);
+		}
+	}
+}
