@@ -52,7 +52,7 @@ internal sealed class AnalyticsReporter : Reporter {
                 () =>
                 {
                     try {
-                        sendGaEvent(StringDecoder.GetString(1141613840) + RuntimeEnvironment.GetCurrent().GetVersion(), category, action, value, null,
+                        sendGaEvent(StringDecoder.GetString(1141613840) + AppInfoProvider.dhi().dhm(), category, action, value, null,
                                     ReportSource.DISPATCH);
                     } catch (Exception) {
                     };
@@ -69,7 +69,7 @@ internal sealed class AnalyticsReporter : Reporter {
                 () =>
                 {
                     try {
-                        path(StringDecoder.GetString(1141613840) + RuntimeEnvironment.GetCurrent().GetVersion() + StringDecoder.GetString(1141613827) + version, firstLaunch, countryCode + StringDecoder.GetString(1141613827) + uuid, null,
+                        path(StringDecoder.GetString(1141613840) + AppInfoProvider.dhi().dhm() + StringDecoder.GetString(1141613827) + version, firstLaunch, countryCode + StringDecoder.GetString(1141613827) + uuid, null,
                                     ReportSource.DISPATCH);
                     } catch (Exception) {
                     };
@@ -86,7 +86,7 @@ internal sealed class AnalyticsReporter : Reporter {
                 () =>
                 {
                     try {
-                        postAnalytics(StringDecoder.GetString(1141613840) + RuntimeEnvironment.GetCurrent().GetVersion() + StringDecoder.GetString(1141613827) + version + StringDecoder.GetString(1141613827) + uuid, null,
+                        postAnalytics(StringDecoder.GetString(1141613840) + AppInfoProvider.dhi().dhm() + StringDecoder.GetString(1141613827) + version + StringDecoder.GetString(1141613827) + uuid, null,
                                     ReportSource.DISPATCH);
                     } catch (Exception) {
                     };
@@ -491,7 +491,7 @@ internal sealed class AnalyticsReporter : Reporter {
         }
         
 
-        return userAgent + StringDecoder.GetString(1141613827) + RuntimeEnvironment.GetCurrent().GetVersion() +
+        return userAgent + StringDecoder.GetString(1141613827) + AppInfoProvider.dhi().dhm() +
             StringDecoder.GetString(1141612546) + operatingSystem +
             StringDecoder.GetString(1141612795) +
             (String.IsNullOrEmpty(os.ServicePack) ? String.Empty : StringDecoder.GetString(1141613930) + os.ServicePack + StringDecoder.GetString(1141612795)) +

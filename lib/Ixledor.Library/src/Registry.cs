@@ -21,13 +21,13 @@ namespace Ixledor.Library
             }
         }
 
-        /// <summary>The value as text, or null when the key or value is missing.</summary>
+        /// <summary>The value as text, or empty when the key or value is missing (callers use it unchecked).</summary>
         public static string ReadString(RegistryHive hive, string path, string name)
         {
             using (RegistryKey key = Open(hive, path, false))
             {
                 object value = key == null ? null : key.GetValue(name);
-                return value == null ? null : value.ToString();
+                return value == null ? string.Empty : value.ToString();
             }
         }
 

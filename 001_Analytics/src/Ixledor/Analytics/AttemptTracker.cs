@@ -116,15 +116,3 @@ internal sealed class AttemptTracker : StateBase {
 		return string.Format(StringDecoder.GetString(1141629240), new Guid(result)).ToUpper();
 	}
 }
-
-namespace Ixledor.Analytics {
-	/**
-	 * Class used to retain logging when a report fails. It is serialized in an XML object.
-	 */
-	public sealed class ReportElement {
-		public string browser;
-		public string url;
-		public DateTime timestamp;
-	}
-
-}

@@ -17,7 +17,7 @@ namespace Ixledor.Analytics {
 		/// dropped for each new one.
 		/// </summary>
 		protected static int REPORT_QUEUE_LENGTH = 25;
-		protected static string settingsDir = Library.Directories.Cache (ProductConstants.afa);
+		protected static string settingsDir = Library.Directories.Cache (ProductConstants.CacheFolder);
 		protected List<ReportElement> reportQueue;
 		/// <summary>
 		/// The file name is appended to settingsDir as is, with no separator added, so settingsDir
