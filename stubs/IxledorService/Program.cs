@@ -4,7 +4,9 @@
 // command line:
 //   IxledorService.exe CLIENTS [ADAPTERS]
 // CLIENTS: one client a line: MAC, IP, host name, state (CONNECTED, DISCONNECTED, ...), tab-separated.
-// ADAPTERS: one adapter a line: GUID, name, type (Wan, WiFi, ...), 1 or 0 for internet, tab-separated.
+// ADAPTERS: one adapter a line: GUID, name, type (Wan, WiFi, ...), 1 or 0 for internet, tab-separated;
+// then, for the NAT driver stand-in, optionally its MAC, IP and gateway's MAC (xx:xx:xx:xx:xx:xx).
+// It is also the plug-in host (ServerPluginHost.cs).
 using System;
 using System.IO;
 using System.Linq;
@@ -18,13 +20,16 @@ namespace IxledorService
 	{
 		private static void Main(string[] args)
 		{
+			string[][] adapters = args.Length > 1 ? File.ReadAllLines(args[1]).Where(l => l.Trim().Length > 0).Select(l => l.Split('\t')).ToArray() : new string[0][];
 			WcfService service = new WcfService(
 				args.Length > 0 ? File.ReadAllLines(args[0]).Where(l => l.Trim().Length > 0).Select(l => l.Split('\t')) : new string[0][],
-				args.Length > 1 ? File.ReadAllLines(args[1]).Where(l => l.Trim().Length > 0).Select(l => l.Split('\t')) : new string[0][]);
+				adapters);
 			// Registers the service where the programs look for it (008 sets its start mode there).
 			Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Services\Ixledor").Dispose();
 			ServiceHost host = new ServiceHost(service);
 			host.Open();
+			// The plug-in host side: the service plug-ins and their handlers on http://127.0.0.1:9330/.
+			ServerPluginHost.Start(adapters);
 			Console.WriteLine("ready");
 			Thread.Sleep(Timeout.Infinite);
 		}

@@ -134,7 +134,13 @@ namespace IxledorService
 			{
 				if (status == SharingStatus.STOPPING)
 				{
+					ServerPluginHost.Current?.Shutdown();
 					status = SharingStatus.STOPPED;
+				}
+				else if (status == SharingStatus.STARTING && ServerPluginHost.Current?.Startup(Upstream()?.hasInternet == true) is string failed)
+				{
+					status = SharingStatus.STOPPED;
+					lastResult = Error(failed);
 				}
 				else if (status == SharingStatus.STARTING || status == SharingStatus.UPDATING)
 				{

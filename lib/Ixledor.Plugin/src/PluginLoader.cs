@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -15,7 +16,8 @@ namespace Ixledor.Plugin
         /// Loads every public class of the given type from the dlls in Directories.Plugins(folder)
         /// and its sub-folders, gives each the host and initializes it. A missing folder gives an
         /// empty list; a dll or plug-in that fails is logged and skipped. Assemblies already loaded
-        /// (the SDK and libraries copied beside a plug-in) are not loaded a second time.
+        /// (the SDK and libraries copied beside a plug-in, or a plug-in that another plug-in
+        /// references and so loaded first) are searched as they are, not loaded a second time.
         /// </summary>
         public static AvailablePlugins LoadPluginsOfType(IPluginHost host, string folder, Type type)
         {
@@ -26,17 +28,19 @@ namespace Ixledor.Plugin
                 log.Debug("No plug-in folder " + path);
                 return plugins;
             }
+            HashSet<string> searched = new HashSet<string>();
             foreach (string file in Directory.GetFiles(path, "*.dll", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
             {
                 Type[] types;
                 try
                 {
                     string name = AssemblyName.GetAssemblyName(file).Name;
-                    if (AppDomain.CurrentDomain.GetAssemblies().Any(a => a.GetName().Name == name))
+                    if (!searched.Add(name))
                     {
                         continue;
                     }
-                    types = Assembly.LoadFrom(file).GetTypes();
+                    Assembly loaded = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == name);
+                    types = (loaded ?? Assembly.LoadFrom(file)).GetTypes();
                 }
                 catch (Exception ex)
                 {

@@ -14,11 +14,9 @@ using CookComputing.XmlRpc;
 using Ixledor.Branding;
 using Ixledor.Library;
 using Ixledor.NAT;
-using Ixledor.NAT.Interfaces;
+using static Ixledor.NAT.Interfaces;
 using Ixledor.Plugin.Comms;
 using Ixledor.Plugin.License;
-using Ixledor.Theme;
-using Ixledor.Properties;
 using Microsoft.Win32;
 using Ixledor.Analytics;
 
@@ -45,6 +43,12 @@ namespace Ixledor.Dispatch
 		private static String msg_not_lic = Strings._L("You do not have access to multiple connection feature.");
 		private static String msg_lic_expire = Strings._L("Your copy of Ixledor is not activated, or the activation period has expired.");
         private static String msg_noncap = Strings._L("client does not support advertisement acceleration (offline setup)");
+
+        /// <summary>Loads the saved settings into the driver (SettingsStore), as the handler starts.</summary>
+        public DispatchCalls()
+        {
+            SettingsStore.LoadSettings(this);
+        }
 
         public override string Name
         {
@@ -912,18 +916,18 @@ namespace Ixledor.Dispatch
 
         public string LicenseState()
         {
-            return MapStore.Instance().GetLicenseState();
+            return ProductCatalog.LoadFromResource().GetLicenseState();
         }
 
         public bool LicenseAllow(int feature)
         {
             // Uses the first entry whose Priority equals the feature number. If no entry matches,
             // the feature is treated as not allowed.
-            AggregationContext context = MapStore.Instance();
+            ProductBase context = ProductCatalog.LoadFromResource();
 
-            foreach (FilterEntry entry in context.Entries)
+            foreach (PrioritizedFilter entry in context.Products)
             {
-                if (entry.Priority == feature)
+                if (entry.Order == feature)
                 {
                     return entry.Filter(context);
                 }
@@ -935,15 +939,15 @@ namespace Ixledor.Dispatch
         public int[] LicenseGetAllowed()
         {
             var results = new List<int>();
-            AggregationContext context = MapStore.Instance();
+            ProductBase context = ProductCatalog.LoadFromResource();
 
             // Every entry whose filter passes is listed, so a priority shared by several passing
             // entries appears more than once.
-            foreach (FilterEntry entry in context.Entries)
+            foreach (PrioritizedFilter entry in context.Products)
             {
                 if (entry.Filter(context))
                 {
-                    results.Add(entry.Priority);
+                    results.Add(entry.Order);
                 }
             }
 
@@ -990,27 +994,4 @@ namespace Ixledor.Dispatch
         }
 
     }
-
-    /// <summary>
-    /// Snapshot filled by GetAllDispatchInfo; any field whose lookup failed keeps its default.
-    /// </summary>
-    public class DispatchInfo
-    {
-        public bool IsDispatchingLocal;
-        public long LocalSecondsSinceStart;
-
-        public bool ShouldDispatchLocal;
-        public bool IsTrackingEnabled;
-        public bool IsDispatchingClient;
-        public long ClientSecondsSinceStart;
-        public bool ShouldDispatchClient;
-        public bool ShouldDispatchAuto;
-        public String LicenseState;
-        public int[] Allowed;
-        public DispatchControl.UsageLimitStruct[] usageLimits;
-        public DispatchControl.InterfaceBwRetData[] userDefinedBandwidth;
-        public bool DnsOverrideRecommended;
-        public uint AutoOffLimit;
-    }
-
 }

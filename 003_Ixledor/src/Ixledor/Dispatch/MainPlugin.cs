@@ -51,10 +51,10 @@ namespace Ixledor.Dispatch
             string first, second;
             // Load runs whatever this call returns. The out parameters are always assigned, but
             // they may hold no usable data.
-            CacheWatcher.TryLoadEncrypted(out first, out second);
+            LicenseStore.TryLoadLicenseFields(out first, out second);
             // The arguments go in the opposite order to the out parameters above, second before
             // first; keep this order when editing either call.
-            MapStore.Instance().Load(second, first);
+            ProductCatalog.LoadFromResource().BuildRecord(second, first);
         }
 
         /// Called when the plugin should dispose of all resources and processes.

@@ -1,6 +1,6 @@
-using Ixledor.NAT.DispatchControl;
-using Ixledor.NAT.Dispatch.Stats;
-using Ixledor.NAT.Interfaces;
+using static Ixledor.NAT.DispatchControl;
+using static Ixledor.NAT.Dispatch.Stats;
+using static Ixledor.NAT.Interfaces;
 
 namespace Ixledor.Dispatch
 {

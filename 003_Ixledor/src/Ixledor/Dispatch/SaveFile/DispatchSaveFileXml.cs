@@ -1,5 +1,5 @@
 using Ixledor.Library.Types;
-using Ixledor.NAT.DispatchControl;
+using static Ixledor.NAT.DispatchControl;
 
 namespace Ixledor.Dispatch.SaveFile
 {
