@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Ixledor.Dispatch;
 using Ixledor.Library;
@@ -58,6 +59,22 @@ namespace Ixledor.Tests.Plugins
             Assert.True(calls.GetMetricLatencyEnabled());
             Assert.False(calls.ShouldDispatchClient());
             Assert.Equal(StartupMode.ALWAYS, calls.StartupResume());
+        }
+
+        [Fact]
+        public void DashboardInfoHoldsTheStateTheLicenceAndTheAutoOffLimit()
+        {
+            string repository = Directories.Settings("SettingsRepository");
+            Directory.CreateDirectory(repository);
+            File.WriteAllLines(repository + "settings.ini", new[] { "[Other]", "AutoOffLimit=1", "[Dispatch]", "AutoOffLimit=30" });
+            Licensed(true);
+            DispatchCalls calls = new DispatchCalls();
+            calls.EnableAutoAggregation();
+            DispatchInfo info = calls.GetAllDispatchInfo();
+            Assert.Equal((true, true, false), (info.ShouldDispatchAuto, info.IsDispatchingLocal, info.ShouldDispatchLocal));
+            Assert.Equal(new[] { 2, 3, 4, 5, 7, 8, 9, 10 }, info.Allowed.Where(feature => feature <= 10));
+            Assert.Equal(30u, info.AutoOffLimit);
+            calls.DisableAutoAggregation();
         }
 
         [Fact]
