@@ -52,20 +52,10 @@ internal interface IRegistration
     void Release();
 }
 
-internal interface IRefreshable
-{
-    void Refresh();
-}
-
 internal struct ServiceFlags
 {
     public bool IsEnabled;
     public bool IsVisible;
-}
-
-internal interface ITermTransformer
-{
-    BoundKey Apply(BoundKey key, SymbolKind kind, EvaluationContext context);
 }
 
 internal struct LocalizedPair
@@ -73,10 +63,3 @@ internal struct LocalizedPair
     public string Key;
     public string Value;
 }
-
-internal interface IConfigSource
-{
-    ConfigNode GetConfig();
-}
-
-internal delegate void ChangeHandler(object sender, ItemChangedArgs e);
