@@ -28,6 +28,8 @@ using Ixledor.UiElements.EmojiControls;
 using Ixledor.ui;
 
 using log4net;
+using TransparentPanel = TransparentControl;
+using IxledorMenuDisplay = MenuItemRenderer;
 
 [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
 internal sealed partial class MainForm : IxledorForm
@@ -4417,6 +4419,7 @@ internal sealed partial class MainForm : IxledorForm
     public enum ServiceState : int
     {
         Disabled = 0,
+        Stopped = Disabled,
         Starting = 1,
         Stopping = 2,
         Enabled = 3,

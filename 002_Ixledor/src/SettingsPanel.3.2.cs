@@ -1,5 +1,5 @@
 using Ixledor.Library.Network.Adapter;
-using Ixledor.NAT.Interfaces;
+using static Ixledor.NAT.Interfaces;
 using Ixledor.ServiceComms;
 using Ixledor.UiElements;
 using IxledorTheme.HotspotTheme;
@@ -11,18 +11,6 @@ using System.Windows.Forms;
 
 internal sealed partial class SettingsPanel : UserControl
 {
-	[DllImport("user32.dll", EntryPoint = "FindWindow", CharSet = CharSet.Unicode)]
-	private static extern IntPtr FindWindow(string className, string windowName);
-
-	[DllImport("user32.dll", EntryPoint = "FindWindowEx", CharSet = CharSet.Unicode)]
-	private static extern IntPtr FindWindowEx(IntPtr parentHandle, IntPtr childAfter, string className, string windowName);
-
-	[DllImport("user32.dll", EntryPoint = "PostMessageA")]
-	private static extern bool PostMessageA(IntPtr windowHandle, uint message, int wParam, int lParam);
-
-	[DllImport("user32.dll", EntryPoint = "SendMessage", CharSet = CharSet.Unicode)]
-	public static extern IntPtr SendMessage(IntPtr windowHandle, uint message, uint wParam, uint lParam);
-
 	/// <summary>
 	/// Reloads the catalog on every call and uses the first filter whose Order matches; an order
 	/// with no filter counts as disabled.

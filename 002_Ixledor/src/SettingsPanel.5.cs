@@ -1,7 +1,7 @@
 using Ixledor.Branding;
 using Ixledor.Library;
 using Ixledor.LibTongue.Properties;
-using Ixledor.NAT.Interfaces;
+using static Ixledor.NAT.Interfaces;
 using Ixledor.ServiceComms;
 using Ixledor.ServiceComms.IxledorNOWServiceClient;
 using Ixledor.UiElements;

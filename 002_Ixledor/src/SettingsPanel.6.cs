@@ -10,7 +10,7 @@ using Ixledor;
 using Ixledor.gopher;
 using Ixledor.LibTongue.Properties;
 using Ixledor.Library;
-using Ixledor.NAT.Interfaces;
+using static Ixledor.NAT.Interfaces;
 using Ixledor.ServiceComms;
 using Ixledor.UiElements;
 
@@ -20,18 +20,6 @@ using WindowsSavedProfilesProfileConnectionStatus = Ixledor.ServiceComms.Ixledor
 
 internal sealed partial class SettingsPanel : UserControl
 {
-    [DllImport("user32.dll", EntryPoint = "FindWindow", CharSet = CharSet.Unicode)]
-    private static extern IntPtr FindWindow(string p0, string p1);
-
-    [DllImport("user32.dll", EntryPoint = "FindWindowEx", CharSet = CharSet.Unicode)]
-    private static extern IntPtr FindWindowEx(IntPtr p0, IntPtr p1, string p2, string p3);
-
-    [DllImport("user32.dll", EntryPoint = "PostMessageA")]
-    private static extern bool PostMessageA(IntPtr p0, uint p1, int p2, int p3);
-
-    [DllImport("user32.dll", CharSet = CharSet.Unicode)]
-    public static extern IntPtr SendMessage(IntPtr hWnd, uint Msg, uint wParam, uint lParam);
-
     /// <summary>
     /// Shows the network error and returns it in text when the bridge profile is selected but
     /// bridging cannot be used. A public-IP internet adapter only raises an adapter warning. Sets

@@ -10,24 +10,17 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Ixledor;
 using Ixledor.LibTongue.Properties;
-using Ixledor.NAT.Interfaces;
+using static Ixledor.NAT.Interfaces;
+using InterfaceData = Ixledor.ServiceComms.IxledorNOWServiceClient.InterfaceData;
 using Ixledor.Library;
 using Ixledor.ServiceComms;
 using Ixledor.UiElements;
 using Ixledor.UiElements.EmojiControls;
-using Ixledor.UiElements.EmojiControls.Emojis;
+using static Ixledor.UiElements.EmojiControls.Emojis;
 internal sealed partial class SettingsPanel : UserControl
 {
     public bool isActive = true;
 
-    [DllImport("user32.dll", EntryPoint = "FindWindow", CharSet=CharSet.Unicode)]
-    private static extern IntPtr FindWindow(string name, string windowTitle);
-    [DllImport("user32.dll", EntryPoint = "FindWindowEx", CharSet=CharSet.Unicode)]
-    private static extern IntPtr FindWindowEx(IntPtr foundHandle, IntPtr childHandle, string name, string title);
-    [DllImport("user32.dll", EntryPoint = "PostMessageA")]
-    private static extern bool PostMessageA(IntPtr handle, uint num, int num1, int num2);
-    [DllImport("user32.dll", EntryPoint = "SendMessage", CharSet=CharSet.Unicode)]
-    public static extern IntPtr SendMessage(IntPtr intPtr, uint num, uint num1, uint num2);
     public SettingsPanel()
     {
         this.InitializeComponent();

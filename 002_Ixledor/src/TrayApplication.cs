@@ -10,7 +10,8 @@ using System.Windows.Forms;
 using log4net;
 using Ixledor.ServiceComms;
 using Ixledor.gopher;
-using Ixledor.NAT.Interfaces;
+using static Ixledor.NAT.Interfaces;
+using InterfaceData = Ixledor.ServiceComms.IxledorNOWServiceClient.InterfaceData;
 using Properties = Ixledor.LibTongue.Properties;
 
 internal sealed partial class TrayApplication : IDisposable
@@ -445,6 +446,7 @@ internal sealed partial class TrayApplication : IDisposable
     private void AttachClickHandler()
     {
         m_trayIcon.Click += new EventHandler(TrayIconClicked);
+        m_trayIcon.MouseClick += new MouseEventHandler(TrayIconClicked);
     }
 
     /// <summary>

@@ -36,8 +36,8 @@ namespace Ixledor.ServiceComms.IxledorNOWServiceClient
 	[DataContract]
 	public enum SharingType
 	{
-		[EnumMember] WIFI_INTERNET_CONNECTION_SHARING, MobileHotspot = WIFI_INTERNET_CONNECTION_SHARING, NAT_WLAN = WIFI_INTERNET_CONNECTION_SHARING,
-		[EnumMember] VIRTUAL_ACCESS_POINT, InternetSharing = VIRTUAL_ACCESS_POINT, NAT_LAN = VIRTUAL_ACCESS_POINT, AD_HOC = VIRTUAL_ACCESS_POINT,
+		[EnumMember] WIFI_INTERNET_CONNECTION_SHARING, InternetSharing = WIFI_INTERNET_CONNECTION_SHARING, NAT_LAN = WIFI_INTERNET_CONNECTION_SHARING,
+		[EnumMember] VIRTUAL_ACCESS_POINT, MobileHotspot = VIRTUAL_ACCESS_POINT, NAT_WLAN = VIRTUAL_ACCESS_POINT, AD_HOC = VIRTUAL_ACCESS_POINT,
 		[EnumMember] WIRELESS_NETWORK_REPEATER, RepeatNetwork = WIRELESS_NETWORK_REPEATER, REPEATER = WIRELESS_NETWORK_REPEATER,
 		[EnumMember] ConfigBand,
 		[EnumMember] ConfigBand5G80MHz,
@@ -48,8 +48,9 @@ namespace Ixledor.ServiceComms.IxledorNOWServiceClient
 	public enum EncryptionMethod
 	{
 		[EnumMember] WPA2_AES,
-		[EnumMember] NONE, Open = NONE,
+		[EnumMember] NONE,
 		[EnumMember] WEP,
+		[EnumMember] Open,
 	}
 
 	[DataContract]

@@ -12,4 +12,9 @@ namespace Ixledor
 		[DataMember]
 		public string errorText;
 	}
+
+	/// <summary>The product's error numbers, as the callers cast them from their codes.</summary>
+	public enum ErrorNumbers : uint
+	{
+	}
 }

@@ -64,6 +64,17 @@ namespace Ixledor.ServiceComms.IxledorNOWServiceClient
 	/// </summary>
 	public class IxledorWCFClient : ClientBase<IxledorWCF>, IxledorWCF
 	{
+		// Mono reads the configuration without a lock, so two clients made at once on first use can
+		// break each other's reading (the tray program makes them on several threads). The sections
+		// a client reads are read once here, before any client is made.
+		static IxledorWCFClient()
+		{
+			foreach (string section in new[] { "bindings", "client", "behaviors", "extensions" })
+			{
+				System.Configuration.ConfigurationManager.GetSection("system.serviceModel/" + section);
+			}
+		}
+
 		public IxledorWCFClient()
 		{
 			// Mono's net.tcp channel connects when it is created, and ClientBase.Abort creates it

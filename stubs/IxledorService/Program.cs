@@ -4,7 +4,8 @@
 // command line:
 //   IxledorService.exe CLIENTS [ADAPTERS]
 // CLIENTS: one client a line: MAC, IP, host name, state (CONNECTED, DISCONNECTED, ...), tab-separated.
-// ADAPTERS: one adapter a line: GUID, name, type (Wan, WiFi, ...), 1 or 0 for internet, tab-separated.
+// ADAPTERS: one adapter a line: GUID, name, type (Wan, WiFi, ...), 1 or 0 for internet and,
+// optionally, the sharing abilities it has (ConfigBand, ConfigETH5, ...), comma-separated; tab-separated.
 using System;
 using System.IO;
 using System.Linq;

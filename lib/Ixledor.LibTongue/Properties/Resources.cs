@@ -315,6 +315,10 @@ namespace Ixledor.LibTongue.Properties
 		public static string SettingsPanel_SettingsPanel_Wi_Fi_Network_to_Repeat { get { return "Wi-Fi Network to Repeat"; } }
 		public static string SettingsPanel_SettingsPanel_Wi_Fi_Repeater { get { return "Wi-Fi Repeater"; } }
 		public static string SettingsPanel_SettingsPanel_Wired_Router { get { return "Wired Router"; } }
+		public static string SettingsPanel_serviceButton_Start { get { return "Start Hotspot"; } }
+		public static string SettingsPanel_serviceButton_StartService { get { return "Start Service"; } }
+		public static string SettingsPanel_serviceButton_Stop { get { return "Stop Hotspot"; } }
+		public static string SettingsPanel_serviceButton_Update { get { return "Update Hotspot"; } }
 		public static string SettingsPanel_SettingsStart_Automatic { get { return "s1249644487"; } }
 		public static string SettingsPanel_SettingsStart_Disabled { get { return "s1249644536"; } }
 		public static string SettingsPanel_ShareOver_Disconnect { get { return "Sharing over {0} will disconnect this adapter from its current network."; } }

@@ -38,6 +38,13 @@ namespace Ixledor.UiElements
             this.Controls.Add(control);
         }
 
+        /// <summary>Redraws the given row at once, after its contents changed.</summary>
+        public void Update(Control row)
+        {
+            row.Invalidate(true);
+            row.Update();
+        }
+
         protected override void OnControlAdded(ControlEventArgs e)
         {
             base.OnControlAdded(e);
