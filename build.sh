@@ -15,5 +15,5 @@ fi
 dotnet build Ixledor.sln -nologo -v q
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 export MONO_IOMAP=all
-xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
+xvfb-run -a -s "-screen 0 1024x768x24" mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
     tests/bin/Debug/net48/Ixledor.Tests.dll -noappdomain -parallel none "$@"

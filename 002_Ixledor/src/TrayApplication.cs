@@ -850,8 +850,9 @@ internal sealed partial class TrayApplication : IDisposable
                     Thread.Sleep(500);
                 }
             }
-            // The service is left running, so only the tray process quits.
-            instance.ExitApplication(false);
+            // The service is left running, so only the tray process quits. The tray icon belongs
+            // to the UI thread (Mono's waits for it there), so the exit runs on that thread.
+            MainWindow.Invoke(new VoidAction(() => instance.ExitApplication(false)));
         }
         catch (Exception)
         {

@@ -10,6 +10,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
+using System.ServiceModel.Description;
+using Ixledor.ServiceComms.IxledorNOWServiceClient;
 using System.Threading;
 using Microsoft.Win32;
 
@@ -26,6 +28,13 @@ namespace IxledorService
 			Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Services\Ixledor").Dispose();
 			ServiceHost host = new ServiceHost(service);
 			host.Open();
+			// Mono opens the single service object on the first request, and two first requests that
+			// arrive together both try it and one is lost; one request of its own opens it first.
+			ServiceEndpoint endpoint = host.Description.Endpoints[0];
+			using (ChannelFactory<IxledorWCF> self = new ChannelFactory<IxledorWCF>(endpoint.Binding, endpoint.Address))
+			{
+				self.CreateChannel().GetStatus();
+			}
 			Console.WriteLine("ready");
 			Thread.Sleep(Timeout.Infinite);
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Ixledor.Tests.Cli
@@ -12,7 +13,12 @@ namespace Ixledor.Tests.Cli
 
         private readonly Process process;
 
-        public ServiceFixture()
+        public ServiceFixture() : this(new string[0])
+        {
+        }
+
+        /// <summary>With more adapters after the two above, one line each as the stand-in reads them.</summary>
+        internal ServiceFixture(params string[] moreAdapters)
         {
             string folder = ProgramRunner.NewTempFolder();
             string clients = Path.Combine(folder, "clients.txt"), adapters = Path.Combine(folder, "adapters.txt");
@@ -22,7 +28,7 @@ namespace Ixledor.Tests.Cli
                 "aa:bb:cc:00:00:02\t192.168.137.11\tphone\tDISCONNECTED",
                 "aa:bb:cc:00:00:03\t192.168.137.12\ttablet\tCONNECTED",
             });
-            File.WriteAllLines(adapters, new[] { EthernetGuid + "\tEthernet\tWan\t1", WifiGuid + "\tWi-Fi\tWiFi\t0" });
+            File.WriteAllLines(adapters, new[] { EthernetGuid + "\tEthernet\tWan\t1", WifiGuid + "\tWi-Fi\tWiFi\t0" }.Concat(moreAdapters));
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + ProgramRunner.Exe("stubs/IxledorService", "IxledorService.exe") + "\" \"" + clients + "\" \"" + adapters + "\"")
             {
                 UseShellExecute = false,

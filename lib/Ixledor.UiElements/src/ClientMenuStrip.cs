@@ -22,6 +22,9 @@ namespace Ixledor.UiElements
             updatetrackerCount(0, 0);
             this.Controls.Add(adBlockerLabel);
             this.Controls.Add(trackerLabel);
+            // Made now, on the UI thread, so that updates from a worker thread are seen as such
+            // even before the strip is first shown.
+            this.CreateHandle();
         }
 
         public void updateAdBlocker(bool enabled)

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.ServiceModel;
+using System.Threading;
+using Ixledor.ServiceComms.IxledorNOWServiceClient;
+using Ixledor.Tests.Cli;
+using Xunit;
+
+namespace Ixledor.Tests.Tray
+{
+    /// <summary>
+    /// For a test class: the service stand-in, with a hosted Wi-Fi adapter that can share, and
+    /// Debian's trayer as the tray of the test's X display. Each test starts Ixledor.exe with a
+    /// folder of its own and drives it with xdotool; windows and controls are found by their
+    /// text, which Mono gives their X windows as names.
+    /// </summary>
+    public sealed class TrayFixture : IDisposable
+    {
+        public const string WindowName = "^Ixledor Hotspot$";
+
+        private readonly ServiceFixture service = new ServiceFixture("{77777777-7777-8888-9999-000000000000}\tHosted Wi-Fi\tWifiSharing\t0\tConfigBand");
+        private readonly Process trayer = Process.Start(new ProcessStartInfo("trayer", "--edge top --align right --widthtype pixel --width 100 --height 24 --transparent false") { UseShellExecute = false });
+
+        public void Dispose()
+        {
+            trayer.Kill();
+            trayer.WaitForExit();
+            service.Dispose();
+        }
+
+        /// <summary>Asks the service stand-in directly.</summary>
+        public static T Ask<T>(Func<IxledorWCF, T> call)
+        {
+            using (ChannelFactory<IxledorWCF> factory = new ChannelFactory<IxledorWCF>(new NetTcpBinding(), "net.tcp://127.0.0.1:8737/IxledorWCF"))
+            {
+                return call(factory.CreateChannel());
+            }
+        }
+
+        /// <summary>Starts Ixledor.exe in the folder home and waits until its window knows the service's state.</summary>
+        public static Process StartProgram(string home, params string[] args)
+        {
+            Process program = StartOnce(home, args);
+            Assert.True(WaitFor(() => Find("^Start Hotspot$", false) != null), "the settings tab shows the stopped hotspot");
+            return program;
+        }
+
+        public static Process StartOnce(string home, params string[] args)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + ProgramRunner.Exe("002_Ixledor", "Ixledor.exe") + "\" " + string.Join(" ", args)) { UseShellExecute = false };
+            start.EnvironmentVariables["IXLEDOR_HOME"] = home;
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = ProgramRunner.RegistryPath;
+            return Process.Start(start);
+        }
+
+        public static void Stop(Process program)
+        {
+            if (!program.HasExited)
+            {
+                program.Kill();
+            }
+            program.WaitForExit();
+        }
+
+        public static string Xdo(params string[] args)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("xdotool", string.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\""))) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (Process process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd().Trim();
+                process.WaitForExit();
+                return output;
+            }
+        }
+
+        /// <summary>The first window whose name matches the pattern (mapped ones only when visible), or null.</summary>
+        public static string Find(string pattern, bool visible = true)
+        {
+            List<string> args = new List<string> { "search" };
+            if (visible)
+            {
+                args.Add("--onlyvisible");
+            }
+            args.AddRange(new[] { "--name", pattern });
+            string ids = Xdo(args.ToArray());
+            return ids.Length == 0 ? null : ids.Split('\n')[0];
+        }
+
+        /// <summary>Clicks the shown window of that name, at a place inside it (or below it, for a box under its caption).</summary>
+        public static void Click(string pattern, int x = 8, int y = 8)
+        {
+            string window = null;
+            Assert.True(WaitFor(() => (window = Find(pattern)) != null), "shown: " + pattern);
+            Xdo("mousemove", "--window", window, x.ToString(), y.ToString(), "click", "1");
+            Thread.Sleep(500);
+        }
+
+        /// <summary>Right-clicks the tray icon (the rightmost place of the tray at the top right) and presses the keys in its menu.</summary>
+        public static void TrayMenu(params string[] keys)
+        {
+            string width = Xdo("getdisplaygeometry").Split(' ')[0];
+            Xdo("mousemove", (int.Parse(width) - 12).ToString(), "12", "click", "3");
+            Thread.Sleep(1500);
+            foreach (string key in keys)
+            {
+                Xdo("key", key);
+                Thread.Sleep(500);
+            }
+        }
+
+        public static bool WaitFor(Func<bool> condition, int seconds = 20)
+        {
+            for (int i = 0; i < seconds * 4; i++)
+            {
+                if (condition())
+                {
+                    return true;
+                }
+                Thread.Sleep(250);
+            }
+            return false;
+        }
+    }
+}

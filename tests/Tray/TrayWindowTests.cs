@@ -1,0 +1,87 @@
+using System.Linq;
+using System.Windows.Forms;
+using Ixledor.LibTongue.Properties;
+using Ixledor.Tests.Core;
+using Xunit;
+
+namespace Ixledor.Tests.Tray
+{
+    /// <summary>
+    /// The tray program's menus and window in-process, as TrayApplication joins them. No service
+    /// endpoint is configured in the test runner, so the window shows the service down.
+    /// </summary>
+    public class TrayWindowTests
+    {
+        private const string Serial = "ABCDEFGHIJKLMNOPQRSTUVW-AAAAAAA";
+
+        public TrayWindowTests()
+        {
+            Assert.NotNull(CoreHome.Folder);
+            LicenseManager2.validationPassed = false;
+            // As Main does first; the default theme is the one the unlicensed product shows.
+            Ixledor.Branding.ThemeFactory.SetDefaultThemeArray(new[] { typeof(IxledorTheme.HotspotTheme.Theme) });
+        }
+
+        private static ToolStripMenuItem Item(ToolStripItemCollection items, string text)
+        {
+            return items.OfType<ToolStripMenuItem>().Single(item => item.Text.StartsWith(text));
+        }
+
+        private static ToolStripMenuItem DhcpRange()
+        {
+            ToolStripMenuItem settings = Item(MainMenuBuilder.GetInstance().GetContextMenuStrip().Items, Resources.MainMenu_ConstructSettingsMenu_Settings);
+            return Item(Item(settings.DropDownItems, Resources.MainMenu_ConstructSettingsMenu_NAT_Options).DropDownItems, Resources.MainMenu_ConstructSettingsMenu_Set_DHCP_Range);
+        }
+
+        private static bool OffersUpgrade()
+        {
+            return MainMenuBuilder.GetInstance().GetMenuStrip().Items.OfType<ToolStripItem>().Any(item => item.Text == Resources.MainMenu_flowMenu_Upgrade_Now);
+        }
+
+        [Fact]
+        public void ItemsTheLicenceGatesStayDisabledUntilASerialIsAccepted()
+        {
+            MainMenuBuilder.GetInstance().RebuildMenus();
+            Assert.False(DhcpRange().Enabled);
+            Assert.True(OffersUpgrade());
+            try
+            {
+                // The state an accepted serial leaves, set here behind the check.
+                ProductCatalog.LoadFromResource().BuildRecord(Serial, "owner");
+                LicenseManager2.validationPassed = true;
+                MainMenuBuilder.GetInstance().RebuildMenus();
+                // (The Help menu checks the stored licence again, which resets the state for the
+                // items built after it, such as Upgrade Now.)
+                Assert.True(DhcpRange().Enabled);
+            }
+            finally
+            {
+                LicenseManager2.validationPassed = false;
+                MainMenuBuilder.GetInstance().RebuildMenus();
+            }
+        }
+
+        [Fact]
+        public void ClosingTheWindowHidesItToTheTrayAndKeepsItsSize()
+        {
+            TrayApplication tray = new TrayApplication();
+            MainForm window = TrayApplication.MainWindow;
+            try
+            {
+                window.ShowMainWindow();
+                window.Height = window.MinimumSize.Height + 40;
+                window.Close();
+                Application.DoEvents();
+                Assert.False(window.Visible);
+                Assert.False(window.IsDisposed);
+                Assert.Equal(window.MinimumSize.Height + 40, UIOptionsStore.GetOptions().height);
+            }
+            finally
+            {
+                MainForm.PollingEnabled = false;
+                tray.Dispose();
+                window.Dispose();
+            }
+        }
+    }
+}
