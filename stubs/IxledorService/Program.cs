@@ -4,8 +4,9 @@
 // command line:
 //   IxledorService.exe CLIENTS [ADAPTERS]
 // CLIENTS: one client a line: MAC, IP, host name, state (CONNECTED, DISCONNECTED, ...), tab-separated.
-// ADAPTERS: one adapter a line: GUID, name, type (Wan, WiFi, ...), 1 or 0 for internet and,
-// optionally, the sharing abilities it has (ConfigBand, ConfigETH5, ...), comma-separated; tab-separated.
+// ADAPTERS: one adapter a line: GUID, name, type (Wan, WiFi, ...), 1 or 0 for internet, tab-separated;
+// the eighth field, when there is one, lists the sharing abilities the adapter has (ConfigBand,
+// ConfigETH5, ...), comma-separated.
 using System;
 using System.IO;
 using System.Linq;

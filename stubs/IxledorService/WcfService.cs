@@ -64,7 +64,7 @@ namespace IxledorService
 				Type = (InterfaceType)Enum.Parse(typeof(InterfaceType), f[2], true),
 				hasInternet = f[3] == "1",
 				Index = (uint)i + 1,
-				SupportedModes = f.Skip(4).SelectMany(m => m.Split(',')).Select(m => new SharingMode { mode = (SharingType)Enum.Parse(typeof(SharingType), m, true) }).ToArray(),
+				SupportedModes = f.Skip(7).SelectMany(m => m.Split(',')).Select(m => new SharingMode { mode = (SharingType)Enum.Parse(typeof(SharingType), m, true) }).ToArray(),
 			}).ToArray();
 			transition = new Timer(Transition);
 		}

@@ -20,7 +20,7 @@ namespace Ixledor.Tests.Tray
     {
         public const string WindowName = "^Ixledor Hotspot$";
 
-        private readonly ServiceFixture service = new ServiceFixture("{77777777-7777-8888-9999-000000000000}\tHosted Wi-Fi\tWifiSharing\t0\tConfigBand");
+        private readonly ServiceFixture service = new ServiceFixture("{77777777-7777-8888-9999-000000000000}\tHosted Wi-Fi\tWifiSharing\t0\t02:00:00:00:00:07\t192.168.137.1\t00:00:00:00:00:00\tConfigBand");
         private readonly Process trayer = Process.Start(new ProcessStartInfo("trayer", "--edge top --align right --widthtype pixel --width 100 --height 24 --transparent false") { UseShellExecute = false });
 
         public void Dispose()
