@@ -5,12 +5,16 @@
 //   IxledorService.exe CLIENTS [ADAPTERS]
 // CLIENTS: one client a line: MAC, IP, host name, state (CONNECTED, DISCONNECTED, ...), tab-separated.
 // ADAPTERS: one adapter a line: GUID, name, type (Wan, WiFi, ...), 1 or 0 for internet, tab-separated;
-// then, for the NAT driver stand-in, optionally its MAC, IP and gateway's MAC (xx:xx:xx:xx:xx:xx).
+// then, for the NAT driver stand-in, optionally its MAC, IP and gateway's MAC (xx:xx:xx:xx:xx:xx);
+// the eighth field, when there is one, lists the sharing abilities the adapter has (ConfigBand,
+// ConfigETH5, ...), comma-separated.
 // It is also the plug-in host (ServerPluginHost.cs).
 using System;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
+using System.ServiceModel.Description;
+using Ixledor.ServiceComms.IxledorNOWServiceClient;
 using System.Threading;
 using Microsoft.Win32;
 
@@ -30,6 +34,13 @@ namespace IxledorService
 			host.Open();
 			// The plug-in host side: the service plug-ins and their handlers on http://127.0.0.1:9330/.
 			ServerPluginHost.Start(adapters);
+			// Mono opens the single service object on the first request, and two first requests that
+			// arrive together both try it and one is lost; one request of its own opens it first.
+			ServiceEndpoint endpoint = host.Description.Endpoints[0];
+			using (ChannelFactory<IxledorWCF> self = new ChannelFactory<IxledorWCF>(endpoint.Binding, endpoint.Address))
+			{
+				self.CreateChannel().GetStatus();
+			}
 			Console.WriteLine("ready");
 			Thread.Sleep(Timeout.Infinite);
 		}
