@@ -23,6 +23,14 @@ namespace Ixledor.Tests.Tray
         private readonly ServiceFixture service = new ServiceFixture("{77777777-7777-8888-9999-000000000000}\tHosted Wi-Fi\tWifiSharing\t0\t02:00:00:00:00:07\t192.168.137.1\t00:00:00:00:00:00\tConfigBand");
         private readonly Process trayer = Process.Start(new ProcessStartInfo("trayer", "--edge top --align right --widthtype pixel --width 100 --height 24 --transparent false") { UseShellExecute = false });
 
+        // Windows that other tests of this run left on the display (in-process forms): Find skips them.
+        private static HashSet<string> Earlier = new HashSet<string>();
+
+        public TrayFixture()
+        {
+            Earlier = new HashSet<string>(Xdo("search", "--name", ".").Split('\n'));
+        }
+
         public void Dispose()
         {
             trayer.Kill();
@@ -84,8 +92,14 @@ namespace Ixledor.Tests.Tray
                 args.Add("--onlyvisible");
             }
             args.AddRange(new[] { "--name", pattern });
-            string ids = Xdo(args.ToArray());
-            return ids.Length == 0 ? null : ids.Split('\n')[0];
+            foreach (string id in Xdo(args.ToArray()).Split('\n'))
+            {
+                if (id.Length > 0 && !Earlier.Contains(id))
+                {
+                    return id;
+                }
+            }
+            return null;
         }
 
         /// <summary>Clicks the shown window of that name, at a place inside it (or below it, for a box under its caption).</summary>
