@@ -12,8 +12,9 @@ using Xunit;
 namespace Ixledor.Tests.Plugins
 {
     /// <summary>
-    /// The tray side of 003 and 011, loaded as 002's PluginHost loads them: the SDK's loader over
-    /// the tray's plug-in folder (StringLookup 1249669089), here with a small host of its own.
+    /// The tray side of 003 and 011, loaded by 002's PluginHost through the SDK's loader over the
+    /// tray's plug-in folder (StringLookup 1249669089); the licence plug-in, which the tray does
+    /// not load, with a small host of the test's own.
     /// </summary>
     public class TrayPluginTests
     {
@@ -38,6 +39,14 @@ namespace Ixledor.Tests.Plugins
             return PluginLoader.LoadPluginsOfType(new TrayHost(), PluginServiceFixture.TrayFolder, type);
         }
 
+        /// <summary>The tray program's own host, loading what lies in its plug-in folder.</summary>
+        private static PluginHost LoadInTray()
+        {
+            Load(typeof(IClientPlugin));
+            PluginHost.GetInstance().LoadPlugins();
+            return PluginHost.GetInstance();
+        }
+
         public TrayPluginTests()
         {
             Assert.NotNull(CoreHome.Folder);
@@ -46,7 +55,7 @@ namespace Ixledor.Tests.Plugins
         [Fact]
         public void LoadsBothPluginsWithTheirDeviceIcons()
         {
-            AvailablePlugins plugins = Load(typeof(IClientPlugin));
+            AvailablePlugins plugins = LoadInTray().DeviceIconPlugins();
             Assert.Equal(new[] { "Ixledor.Dispatch.MainPlugin", "Ixledor.Switchboard.DeviceIcon" }, plugins.Select(p => p.Instance.GetType().FullName).OrderBy(n => n));
             // Dispatch's icon (a blank placeholder); this machine has no Switchboard adapter.
             Tuple<string, Image> icon = Assert.Single(plugins.Select(p => p.Instance).OfType<IDeviceIconPlugin>().SelectMany(p => p.DeviceIcons()));
