@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Ixledor.Library;
 
 namespace Ixledor.Tests.Core
@@ -23,6 +24,16 @@ namespace Ixledor.Tests.Core
             string folder = ProgramRunner.NewTempFolder();
             Environment.SetEnvironmentVariable(Directories.BaseVariable, folder);
             return folder;
+        }
+
+        /// <summary>
+        /// Drops the licence and cache handlers that in-process TrayApplications left: they rebuild
+        /// the menus on the watchers' timer threads, and Mono's X11 windows crash off the UI thread.
+        /// </summary>
+        public static void ForgetTrays()
+        {
+            typeof(LicenseStore).GetField("licenseChanged", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(PageCacheWatcher).GetField("completedHandlers", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         public static void Delete(string path)

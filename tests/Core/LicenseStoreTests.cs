@@ -21,6 +21,7 @@ namespace Ixledor.Tests.Core
         public LicenseStoreTests()
         {
             Directory.CreateDirectory(CoreHome.Cache);
+            CoreHome.ForgetTrays();
         }
 
         [Fact]

@@ -9,6 +9,7 @@ namespace Ixledor.Tests.Core
         public PageCacheWatcherTests()
         {
             Directory.CreateDirectory(CoreHome.Cache);
+            CoreHome.ForgetTrays();
         }
 
         [Fact]

@@ -81,6 +81,7 @@ namespace Ixledor.Tests.Tray
                 MainForm.PollingEnabled = false;
                 tray.Dispose();
                 window.Dispose();
+                Ixledor.Tests.Core.CoreHome.ForgetTrays();
             }
         }
     }
