@@ -10,11 +10,13 @@
 // ConfigETH5, ...), comma-separated.
 // It is also the plug-in host (ServerPluginHost.cs).
 using System;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
-using Ixledor.ServiceComms.IxledorNOWServiceClient;
+using System.ServiceModel.Dispatcher;
 using System.Threading;
 using Microsoft.Win32;
 
@@ -31,18 +33,42 @@ namespace IxledorService
 			// Registers the service where the programs look for it (008 sets its start mode there).
 			Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Services\Ixledor").Dispose();
 			ServiceHost host = new ServiceHost(service);
+			host.Description.Behaviors.Add(new OpenFirst());
 			host.Open();
 			// The plug-in host side: the service plug-ins and their handlers on http://127.0.0.1:9330/.
 			ServerPluginHost.Start(adapters);
-			// Mono opens the single service object on the first request, and two first requests that
-			// arrive together both try it and one is lost; one request of its own opens it first.
-			ServiceEndpoint endpoint = host.Description.Endpoints[0];
-			using (ChannelFactory<IxledorWCF> self = new ChannelFactory<IxledorWCF>(endpoint.Binding, endpoint.Address))
-			{
-				self.CreateChannel().GetStatus();
-			}
 			Console.WriteLine("ready");
 			Thread.Sleep(Timeout.Infinite);
+		}
+
+		/// <summary>
+		/// Mono opens the single service object on the first request, and of two first requests that
+		/// arrive together one is lost (its caller waits until its timeout), as when a client polls
+		/// while the service starts; it is opened here, before the host listens.
+		/// </summary>
+		private sealed class OpenFirst : IServiceBehavior
+		{
+			public void ApplyDispatchBehavior(ServiceDescription description, ServiceHostBase host)
+			{
+				foreach (ChannelDispatcher dispatcher in host.ChannelDispatchers)
+				{
+					foreach (EndpointDispatcher endpoint in dispatcher.Endpoints)
+					{
+						if (endpoint.DispatchRuntime.SingletonInstanceContext.State == CommunicationState.Created)
+						{
+							endpoint.DispatchRuntime.SingletonInstanceContext.Open();
+						}
+					}
+				}
+			}
+
+			public void AddBindingParameters(ServiceDescription description, ServiceHostBase host, Collection<ServiceEndpoint> endpoints, BindingParameterCollection parameters)
+			{
+			}
+
+			public void Validate(ServiceDescription description, ServiceHostBase host)
+			{
+			}
 		}
 	}
 }
