@@ -19,17 +19,16 @@ run_tests() {
     xvfb-run -a -s "-screen 0 1024x768x24" mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
         tests/bin/Debug/net48/Ixledor.Tests.dll -noappdomain -parallel none "$@"
 }
-# Mono 6.8 on arm64 was seen to die now and then with a native fault (SIGILL in JIT-compiled code)
-# in the middle of the run; a runner that died of a signal runs the tests once more. Failed tests
-# are not run again.
-status=0
-run_tests "$@" || status=$?
-if [ "$status" -ge 128 ]; then
-    echo "The test runner died of signal $((status - 128)); running the tests once more."
+# Mono 6.8 on arm64 was seen to die now and then with a native fault (SIGILL when a form first
+# asks libgdiplus for its X drawable); a runner that died of a signal runs the tests again, up to
+# three runs in all. Failed tests are not run again.
+for run in 1 2 3; do
+    status=0
+    run_tests "$@" || status=$?
+    [ "$status" -ge 128 ] && [ "$run" -lt 3 ] || break
+    echo "The test runner died of signal $((status - 128)); running the tests again."
     pkill -f "$(pwd)/.*/bin/" || true
     pkill -x trayer || true
     sleep 2
-    status=0
-    run_tests "$@" || status=$?
-fi
+done
 exit "$status"
