@@ -16,12 +16,13 @@ dotnet build Ixledor.sln -nologo -v q
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 export MONO_IOMAP=all
 run_tests() {
-    xvfb-run -a -s "-screen 0 1024x768x24" mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
-        tests/bin/Debug/net48/Ixledor.Tests.dll -noappdomain -parallel none "$@"
+    xvfb-run -a -s "-screen 0 1024x768x24" timeout -s KILL 900 mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
+        tests/bin/Debug/net48/Ixledor.Tests.dll -noappdomain -parallel none -verbose "$@"
 }
 # Mono 6.8 on arm64 was seen to die now and then with a native fault (SIGILL when a form first
-# asks libgdiplus for its X drawable); a runner that died of a signal runs the tests again, up to
-# three runs in all. Failed tests are not run again.
+# asks libgdiplus for its X drawable), and a run was seen to hang; a runner that died of a signal,
+# or was killed after 15 minutes (a whole run takes about three), runs the tests again, up to
+# three runs in all. Failed tests are not run again; -verbose shows which test a run stopped in.
 for run in 1 2 3; do
     status=0
     run_tests "$@" || status=$?
