@@ -61,22 +61,17 @@ namespace Ixledor.Tests.Startup
     {
         public static string Open(bool? interfaceStartup = null, FunctionalityMode? mode = null)
         {
-            string folder = Path.GetDirectoryName(typeof(Page).Assembly.Location);
-            AppDomain program = AppDomain.CreateDomain("HotspotStartupOptions", null, new AppDomainSetup
-            {
-                ApplicationBase = folder,
-                ConfigurationFile = ProgramRunner.Exe("013_Properties", "HotspotStartupOptions.exe") + ".config",
-            });
-            try
-            {
-                Page page = (Page)program.CreateInstanceAndUnwrap(typeof(Page).Assembly.FullName, typeof(Page).FullName);
-                return page.Show(interfaceStartup, mode);
-            }
-            finally
-            {
-                AppDomain.Unload(program);
-            }
+            Page page = (Page)Domain.Value.CreateInstanceAndUnwrap(typeof(Page).Assembly.FullName, typeof(Page).FullName);
+            return page.Show(interfaceStartup, mode);
         }
+
+        // One domain for the run, never unloaded: Mono's WinForms and libgdiplus break for the whole
+        // process when a domain that made forms is unloaded (the next form crashed the runner).
+        private static readonly Lazy<AppDomain> Domain = new Lazy<AppDomain>(() => AppDomain.CreateDomain("HotspotStartupOptions", null, new AppDomainSetup
+        {
+            ApplicationBase = Path.GetDirectoryName(typeof(Page).Assembly.Location),
+            ConfigurationFile = ProgramRunner.Exe("013_Properties", "HotspotStartupOptions.exe") + ".config",
+        }));
 
         public string Show(bool? interfaceStartup, FunctionalityMode? mode)
         {

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.ServiceModel;
 using System.Threading;
+using System.Threading.Tasks;
 using Ixledor.ServiceComms.IxledorNOWServiceClient;
 using Ixledor.Tests.Cli;
 using Xunit;
@@ -41,9 +42,21 @@ namespace Ixledor.Tests.Tray
         /// <summary>Asks the service stand-in directly.</summary>
         public static T Ask<T>(Func<IxledorWCF, T> call)
         {
-            using (ChannelFactory<IxledorWCF> factory = new ChannelFactory<IxledorWCF>(new NetTcpBinding(), "net.tcp://127.0.0.1:8737/IxledorWCF"))
+            // Mono's service host now and then drops a connection that comes while the killed
+            // program's connections close, and the caller would wait for ever; a call that has no
+            // answer in 30 s is made again on a new connection.
+            for (int attempt = 1; ; attempt++)
             {
-                return call(factory.CreateChannel());
+                ChannelFactory<IxledorWCF> factory = new ChannelFactory<IxledorWCF>(new NetTcpBinding(), "net.tcp://127.0.0.1:8737/IxledorWCF");
+                Task<T> answer = Task.Run(() => call(factory.CreateChannel()));
+                if (Task.WhenAny(answer, Task.Delay(30000)).Result == answer || attempt == 3)
+                {
+                    using (factory)
+                    {
+                        return answer.GetAwaiter().GetResult();
+                    }
+                }
+                factory.Abort();
             }
         }
 
