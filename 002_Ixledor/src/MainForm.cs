@@ -1386,10 +1386,10 @@ internal sealed partial class MainForm : IxledorForm
         {
             this.PerformLayout();
             this.ShowInTaskbar = true;
-            ShowWindow(this.Handle, SW_RESTORE);
             this.Show();
             this.BringToFront();
             this.Activate();
+            ShowWindow(this.Handle, SW_RESTORE);
         }
         catch (Exception ex)
         {
