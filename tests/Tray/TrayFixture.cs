@@ -28,6 +28,12 @@ namespace Ixledor.Tests.Tray
 
         public TrayFixture()
         {
+            SkipShownWindows();
+        }
+
+        /// <summary>From now on Find skips the windows that are on the display now.</summary>
+        public static void SkipShownWindows()
+        {
             Earlier = new HashSet<string>(Xdo("search", "--name", ".").Split('\n'));
         }
 
