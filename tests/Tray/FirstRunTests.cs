@@ -178,6 +178,9 @@ namespace Ixledor.Tests.Tray
             {
                 MainForm.PollingEnabled = false;
                 tray.Dispose();
+                // The window holds the menu bar that MainMenuBuilder keeps for the next window.
+                MenuStrip menu = MainMenuBuilder.GetInstance().GetMenuStrip();
+                menu.Parent.Controls.Remove(menu);
                 window.Dispose();
                 CoreHome.ForgetTrays();
                 CoreHome.Delete(cache);
