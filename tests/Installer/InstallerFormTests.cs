@@ -69,7 +69,9 @@ namespace Ixledor.Tests.Installer
                 Thread.Sleep(10);
             }
             Assert.True(start.Enabled);
-            return Find(form, Output).Text.Replace("\r\n", "\n");
+            // (The window shows all console output meanwhile; the in-process tray's threads of
+            // earlier tests may write an empty line.)
+            return Find(form, Output).Text.Replace("\r\n", "\n").TrimStart('\n');
         }
 
         private static T WithForm<T>(Func<Form, T> use)
