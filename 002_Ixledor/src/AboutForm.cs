@@ -17,17 +17,21 @@ internal sealed class AboutForm : IxledorForm
         this.MinimizeBox = false;
         this.AutoSize = true;
         this.AutoSizeMode = AutoSizeMode.GrowAndShrink;
-        this.Padding = new Padding(12);
+        // The form sizes itself to a flow of the texts over the button (Mono gives a docked
+        // layout in a self-sizing form no width).
+        FlowLayoutPanel layout = new FlowLayoutPanel();
+        layout.FlowDirection = FlowDirection.TopDown;
+        layout.AutoSize = true;
+        layout.Padding = new Padding(12);
         Label about = new Label();
         about.AutoSize = true;
-        about.Dock = DockStyle.Top;
         about.Text = theme.NameLong + Environment.NewLine + theme.NameLicenseDisplay + Environment.NewLine + AppInfoProvider.dhi().dhm();
         Button close = new Button();
         close.Text = Ixledor.LibTongue.Properties.Resources.Close;
-        close.Dock = DockStyle.Bottom;
         close.Click += (sender, e) => Close();
-        this.Controls.Add(about);
-        this.Controls.Add(close);
+        layout.Controls.Add(about);
+        layout.Controls.Add(close);
+        this.Controls.Add(layout);
         this.AcceptButton = close;
     }
 }

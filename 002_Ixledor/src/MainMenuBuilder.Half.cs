@@ -27,6 +27,19 @@ internal sealed partial class MainMenuBuilder
         public void SwitchLanguage()
         {
             Tongue.SetCulture(tongue == null ? null : tongue.CultureCode);
+            // This runs on the menu click's own thread; the menus are rebuilt on the window's
+            // thread, since the menu strip may have no handle through which RebuildMenus posts itself.
+            MainForm form = MainForm.GetInstance();
+            if (form != null && form.IsHandleCreated && form.InvokeRequired)
+            {
+                form.BeginInvoke(new RebuildMenusInvoker(Rebuild));
+                return;
+            }
+            Rebuild();
+        }
+
+        private static void Rebuild()
+        {
             MainMenuBuilder.GetInstance().RebuildMenus();
             if (MainForm.GetInstance() != null)
             {
