@@ -18,6 +18,7 @@ using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.Threading;
+using Ixledor.ServiceComms.IxledorNOWServiceClient;
 using Microsoft.Win32;
 
 namespace IxledorService
@@ -35,6 +36,13 @@ namespace IxledorService
 			ServiceHost host = new ServiceHost(service);
 			host.Description.Behaviors.Add(new OpenFirst());
 			host.Open();
+			// Of the first requests of several clients that arrive together, Mono's listener loses one
+			// (its caller waits until its timeout), as when the tray program's threads and a dialog
+			// start at once; one request is made here first.
+			using (ChannelFactory<IxledorWCF> factory = new ChannelFactory<IxledorWCF>(new NetTcpBinding(), host.Description.Endpoints[0].Address))
+			{
+				factory.CreateChannel().GetStatus();
+			}
 			// The plug-in host side: the service plug-ins and their handlers on http://127.0.0.1:9330/.
 			ServerPluginHost.Start(adapters);
 			Console.WriteLine("ready");

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Ixledor.LibTongue;
 using Ixledor.LibTongue.Properties;
@@ -14,9 +16,8 @@ using Xunit;
 namespace Ixledor.Tests.Tray
 {
     /// <summary>
-    /// The tray program's dialogs in-process, with its TrayApplication and window, in an
-    /// application domain that has the program's configuration (its service endpoint), against
-    /// the service stand-in.
+    /// The tray program's dialogs in-process, with its TrayApplication and window, in a process
+    /// that has the program's configuration (its service endpoint), against the service stand-in.
     /// </summary>
     public class DialogTests : IClassFixture<ServiceFixture>
     {
@@ -41,25 +42,27 @@ namespace Ixledor.Tests.Tray
         }
     }
 
-    /// <summary>Runs one job with the program's tray and window in a domain of its own, and describes what came back.</summary>
-    public sealed class InProgram : MarshalByRefObject
+    /// <summary>
+    /// Runs one job with the program's tray and window, in a process of its own (tests/TrayHost,
+    /// which has the program's configuration), and describes what came back.
+    /// </summary>
+    public sealed class InProgram
     {
         private const string Serial = "ABCDEFGHIJKLMNOPQRSTUVW-AAAAAAA";
 
         public static string Run(string job)
         {
-            AppDomain program = AppDomain.CreateDomain("Ixledor", null, new AppDomainSetup
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + ProgramRunner.Exe("tests/TrayHost", "TrayHost.exe") + "\" " + job) { UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = ProgramRunner.RegistryPath;
+            using (Process host = Process.Start(start))
             {
-                ApplicationBase = Path.GetDirectoryName(typeof(InProgram).Assembly.Location),
-                ConfigurationFile = ProgramRunner.Exe("002_Ixledor", "Ixledor.exe") + ".config",
-            });
-            try
-            {
-                return ((InProgram)program.CreateInstanceAndUnwrap(typeof(InProgram).Assembly.FullName, typeof(InProgram).FullName)).Do(job);
-            }
-            finally
-            {
-                AppDomain.Unload(program);
+                Task<string> output = host.StandardOutput.ReadToEndAsync();
+                if (!host.WaitForExit(90000))
+                {
+                    host.Kill();
+                    host.WaitForExit();
+                }
+                return output.Result.Trim();
             }
         }
 
