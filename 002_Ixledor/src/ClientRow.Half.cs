@@ -18,6 +18,31 @@ internal sealed partial class ClientRow
 
     private delegate void RowAction();
 
+    /// <summary>
+    /// Lays the row out: the header (icon, name, address and the access icons, which show while
+    /// an access is off) above the details that refreshThin fills; the row grows with them.
+    /// </summary>
+    private void AddRowControls()
+    {
+        pxIcon.Size = new Size(32, 32);
+        pxIcon.SizeMode = PictureBoxSizeMode.Zoom;
+        pxActionAccessInternet.Size = pxActionAccessLocal.Size = new Size(16, 16);
+        pxActionAccessInternet.Anchor = pxActionAccessLocal.Anchor = AnchorStyles.Left;
+        lblAlias.AutoSize = lbl_IPAddress.AutoSize = true;
+        lblAlias.Anchor = lbl_IPAddress.Anchor = AnchorStyles.Left;
+        lblAlias.Font = new Font(Ixledor.UiElements.Fonts.DefaultFont, 9, FontStyle.Bold);
+        FlowLayoutPanel header = new FlowLayoutPanel();
+        header.AutoSize = true;
+        header.WrapContents = false;
+        header.Controls.AddRange(new Control[] { pxIcon, lblAlias, lbl_IPAddress, pxActionAccessInternet, pxActionAccessLocal });
+        peerPanel.Add(header);
+        // Docking starts with the last control added, so the header added last sits on top.
+        Controls.Add(tblTabs);
+        Controls.Add(peerPanel);
+        AutoSize = true;
+        AutoSizeMode = AutoSizeMode.GrowAndShrink;
+    }
+
     /// <summary>The client this row shows, kept in Tag.</summary>
     private IxledorNOWClientData client
     {

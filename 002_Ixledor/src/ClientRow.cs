@@ -149,6 +149,7 @@ internal sealed partial class ClientRow : ClientRowBase, IComparable
         : base(cd)
     {
         InitializeComponent();
+        AddRowControls();
         // Tag holds the same object passed to the base; GetClientData and CompareTo on other rows
         // read the data back from Tag.
         this.Tag = cd;
@@ -1089,12 +1090,14 @@ internal sealed partial class ClientRow : ClientRowBase, IComparable
     private void contextPeersRename_Click(object sender, EventArgs e)
     {
         // An empty display name pre-fills the host name. A null display name is passed as null.
-        RenameDialog rename = new RenameDialog(client.displayName == string.Empty?client.hostname:client.displayName);
-        rename.ShowDialog();
-        // An empty NewName leaves the name unchanged.
-        if (!rename.NewName.Equals(string.Empty))
+        using (RenameDialog rename = new RenameDialog(client.displayName == string.Empty?client.hostname:client.displayName))
         {
-            nameChanged(rename.NewName);
+            rename.ShowDialog();
+            // An empty NewName leaves the name unchanged.
+            if (!rename.NewName.Equals(string.Empty))
+            {
+                nameChanged(rename.NewName);
+            }
         }
     }
 
@@ -1127,8 +1130,10 @@ internal sealed partial class ClientRow : ClientRowBase, IComparable
 
     private void contextPeersStaticIP_Click(object sender, EventArgs e)
     {
-        ClientStaticIpDialog staticIpDialog = new ClientStaticIpDialog(client);
-        staticIpDialog.ShowDialog();
+        using (ClientStaticIpDialog staticIpDialog = new ClientStaticIpDialog(client))
+        {
+            staticIpDialog.ShowDialog();
+        }
     }
 
     private void pxIcon_DoubleClick(object sender, EventArgs e)

@@ -11,6 +11,9 @@ internal sealed partial class MainForm
         SM_CYHSCROLL = 3,
     }
 
+    /// <summary>Polls the service's clients for the clients tab; started with the window.</summary>
+    private ClientListUpdater clientListUpdater;
+
     /// <summary>
     /// Shows the news row only when the theme has banners and they are allowed: the option to hide
     /// them counts only while feature 12 is on, as in showLoadingBanner.

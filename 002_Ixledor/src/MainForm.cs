@@ -420,6 +420,9 @@ internal sealed partial class MainForm : IxledorForm
             ConnectServiceThread.Name = StringLookup.Get(1249644916) + ConnectServiceThread.ManagedThreadId;
             ConnectServiceThread.Start();
 
+            // The clients tab's lists follow the service's clients on the updater's own thread.
+            clientListUpdater = new ClientListUpdater(null);
+
             try
             {
                 Thread PollingThread = new Thread(new ThreadStart(RunStatusLoop));

@@ -3,7 +3,8 @@
 // its state in memory. The clients and adapters it reports come from the files named on the
 // command line:
 //   IxledorService.exe CLIENTS [ADAPTERS]
-// CLIENTS: one client a line: MAC, IP, host name, state (CONNECTED, DISCONNECTED, ...), tab-separated.
+// CLIENTS: one client a line: MAC, IP, host name, state (CONNECTED, DISCONNECTED, ...), tab-separated;
+// then, optionally, its download and upload speeds (kbit/s) and the bytes it downloaded and uploaded.
 // ADAPTERS: one adapter a line: GUID, name, type (Wan, WiFi, ...), 1 or 0 for internet, tab-separated;
 // then, for the NAT driver stand-in, optionally its MAC, IP and gateway's MAC (xx:xx:xx:xx:xx:xx);
 // the eighth field, when there is one, lists the sharing abilities the adapter has (ConfigBand,

@@ -4,9 +4,11 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.Threading;
 using Ixledor;
@@ -56,6 +58,10 @@ namespace IxledorService
 				accessRights = new ClientAccessRights { Internet = defaultAccess.Internet, Local = defaultAccess.Local },
 				dateconnected = DateTime.Now,
 				datefirstseen = DateTime.Now,
+				SpeedKbpsDownload = Number(f, 4),
+				SpeedKbpsUpload = Number(f, 5),
+				UsageBytesDownload = Number(f, 6),
+				UsageBytesUpload = Number(f, 7),
 			}).ToList();
 			adapters = adapterLines.Select((f, i) => new InterfaceData
 			{
@@ -258,7 +264,11 @@ namespace IxledorService
 
 		// Clients, found by MAC
 
-		public IxledorNOWClientData[] GetClients() { lock (sync) return clients.ToArray(); }
+		/// <summary>
+		/// Copies made under the lock: the reply is written after the call returns, while the
+		/// other calls may be changing the clients.
+		/// </summary>
+		public IxledorNOWClientData[] GetClients() { lock (sync) return clients.Select(Copy).ToArray(); }
 
 		/// <summary>Keeps the name and gaming mode the caller gives the client.</summary>
 		public void UpdateClientData(IxledorNOWClientData client)
@@ -297,7 +307,8 @@ namespace IxledorService
 
 		/// <summary>
 		/// StaticIP is the last part of the address (2 to 254), free among the clients; empty
-		/// returns the client to an automatic address. A connected client moves to its address.
+		/// returns the client to an automatic address. A connected client moves to its address and
+		/// stays connected.
 		/// </summary>
 		public ActionResult SetClientStaticIp(IxledorNOWClientData client)
 		{
@@ -308,7 +319,6 @@ namespace IxledorService
 				if (part.Length == 0)
 				{
 					stored.StaticIP = string.Empty;
-					stored.state = stored.state == ClientState.CONNECTED_STATIC_IP ? ClientState.CONNECTED : stored.state;
 					return new ActionResult { res = true };
 				}
 				int number;
@@ -321,9 +331,8 @@ namespace IxledorService
 					return Error("Address " + part + " is taken");
 				}
 				stored.StaticIP = number.ToString(CultureInfo.InvariantCulture);
-				if (stored.state == ClientState.CONNECTED || stored.state == ClientState.CONNECTED_STATIC_IP)
+				if (stored.state == ClientState.CONNECTED)
 				{
-					stored.state = ClientState.CONNECTED_STATIC_IP;
 					stored.IP = stored.IP.Substring(0, stored.IP.LastIndexOf('.') + 1) + stored.StaticIP;
 				}
 				return new ActionResult { res = true };
@@ -338,6 +347,23 @@ namespace IxledorService
 				throw new FaultException("No client " + client.MacString);
 			}
 			return stored;
+		}
+
+		private static IxledorNOWClientData Copy(IxledorNOWClientData client)
+		{
+			DataContractSerializer serializer = new DataContractSerializer(typeof(IxledorNOWClientData));
+			using (MemoryStream stream = new MemoryStream())
+			{
+				serializer.WriteObject(stream, client);
+				stream.Position = 0;
+				return (IxledorNOWClientData)serializer.ReadObject(stream);
+			}
+		}
+
+		/// <summary>The whole number in the given field of a line, 0 when the line has none.</summary>
+		private static long Number(string[] fields, int index)
+		{
+			return fields.Length > index ? long.Parse(fields[index], CultureInfo.InvariantCulture) : 0;
 		}
 
 		private static bool IsIpv4(string text)
