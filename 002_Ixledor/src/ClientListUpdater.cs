@@ -104,7 +104,7 @@ internal sealed partial class ClientListUpdater : ClientModel {
             // Invoke needs a created handle; it blocks until the UI thread has run the delegate.
             if(user.IsHandleCreated && !user.IsDisposed) {
                 user.Invoke(new MethodInvoker(delegate () {
-                    user.Controls.Add(getClient.GetView());
+                    user.Controls.Add(getClient);
                 }));
             }
         } catch(Exception e) {
@@ -163,7 +163,7 @@ internal sealed partial class ClientListUpdater : ClientModel {
                     try {
                         if(user.IsHandleCreated && !user.IsDisposed) {
                             user.Invoke(new MethodInvoker(delegate () {
-                                user.Controls.Remove(getClient.GetView());
+                                user.Controls.Remove(getClient);
                             }));
                         }
                     } catch(Exception e) {
@@ -177,7 +177,7 @@ internal sealed partial class ClientListUpdater : ClientModel {
                     try {
                         if(user.IsHandleCreated && !user.IsDisposed) {
                             user.Invoke(new MethodInvoker(delegate () {
-                                user.Controls.Add(getClient.GetView());
+                                user.Controls.Add(getClient);
                             }));
                         }
                     } catch(Exception e) {
@@ -242,7 +242,7 @@ internal sealed partial class ClientListUpdater : ClientModel {
                         user.Invoke(new MethodInvoker(delegate () {
                             getClient = new ClientStatusBox(client);
                             SuperTooltipBackup[key] = getClient;
-                            user.Controls.Add(getClient.GetView());
+                            user.Controls.Add(getClient);
                         }));
                     }
                 } catch(Exception e) {

@@ -79,6 +79,9 @@ public sealed class PrivacyStatusControl : UserControl
     public PrivacyStatusControl()
     {
         InitializeComponent();
+        // Made now, on the UI thread: the worker's RefreshView then sees that it must hand the
+        // drawing to this thread, instead of drawing (and making the handle) on its own.
+        CreateHandle();
         // Draws the starting state before any lookup: status unknown and no values, so both detail
         // rows are hidden.
         RefreshView();

@@ -1,5 +1,7 @@
+using System;
 using System.Net.Sockets;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
 using ActionType = Ixledor.NAT.GamingMode.ActionType;
 
 namespace Ixledor.ServiceComms.IxledorNOWServiceClient
@@ -64,18 +66,38 @@ namespace Ixledor.ServiceComms.IxledorNOWServiceClient
 	/// </summary>
 	public class IxledorWCFClient : ClientBase<IxledorWCF>, IxledorWCF
 	{
-		// Mono reads the configuration without a lock, so two clients made at once on first use can
-		// break each other's reading (the tray program makes them on several threads). The sections
-		// a client reads are read once here, before any client is made.
+		// Mono reads the configuration without a lock, and a reading on one thread while another
+		// reads can leave it empty for the rest of the run (seen on the tray program's threads). So
+		// the endpoint is read once here, before any client is made, and every client is made from it.
+		private static readonly Binding binding;
+		private static readonly EndpointAddress address;
+		private static readonly InvalidOperationException notConfigured;
+
 		static IxledorWCFClient()
 		{
-			foreach (string section in new[] { "bindings", "client", "behaviors", "extensions" })
+			try
 			{
-				System.Configuration.ConfigurationManager.GetSection("system.serviceModel/" + section);
+				ChannelFactory<IxledorWCF> configured = new ChannelFactory<IxledorWCF>("*");
+				binding = configured.Endpoint.Binding;
+				address = configured.Endpoint.Address;
+			}
+			catch (InvalidOperationException e)
+			{
+				notConfigured = e;
 			}
 		}
 
-		public IxledorWCFClient()
+		/// <summary>With no endpoint configured, each client fails as WCF's own does.</summary>
+		private static Binding ConfiguredBinding()
+		{
+			if (binding == null)
+			{
+				throw new InvalidOperationException(notConfigured.Message, notConfigured);
+			}
+			return binding;
+		}
+
+		public IxledorWCFClient() : base(ConfiguredBinding(), address)
 		{
 			// Mono's net.tcp channel connects when it is created, and ClientBase.Abort creates it
 			// again when that failed, which then throws from the callers' finally blocks. Creating
