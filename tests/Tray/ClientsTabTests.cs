@@ -24,7 +24,7 @@ namespace Ixledor.Tests.Tray
         public void TheListsFollowTheServicesClientsAndARowsMenuActsOnItsClient()
         {
             Assert.NotNull(CoreHome.Folder);
-            TrayFixture.Ask(service => service.SetIPRange("192.168.137.1"));
+            Ask(service => service.SetIPRange("192.168.137.1"));
             AppDomain program = AppDomain.CreateDomain("Ixledor", null, new AppDomainSetup
             {
                 ApplicationBase = Path.GetDirectoryName(typeof(ClientsTab).Assembly.Location),
@@ -47,16 +47,24 @@ namespace Ixledor.Tests.Tray
             Assert.Equal(("40", "192.168.137.40", ClientState.Connected), (clients["laptop"].StaticIP, clients["laptop"].IP, clients["laptop"].state));
         }
 
-        /// <summary>Asks the stand-in again when a call meets Mono's first-use races in WCF.</summary>
+        /// <summary>
+        /// Asks the stand-in, each call bounded (a reply Mono loses would otherwise be waited for
+        /// ten minutes), and again when a call meets one of Mono's first-use races in WCF.
+        /// </summary>
         internal static T Ask<T>(Func<IxledorWCF, T> call)
         {
+            TimeSpan bound = TimeSpan.FromSeconds(20);
+            NetTcpBinding binding = new NetTcpBinding { OpenTimeout = bound, SendTimeout = bound, ReceiveTimeout = bound, CloseTimeout = bound };
             for (int attempt = 1; ; attempt++)
             {
                 try
                 {
-                    return TrayFixture.Ask(call);
+                    using (ChannelFactory<IxledorWCF> factory = new ChannelFactory<IxledorWCF>(binding, "net.tcp://127.0.0.1:8737/IxledorWCF"))
+                    {
+                        return call(factory.CreateChannel());
+                    }
                 }
-                catch (CommunicationException) when (attempt < 5)
+                catch (Exception e) when (attempt < 3 && (e is CommunicationException || e is TimeoutException))
                 {
                     Thread.Sleep(500);
                 }
@@ -183,22 +191,38 @@ namespace Ixledor.Tests.Tray
             string itemText = item.Text;
             Check(item.Enabled, itemText);
             menu.Close();
+            // The dialog is answered from a timer of its modal loop; one left open after 30 s (such
+            // as an error box over it) is closed, so that the test goes on and fails.
+            string failure = null;
+            Stopwatch watch = Stopwatch.StartNew();
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 250 };
             timer.Tick += delegate
             {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal && form.Visible);
-                if (dialog != null)
+                List<Form> open = Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible).ToList();
+                if (watch.Elapsed.TotalSeconds > 30)
                 {
-                    timer.Stop();
-                    answer(dialog);
+                    failure = failure ?? "a dialog still open after " + itemText + ": " + string.Join(", ", open.Select(form => form.Text));
+                    open.ForEach(form => form.Close());
+                }
+                else if (answer != null && open.Count > 0)
+                {
+                    Action<Form> answering = answer;
+                    answer = null;
+                    try
+                    {
+                        answering(open[0]);
+                    }
+                    catch (Exception e)
+                    {
+                        failure = e.ToString();
+                        open[0].Close();
+                    }
                 }
             };
-            if (answer != null)
-            {
-                timer.Start();
-            }
+            timer.Start();
             item.PerformClick();
             timer.Dispose();
+            Check(failure == null, failure);
             return itemText;
         }
 
