@@ -25,20 +25,15 @@ namespace Ixledor.Tests.Tray
         {
             Assert.NotNull(CoreHome.Folder);
             Ask(service => service.SetIPRange("192.168.137.1"));
+            // The domain is left loaded when the test ends (its window and threads stopped):
+            // unloading a domain that drew was seen to crash later windows of the run in libgdiplus.
             AppDomain program = AppDomain.CreateDomain("Ixledor", null, new AppDomainSetup
             {
                 ApplicationBase = Path.GetDirectoryName(typeof(ClientsTab).Assembly.Location),
                 ConfigurationFile = ProgramRunner.Exe("002_Ixledor", "Ixledor.exe") + ".config",
             });
-            try
-            {
-                ClientsTab tab = (ClientsTab)program.CreateInstanceAndUnwrap(typeof(ClientsTab).Assembly.FullName, typeof(ClientsTab).FullName);
-                Assert.Equal("laptop tablet | phone | No usage | first client noticed | Disable Internet Access | 254", tab.Run());
-            }
-            finally
-            {
-                AppDomain.Unload(program);
-            }
+            ClientsTab tab = (ClientsTab)program.CreateInstanceAndUnwrap(typeof(ClientsTab).Assembly.FullName, typeof(ClientsTab).FullName);
+            Assert.Equal("laptop tablet | phone | No usage | first client noticed | Disable Internet Access | 254", tab.Run());
             Dictionary<string, IxledorNOWClientData> clients = Ask(service => service.GetClients()).ToDictionary(c => c.hostname);
             Assert.Equal("Work laptop", clients["laptop"].displayName);
             Assert.False(clients["tablet"].accessRights.Internet);
@@ -135,6 +130,9 @@ namespace Ixledor.Tests.Tray
             {
                 LicenseManager2.validationPassed = false;
                 MainForm.PollingEnabled = false;
+                // Ends the client list's poll loop, as its finalizer would.
+                object updater = typeof(MainForm).GetField("clientListUpdater", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
+                ((AutoResetEvent)typeof(ClientListUpdater).GetField("pingEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(updater)).Set();
                 tray.Dispose();
                 window.Dispose();
             }
