@@ -24,7 +24,7 @@ namespace Ixledor.Tests.Tray
         public void TheListsFollowTheServicesClientsAndARowsMenuActsOnItsClient()
         {
             Assert.NotNull(CoreHome.Folder);
-            Ask(service => service.SetIPRange("192.168.137.1"));
+            TrayFixture.Ask(service => service.SetIPRange("192.168.137.1"));
             // The domain is left loaded when the test ends (its window and threads stopped):
             // unloading a domain that drew was seen to crash later windows of the run in libgdiplus.
             AppDomain program = AppDomain.CreateDomain("Ixledor", null, new AppDomainSetup
@@ -34,36 +34,12 @@ namespace Ixledor.Tests.Tray
             });
             ClientsTab tab = (ClientsTab)program.CreateInstanceAndUnwrap(typeof(ClientsTab).Assembly.FullName, typeof(ClientsTab).FullName);
             Assert.Equal("laptop tablet | phone | No usage | first client noticed | Disable Internet Access | 254", tab.Run());
-            Dictionary<string, IxledorNOWClientData> clients = Ask(service => service.GetClients()).ToDictionary(c => c.hostname);
+            Dictionary<string, IxledorNOWClientData> clients = TrayFixture.Ask(service => service.GetClients()).ToDictionary(c => c.hostname);
             Assert.Equal("Work laptop", clients["laptop"].displayName);
             Assert.False(clients["tablet"].accessRights.Internet);
             Assert.True(clients["laptop"].accessRights.Internet);
             // The second choice, in range, stands; the client keeps its connection at that address.
             Assert.Equal(("40", "192.168.137.40", ClientState.Connected), (clients["laptop"].StaticIP, clients["laptop"].IP, clients["laptop"].state));
-        }
-
-        /// <summary>
-        /// Asks the stand-in, each call bounded (a reply Mono loses would otherwise be waited for
-        /// ten minutes), and again when a call meets one of Mono's first-use races in WCF.
-        /// </summary>
-        internal static T Ask<T>(Func<IxledorWCF, T> call)
-        {
-            TimeSpan bound = TimeSpan.FromSeconds(20);
-            NetTcpBinding binding = new NetTcpBinding { OpenTimeout = bound, SendTimeout = bound, ReceiveTimeout = bound, CloseTimeout = bound };
-            for (int attempt = 1; ; attempt++)
-            {
-                try
-                {
-                    using (ChannelFactory<IxledorWCF> factory = new ChannelFactory<IxledorWCF>(binding, "net.tcp://127.0.0.1:8737/IxledorWCF"))
-                    {
-                        return call(factory.CreateChannel());
-                    }
-                }
-                catch (Exception e) when (attempt < 3 && (e is CommunicationException || e is TimeoutException))
-                {
-                    Thread.Sleep(500);
-                }
-            }
         }
     }
 

@@ -11,10 +11,10 @@ namespace Ixledor.Tests.Tray
         [Fact]
         public void TheSecurityBoxShowsTheAdBlockerAndThatTheSharedConnectionIsNoVpn()
         {
-            ClientsTabTests.Ask(service => { service.SetAdBlocking(true); return 0; });
-            ClientsTabTests.Ask(service => service.StartWith(new HotspotSettings { ssid = "Cafe", password = "password1", internetGuid = ServiceFixture.EthernetGuid, currentAPGuid = string.Empty }));
+            TrayFixture.Ask(service => { service.SetAdBlocking(true); return 0; });
+            TrayFixture.Ask(service => service.StartWith(new HotspotSettings { ssid = "Cafe", password = "password1", internetGuid = ServiceFixture.EthernetGuid, currentAPGuid = string.Empty }));
             Stopwatch started = Stopwatch.StartNew();
-            while (ClientsTabTests.Ask(service => service.GetStatus()) != SharingStatus.SHARING)
+            while (TrayFixture.Ask(service => service.GetStatus()) != SharingStatus.SHARING)
             {
                 Assert.True(started.Elapsed.TotalSeconds < 30, "the stand-in shares");
                 System.Threading.Thread.Sleep(250);
@@ -36,7 +36,7 @@ namespace Ixledor.Tests.Tray
             finally
             {
                 TrayFixture.Stop(program);
-                ClientsTabTests.Ask(service => service.Stop());
+                TrayFixture.Ask(service => service.Stop());
             }
         }
     }

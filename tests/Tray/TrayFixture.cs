@@ -48,21 +48,30 @@ namespace Ixledor.Tests.Tray
         /// <summary>Asks the service stand-in directly.</summary>
         public static T Ask<T>(Func<IxledorWCF, T> call)
         {
-            // Mono's service host now and then drops a connection that comes while the killed
-            // program's connections close, and the caller would wait for ever; a call that has no
-            // answer in 30 s is made again on a new connection.
+            // Mono's service host now and then drops a connection that comes while a killed
+            // program's connections close (the caller would wait for ever), and a first use can
+            // meet one of its WCF races: a call that has no answer in 30 s, or fails so, is made
+            // again on a new connection.
             for (int attempt = 1; ; attempt++)
             {
                 ChannelFactory<IxledorWCF> factory = new ChannelFactory<IxledorWCF>(new NetTcpBinding(), "net.tcp://127.0.0.1:8737/IxledorWCF");
                 Task<T> answer = Task.Run(() => call(factory.CreateChannel()));
-                if (Task.WhenAny(answer, Task.Delay(30000)).Result == answer || attempt == 3)
+                if (Task.WhenAny(answer, Task.Delay(30000)).Result != answer && attempt < 3)
+                {
+                    factory.Abort();
+                    continue;
+                }
+                try
                 {
                     using (factory)
                     {
                         return answer.GetAwaiter().GetResult();
                     }
                 }
-                factory.Abort();
+                catch (Exception e) when (attempt < 3 && (e is CommunicationException || e is TimeoutException))
+                {
+                    Thread.Sleep(500);
+                }
             }
         }
 
