@@ -21,7 +21,7 @@ run_tests() {
 }
 # Mono 6.8 on arm64 was seen to die now and then with a native fault (SIGILL when a form first
 # asks libgdiplus for its X drawable), and a run was seen to hang; a runner that died of a signal,
-# or was killed after 15 minutes (a whole run takes about three), runs the tests again, up to
+# or was killed after 15 minutes (a whole run takes about five), runs the tests again, up to
 # three runs in all. Failed tests are not run again; -verbose shows which test a run stopped in.
 for run in 1 2 3; do
     status=0
