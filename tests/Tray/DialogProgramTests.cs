@@ -10,15 +10,7 @@ namespace Ixledor.Tests.Tray
 
         private void Run(System.Action<Process> job)
         {
-            Process program = TrayFixture.StartProgram(home);
-            try
-            {
-                job(program);
-            }
-            finally
-            {
-                TrayFixture.Stop(program);
-            }
+            TrayFixture.RunProgram(home, job);
         }
 
         /// <summary>Chooses the item with the keys in the tray menu, and answers the message box it shows.</summary>

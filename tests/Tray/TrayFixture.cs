@@ -83,6 +83,20 @@ namespace Ixledor.Tests.Tray
             return program;
         }
 
+        /// <summary>Starts Ixledor.exe in the folder home, runs the job on it, then stops it.</summary>
+        public static void RunProgram(string home, Action<Process> job)
+        {
+            Process program = StartProgram(home);
+            try
+            {
+                job(program);
+            }
+            finally
+            {
+                Stop(program);
+            }
+        }
+
         public static Process StartOnce(string home, params string[] args)
         {
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + ProgramRunner.Exe("002_Ixledor", "Ixledor.exe") + "\" " + string.Join(" ", args)) { UseShellExecute = false };

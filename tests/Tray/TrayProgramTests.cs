@@ -22,15 +22,7 @@ namespace Ixledor.Tests.Tray
 
         private void Run(System.Action<Process> job)
         {
-            Process program = TrayFixture.StartProgram(home);
-            try
-            {
-                job(program);
-            }
-            finally
-            {
-                TrayFixture.Stop(program);
-            }
+            TrayFixture.RunProgram(home, job);
         }
 
         [Fact]
