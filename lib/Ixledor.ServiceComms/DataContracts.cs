@@ -25,10 +25,11 @@ namespace Ixledor.ServiceComms.IxledorNOWServiceClient
 	{
 		[EnumMember] CONNECTED, Connected = CONNECTED,
 		[EnumMember] CONNECTED_STATIC_IP,
-		[EnumMember] DISCONNECTED, Disconnected = DISCONNECTED,
+		// Away is the tray's name for a client that left and is kept in the disconnected list (its
+		// rows offer Remove and show the last used address only then).
+		[EnumMember] DISCONNECTED, Disconnected = DISCONNECTED, Away = DISCONNECTED,
 		[EnumMember] Connecting,
 		[EnumMember] Disconnecting,
-		[EnumMember] Away,
 		[EnumMember] Blocked,
 	}
 

@@ -38,6 +38,7 @@ namespace Ixledor.Tests.Tray
             Assert.Equal("Work laptop", clients["laptop"].displayName);
             Assert.False(clients["tablet"].accessRights.Internet);
             Assert.True(clients["laptop"].accessRights.Internet);
+            Assert.False(clients.ContainsKey("phone"));
             // The second choice, in range, stands; the client keeps its connection at that address.
             Assert.Equal(("40", "192.168.137.40", ClientState.Connected), (clients["laptop"].StaticIP, clients["laptop"].IP, clients["laptop"].state));
         }
@@ -99,6 +100,8 @@ namespace Ixledor.Tests.Tray
                 }
                 // An address outside the range is refused: the largest in range is sent instead.
                 shown.Add(sent);
+                Choose(Rows(ClientLists.GetHistoryPanel())[0], Resources.ClientRow_Remove);
+                Check(WaitFor(() => Rows(ClientLists.GetHistoryPanel()).Count == 0), "the removed client's row gone");
                 Check(WaitFor(() => Row("laptop").GetClientData().IP == "192.168.137.40" && Row("laptop").Parent.Parent == ClientLists.GetConnectedPanel()), "the laptop at its static address");
                 return string.Join(" | ", shown);
             }
