@@ -57,7 +57,7 @@ namespace Ixledor.Tests.Tray
         /// Xvfb has no window manager to keep the overlay above the window it belongs to (its
         /// owner), so it is raised as one would, then the control is clicked.
         /// </summary>
-        private static void ClickOnOverlay(string pattern)
+        internal static void ClickOnOverlay(string pattern)
         {
             string overlay = null;
             Assert.True(TrayFixture.WaitFor(() => (overlay = TrayFixture.Find("^HotspotTutorial$")) != null));

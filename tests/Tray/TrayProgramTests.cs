@@ -130,7 +130,7 @@ namespace Ixledor.Tests.Tray
         private static void ShowWindow()
         {
             TrayFixture.TrayMenu("Down", "Return");
-            TrayFixture.Click("^x$");
+            FirstRunTests.ClickOnOverlay("^x$");
         }
 
         /// <summary>Adds to the hotspot name (the box under its caption) and replaces the password (the next box).</summary>
