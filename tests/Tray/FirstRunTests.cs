@@ -30,7 +30,7 @@ namespace Ixledor.Tests.Tray
         /// <summary>Trayer as the display's tray; the service stand-in is left to the tests.</summary>
         public sealed class Tray : IDisposable
         {
-            private readonly Process trayer = Process.Start(new ProcessStartInfo("trayer", "--edge top --align right --widthtype pixel --width 100 --height 24 --transparent false") { UseShellExecute = false });
+            private readonly Process trayer = TrayFixture.StartTrayer();
 
             public Tray()
             {
@@ -39,8 +39,7 @@ namespace Ixledor.Tests.Tray
 
             public void Dispose()
             {
-                trayer.Kill();
-                trayer.WaitForExit();
+                TrayFixture.StopTrayer(trayer);
             }
         }
 

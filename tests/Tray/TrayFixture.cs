@@ -22,7 +22,7 @@ namespace Ixledor.Tests.Tray
         public const string WindowName = "^Ixledor Hotspot$";
 
         private readonly ServiceFixture service = new ServiceFixture("{77777777-7777-8888-9999-000000000000}\tHosted Wi-Fi\tWifiSharing\t0\t02:00:00:00:00:07\t192.168.137.1\t00:00:00:00:00:00\tConfigBand");
-        private readonly Process trayer = Process.Start(new ProcessStartInfo("trayer", "--edge top --align right --widthtype pixel --width 100 --height 24 --transparent false") { UseShellExecute = false });
+        private readonly Process trayer = StartTrayer();
 
         // Windows that other tests of this run left on the display (in-process forms): Find skips them.
         private static HashSet<string> Earlier = new HashSet<string>();
@@ -40,9 +40,36 @@ namespace Ixledor.Tests.Tray
 
         public void Dispose()
         {
-            trayer.Kill();
+            try
+            {
+                StopTrayer(trayer);
+            }
+            finally
+            {
+                service.Dispose();
+            }
+        }
+
+        /// <summary>Starts trayer, again when it could not open the display (it was seen to fail so once).</summary>
+        internal static Process StartTrayer()
+        {
+            for (int attempt = 1; ; attempt++)
+            {
+                Process trayer = Process.Start(new ProcessStartInfo("trayer", "--edge top --align right --widthtype pixel --width 100 --height 24 --transparent false") { UseShellExecute = false });
+                if (!trayer.WaitForExit(1000) || attempt == 3)
+                {
+                    return trayer;
+                }
+            }
+        }
+
+        internal static void StopTrayer(Process trayer)
+        {
+            if (!trayer.HasExited)
+            {
+                trayer.Kill();
+            }
             trayer.WaitForExit();
-            service.Dispose();
         }
 
         /// <summary>Asks the service stand-in directly.</summary>
