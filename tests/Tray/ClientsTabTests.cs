@@ -203,19 +203,14 @@ namespace Ixledor.Tests.Tray
             return itemText;
         }
 
+        /// <summary>TrayFixture.WaitFor, with this thread's window messages handled meanwhile.</summary>
         private static bool WaitFor(Func<bool> condition)
         {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (watch.Elapsed.TotalSeconds < 30)
+            return TrayFixture.WaitFor(() =>
             {
                 Application.DoEvents();
-                if (condition())
-                {
-                    return true;
-                }
-                Thread.Sleep(100);
-            }
-            return false;
+                return condition();
+            }, 30);
         }
     }
 }
