@@ -16,7 +16,7 @@ namespace Ixledor.UiElements.EmojiControls
         /// only when its first emoji is added, so no list is ever empty.
         /// </summary>
         internal static Dictionary<string, List<Emoji>> EmojisByCategory;
-        private List<PictureBox> emojiPictures;
+        private List<PictureBox> emojiPictures = new List<PictureBox>();
         private System.Windows.Forms.TableLayoutPanel layoutPanel;
         private System.Windows.Forms.TextBox searchBox;
         private System.Windows.Forms.Button searchButton;
@@ -161,17 +161,9 @@ namespace Ixledor.UiElements.EmojiControls
                     {
                         try
                         {
-                            var control = new PictureBox();
-                            control.Width = emojiSize;
-                            control.Height = emojiSize;
-                            control.Padding = new Padding(emojiPadding);
-                            control.SizeMode = PictureBoxSizeMode.Zoom;
-                            control.Tag = emoji;
-                            control.Click += OnEmojiPictureClick;
                             // Throws for emojis missing from the image map. The catch below then
                             // leaves that emoji out of the tab.
-                            control.Image = emojis[GetCharacterKey(emoji)];
-                            toolTip.SetToolTip(control, emoji.Name);
+                            var control = CreateEmojiPicture(emoji, emojis[GetCharacterKey(emoji)]);
 
                             emojiPictures.Add(control);
                             current.Add(control);
@@ -189,6 +181,20 @@ namespace Ixledor.UiElements.EmojiControls
                 // category.
                 categoryTabs.SelectedIndex = 1;
             }
+        }
+
+        private PictureBox CreateEmojiPicture(Emoji emoji, Image image)
+        {
+            var control = new PictureBox();
+            control.Width = emojiSize;
+            control.Height = emojiSize;
+            control.Padding = new Padding(emojiPadding);
+            control.SizeMode = PictureBoxSizeMode.Zoom;
+            control.Tag = emoji;
+            control.Click += OnEmojiPictureClick;
+            control.Image = image;
+            toolTip.SetToolTip(control, emoji.Name);
+            return control;
         }
 
         private FlowLayoutPanel CreateCategoryTab(string name, Emoji cat)
@@ -399,7 +405,18 @@ namespace Ixledor.UiElements.EmojiControls
         {
             var thread = new TrackedThread(() =>
                         {
-                            PopulateTabs(null);
+                            // An empty search shows the categories again. Any other fills the
+                            // first tab with new pictures of the loaded emoji that match it (a
+                            // control has one parent, so the category tabs keep theirs), made on
+                            // the UI thread.
+                            List<PictureBox> found = null;
+                            if (!string.IsNullOrEmpty(text))
+                            {
+                                this.Invoke(new InvokeCallback(() => found = emojiPictures
+                                    .Where(picture => ((Emoji)picture.Tag).matchesSearch(text))
+                                    .Select(picture => CreateEmojiPicture((Emoji)picture.Tag, picture.Image)).ToList()));
+                            }
+                            FillTab(defaultPanel, found);
                         });
             thread.IsBackground = true;
             thread.Name = "Start search";

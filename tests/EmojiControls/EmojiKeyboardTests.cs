@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -15,7 +16,7 @@ namespace Ixledor.Tests.EmojiControls
         // The loader is shared by all keyboards and started by the first one, so one test creates
         // a keyboard.
         [Fact]
-        public void LoadsOneTabPerCategoryAndAClickedEmojiGivesItsCharacter()
+        public void LoadsOneTabPerCategorySearchesInTheFirstAndAClickedEmojiGivesItsCharacter()
         {
             using (var keyboard = new EmojiKeyboard())
             {
@@ -32,13 +33,52 @@ namespace Ixledor.Tests.EmojiControls
                 var first = Find<PictureBox>(tabs.SelectedTab).First();
                 Assert.NotNull(first.Image);
 
-                var at = first.PointToScreen(new Point(first.Width / 2, first.Height / 2));
-                // A real click through the X server, once the window is on screen.
-                Pump(() => false, 300);
-                Process.Start("xdotool", $"mousemove {at.X} {at.Y} click 1").WaitForExit();
+                Click(first);
                 Pump(() => clicked != null);
                 Assert.Equal("\U0001F600", clicked);
+
+                // A search fills the first tab with the emoji that match it, and writes nothing.
+                var console = Console.Out;
+                var written = new StringWriter();
+                Console.SetOut(written);
+                try
+                {
+                    Search(keyboard, "animal");
+                    Pump(() => tabs.SelectedIndex == 0 && Find<PictureBox>(tabs.SelectedTab).Any());
+                    Assert.Equal(new[] { "dog face", "cat face" }, Find<PictureBox>(tabs.SelectedTab).Select(p => ((Emojis.Emoji)p.Tag).Name));
+                    Assert.Equal(9, tabs.TabCount);
+                    Assert.All(tabs.TabPages.Cast<TabPage>().Skip(1), page => Assert.NotEmpty(Find<PictureBox>(page)));
+                    clicked = null;
+                    Click(Find<PictureBox>(tabs.SelectedTab).Last());
+                    Pump(() => clicked != null);
+                    Assert.Equal("\U0001F431", clicked);
+
+                    // An empty search goes back to the categories.
+                    Search(keyboard, "");
+                    Pump(() => tabs.SelectedIndex == 1);
+                    Assert.Equal("people", tabs.SelectedTab.Name);
+                    Assert.Equal(9, tabs.TabCount);
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                }
+                Assert.Equal("", written.ToString());
             }
+        }
+
+        private static void Search(Form keyboard, string text)
+        {
+            Find<TextBox>(keyboard).Single().Text = text;
+            Find<Button>(keyboard).Single().PerformClick();
+        }
+
+        // A real click through the X server, once the picture is on screen.
+        private static void Click(Control picture)
+        {
+            Pump(() => false, 600);
+            var at = picture.PointToScreen(new Point(picture.Width / 2, picture.Height / 2));
+            Process.Start("xdotool", $"mousemove {at.X} {at.Y} click 1").WaitForExit();
         }
 
         private static IEnumerable<T> Find<T>(Control parent) where T : Control
