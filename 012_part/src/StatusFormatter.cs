@@ -15,7 +15,7 @@ static class StatusFormatter {
         var json = parts.Length > 2 ? parts[2] : string.Empty;
 
         return "{\"" + JsonCommands.SETTINGS + "\":{\"" + name + "\":" +
-                (json.Length > 0 ? "," + json : string.Empty);
+                (json.Length > 0 ? json : "null") + "}}";
     }
 
     internal static string FormatStatusOrDefault(bool getSetFlag, bool yesSetFlag, string settingsArg) {

@@ -6,7 +6,8 @@
 // CLIENTS: one client a line: MAC, IP, host name, state (CONNECTED, DISCONNECTED, ...), tab-separated;
 // then, optionally, its download and upload speeds (kbit/s) and the bytes it downloaded and uploaded.
 // ADAPTERS: one adapter a line: GUID, name, type (Wan, WiFi, ...), 1 or 0 for internet, tab-separated;
-// then, for the NAT driver stand-in, optionally its MAC, IP and gateway's MAC (xx:xx:xx:xx:xx:xx);
+// then, optionally, its MAC and IP (which the service and the NAT driver stand-in report) and its
+// gateway's MAC (for the NAT driver stand-in; xx:xx:xx:xx:xx:xx);
 // the eighth field, when there is one, lists the sharing abilities the adapter has (ConfigBand,
 // ConfigETH5, ...), comma-separated.
 // It is also the plug-in host (ServerPluginHost.cs).

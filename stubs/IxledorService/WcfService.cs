@@ -9,7 +9,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.Serialization;
+using System.Runtime.Serialization.Json;
 using System.ServiceModel;
+using System.Text;
 using System.Threading;
 using Ixledor;
 using Ixledor.ServiceComms.IxledorNOWServiceClient;
@@ -69,6 +71,8 @@ namespace IxledorService
 				Name = f[1],
 				Type = (InterfaceType)Enum.Parse(typeof(InterfaceType), f[2], true),
 				hasInternet = f[3] == "1",
+				Mac = f.Length > 4 ? f[4] : "00:00:00:00:00:00",
+				Ip = f.Length > 5 ? f[5] : string.Empty,
 				Index = (uint)i + 1,
 				SupportedModes = f.Skip(7).SelectMany(m => m.Split(',')).Select(m => new SharingMode { mode = (SharingType)Enum.Parse(typeof(SharingType), m, true) }).ToArray(),
 			}).ToArray();
@@ -235,13 +239,16 @@ namespace IxledorService
 		public bool GetEnableIpv6Bridge() { lock (sync) return ipv6Bridge; }
 		public void SetEnableIpv6Bridge(bool enabled) { lock (sync) ipv6Bridge = enabled; }
 
-		/// <summary>Empty until the bridge runs; then ":running;" and the bridged adapter's name.</summary>
+		/// <summary>
+		/// Empty until the bridge runs; then ":running;", the bridged adapter's name, ";" and the
+		/// adapter as JSON, the form 012's StatusFormatter reads.
+		/// </summary>
 		public string GetIpv6BridgeStatus()
 		{
 			lock (sync)
 			{
 				InterfaceData upstream = Upstream();
-				return ipv6Bridge && status == SharingStatus.SHARING ? ":running;" + (upstream == null ? string.Empty : upstream.Name) + ";" : string.Empty;
+				return ipv6Bridge && status == SharingStatus.SHARING ? ":running;" + (upstream == null ? ";" : upstream.Name + ";" + Json(upstream)) : string.Empty;
 			}
 		}
 
@@ -357,6 +364,15 @@ namespace IxledorService
 				serializer.WriteObject(stream, client);
 				stream.Position = 0;
 				return (IxledorNOWClientData)serializer.ReadObject(stream);
+			}
+		}
+
+		private static string Json(InterfaceData adapter)
+		{
+			using (MemoryStream stream = new MemoryStream())
+			{
+				new DataContractJsonSerializer(typeof(InterfaceData)).WriteObject(stream, adapter);
+				return Encoding.UTF8.GetString(stream.ToArray());
 			}
 		}
 

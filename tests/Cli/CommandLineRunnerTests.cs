@@ -47,6 +47,7 @@ namespace Ixledor.Tests.Cli
             Assert.Equal("Ethernet", (string)Json(Info)["upstreamInterface"]["Name"]);
             Assert.Equal(new[] { "Ethernet", "Wi-Fi" }, Json(Adapters).Select(a => (string)a["Name"]));
             Assert.Equal(ServiceFixture.EthernetGuid, (string)Json(Adapters)[0]["Guid"]);
+            Assert.Equal(new[] { "00:11:22:33:44:55", "192.168.1.20" }, new[] { (string)Json(Adapters)[0]["Mac"], (string)Json(Adapters)[0]["Ip"] });
             Assert.NotNull(Json(Settings)["ssid"]);
         }
 
@@ -136,10 +137,20 @@ namespace Ixledor.Tests.Cli
         }
 
         [Fact]
-        public void TurnsTheIpv6BridgeOnAndOff()
+        public void TurnsTheIpv6BridgeOnAndOffAndShowsItsStatusWhileSharing()
         {
             AssertSucceeds(Ipv6Bridge, Yes);
             Assert.Equal("on", Run(Ipv6Bridge).Output);
+            // While sharing, the bridge's status: its adapter's name and the service's JSON of it.
+            AssertSucceeds(Start, Ssid, "TestNet", Adapter, ServiceFixture.WifiGuid);
+            try
+            {
+                Assert.Equal("192.168.1.20", (string)Json(Ipv6Bridge)["settings"]["Ethernet"]["Ip"]);
+            }
+            finally
+            {
+                AssertSucceeds(Stop);
+            }
             AssertSucceeds(Ipv6Bridge, No);
             Assert.Equal("off", Run(Ipv6Bridge).Output);
         }

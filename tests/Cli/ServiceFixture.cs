@@ -28,7 +28,7 @@ namespace Ixledor.Tests.Cli
                 "aa:bb:cc:00:00:02\t192.168.137.11\tphone\tDISCONNECTED",
                 "aa:bb:cc:00:00:03\t192.168.137.12\ttablet\tCONNECTED",
             });
-            File.WriteAllLines(adapters, new[] { EthernetGuid + "\tEthernet\tWan\t1", WifiGuid + "\tWi-Fi\tWiFi\t0" }.Concat(moreAdapters));
+            File.WriteAllLines(adapters, new[] { EthernetGuid + "\tEthernet\tWan\t1\t00:11:22:33:44:55\t192.168.1.20", WifiGuid + "\tWi-Fi\tWiFi\t0" }.Concat(moreAdapters));
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + ProgramRunner.Exe("stubs/IxledorService", "IxledorService.exe") + "\" \"" + clients + "\" \"" + adapters + "\"")
             {
                 UseShellExecute = false,
