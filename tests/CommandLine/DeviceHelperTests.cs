@@ -19,6 +19,7 @@ namespace Ixledor.Tests.CommandLine
                 "Wireless " + Filter + " Adapter\tPCI\\VEN_1\t11\t1",
                 "Hosted " + Filter + " Virtual\tROOT\\NET\\0001\t12\t0",
                 "Mouse\tHID\\VID_2\t13\t1",
+                "# a comment line",
             });
         }
 
@@ -48,6 +49,14 @@ namespace Ixledor.Tests.CommandLine
             Assert.Equal("1", State(2));
             Run(Restart, "Hosted");
             Assert.Equal("1", State(1));
+            Assert.Equal("# a comment line", File.ReadAllLines(table)[3]);
+        }
+
+        [Fact]
+        public void NoTableListsNoDevice()
+        {
+            File.Delete(table);
+            Assert.Equal((0, ""), Run(List));
         }
 
         [Fact]
