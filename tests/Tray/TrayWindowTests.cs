@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Ixledor.LibTongue.Properties;
 using Ixledor.Tests.Core;
@@ -62,13 +63,17 @@ namespace Ixledor.Tests.Tray
         }
 
         [Fact]
-        public void ClosingTheWindowHidesItToTheTrayAndKeepsItsSize()
+        public void TheWindowShowsItsStatusLineLightOnDarkAndClosingHidesItToTheTrayKeepingItsSize()
         {
             TrayApplication tray = new TrayApplication();
             MainForm window = TrayApplication.MainWindow;
             try
             {
                 window.ShowMainWindow();
+                // The status line: light text on a dark strip.
+                Control strip = Field(window, "statusTable"), text = Field(window, "statusTopLabel");
+                Assert.True(strip.BackColor.GetBrightness() < 0.5f, strip.BackColor.ToString());
+                Assert.True(text.ForeColor.GetBrightness() > 0.5f, text.ForeColor.ToString());
                 window.Height = window.MinimumSize.Height + 40;
                 window.Close();
                 Application.DoEvents();
@@ -83,6 +88,11 @@ namespace Ixledor.Tests.Tray
                 window.Dispose();
                 Ixledor.Tests.Core.CoreHome.ForgetTrays();
             }
+        }
+
+        private static Control Field(MainForm window, string name)
+        {
+            return (Control)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
         }
     }
 }

@@ -44,7 +44,7 @@ namespace IxledorTheme
 
         public Color ColorBackDark { get { return Color.FromArgb(45, 45, 48); } }
         public Color ColorBackLight { get { return Color.White; } }
-        public Color ColorBackOffDark { get { return Color.FromArgb(240, 240, 240); } }
+        public Color ColorBackOffDark { get { return Color.FromArgb(62, 62, 66); } }
         public Color ColorButton { get { return Color.FromArgb(230, 230, 230); } }
         public Color ColorButtonBack { get { return Color.FromArgb(230, 230, 230); } }
         public Color ColorButtonBorder { get { return Color.FromArgb(170, 170, 170); } }
