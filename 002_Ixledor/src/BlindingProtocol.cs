@@ -20,13 +20,13 @@ internal sealed class BlindingProtocol : ce {
         jh tag = MessageToInteger(p, message);
         k = null;
         s = null;
-        // Draws fresh r until both r and k pass dlp() != 0, and restarts the whole draw while s
+        // Draws fresh r until r compares below p and both r and k pass dlp() != 0, and restarts the whole draw while s
         // fails it.
         do {
             r = null;
             for (;;) {
                 r = new jh(p.bur(), random);
-                if (r.dlp() != 0 && (k = keyParams.ccp().bis().__ndab5d400fb1736e4c893cf31(r).dhb()
+                if (r.dlp() != 0 && r.dlc(p) < 0 && (k = keyParams.ccp().bis().__ndab5d400fb1736e4c893cf31(r).dhb()
                                            .__n9c77613e0f1c1e89a71cac37().bux(p)).dlp() != 0) {
                     break;
                 }
