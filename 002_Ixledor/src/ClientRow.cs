@@ -902,7 +902,7 @@ internal sealed partial class ClientRow : ClientRowBase, IComparable
             contextPeersAccessLocal.Enabled = true;
             contextPeersAccessLocal.Visible = true;
 
-            if (client.accessRights.Internet)
+            if (client.accessRights != null && client.accessRights.Internet)
             {
                 internetMenuItem.Text = Ixledor.LibTongue.Properties.Resources.ClientRow_contextPeers_Opening_Disable_Internet_Access;
             }
@@ -910,7 +910,7 @@ internal sealed partial class ClientRow : ClientRowBase, IComparable
             {
                 internetMenuItem.Text = Ixledor.LibTongue.Properties.Resources.ClientRow_contextPeers_Opening_Enable_Internet_Access;
             }
-            if (client.accessRights.Local)
+            if (client.accessRights != null && client.accessRights.Local)
             {
                 contextPeersAccessLocal.Text = Ixledor.LibTongue.Properties.Resources.ClientRow_contextPeers_Opening_Disable_Local_Access;
             }
@@ -974,6 +974,7 @@ internal sealed partial class ClientRow : ClientRowBase, IComparable
         }
         else
         {
+            contextPeersGamingModeType.Enabled = true;
             // Known values leave exactly one item checked. An unknown value keeps the previous
             // checks.
             switch (client.GamingModeType)
