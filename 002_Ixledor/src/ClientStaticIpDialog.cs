@@ -63,7 +63,8 @@ public sealed class ClientStaticIpDialog : IxledorForm
 		}
 		this.clientStaticInstructions.Text = string.Format(this.clientStaticInstructions.Text, macAddr);
 		// An empty StaticIP means automatic. The numeral is then seeded from the current address,
-		// or set to 10 when there is none. Any value outside 2..254 makes the Value setter throw.
+		// or set to 10 when there is none or its last part is no number in 2..254. A StaticIP
+		// outside 2..254 makes the Value setter throw.
 		if (string.IsNullOrWhiteSpace(clientData.StaticIP))
 		{
 			if (string.IsNullOrWhiteSpace(clientData.IP))
@@ -74,7 +75,15 @@ public sealed class ClientStaticIpDialog : IxledorForm
 			{
 				int clientIPLastPartIdx = clientData.IP.LastIndexOf('.');
 				string clientIPLastPart = clientData.IP.Substring(clientIPLastPartIdx + 1);
-                this.staticIpNumeral.Value = Convert.ToDecimal(int.Parse(clientIPLastPart));
+				int clientIPLastPartValue;
+				if (int.TryParse(clientIPLastPart, out clientIPLastPartValue) && clientIPLastPartValue >= this.staticIpNumeral.Minimum && clientIPLastPartValue <= this.staticIpNumeral.Maximum)
+				{
+					this.staticIpNumeral.Value = Convert.ToDecimal(clientIPLastPartValue);
+				}
+				else
+				{
+					this.staticIpNumeral.Value = 10m;
+				}
 			}
 			this.dynamicSelector.Checked = true;
 		}
@@ -456,15 +465,24 @@ public sealed class ClientStaticIpDialog : IxledorForm
 					client = null;
 				}
 			}
-			Invoke((ApplyCompleted)delegate
+			try
 			{
-				Cursor = Cursors.Arrow;
-				SetControlsEnabled(true);
-				if (okClicked)
+				Invoke((ApplyCompleted)delegate
 				{
-					Close();
-				}
-			});
+					Cursor = Cursors.Arrow;
+					SetControlsEnabled(true);
+					if (okClicked)
+					{
+						Close();
+					}
+				});
+			}
+			catch (ObjectDisposedException)
+			{
+			}
+			catch (InvalidOperationException)
+			{
+			}
 		}
 	}
 
