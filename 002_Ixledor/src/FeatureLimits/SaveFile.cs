@@ -62,6 +62,7 @@ namespace FeatureLimits
 			catch (InvalidOperationException ex)
 			{
 				log.Debug(StringResources.cgq(700018837), ex);
+				throw;
 			}
 		}
 
@@ -75,7 +76,7 @@ namespace FeatureLimits
 			{
 				// Deserialization runs before the registry lock is taken, so a malformed file
 				// throws before any descriptor is added; an InvalidOperationException from it is
-				// only logged by LoadFile, and OpenSettings then still counts the file as opened.
+				// logged and rethrown by LoadFile, so OpenSettings does not count the file as opened.
 				log.Debug(StringResources.cgq(699993615));
 				FeatureSaveFileXml strDSettings = (FeatureSaveFileXml)serializer.Deserialize(reader);
 				ObjectRegistry registry = ObjectRegistry.GetInstance(); //Instance with Singleton class
