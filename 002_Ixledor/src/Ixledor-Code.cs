@@ -291,6 +291,12 @@ internal sealed class PropertyForm : Ixledor.UiElements.IxledorForm
 		{
 			components.Dispose();
 		}
+		if (disposing && refreshTimer != null)
+		{
+			refreshTimer.Elapsed -= OnRefreshTimer;
+			refreshTimer.Stop();
+			refreshTimer.Dispose();
+		}
 		base.Dispose(disposing);
 	}
 
