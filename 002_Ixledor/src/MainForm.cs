@@ -1518,13 +1518,14 @@ internal sealed partial class MainForm : IxledorForm
     }
 
     /// <summary>
-    /// A stored size is applied only when it lies within MinimumSize..MaximumSize; otherwise the
-    /// stored value is overwritten with the current one. Height and width are checked separately.
+    /// A stored size is applied only when it lies within MinimumSize..MaximumSize, where an empty
+    /// MaximumSize sets no upper limit; otherwise the stored value is overwritten with the current
+    /// one. Height and width are checked separately.
     /// </summary>
     private void RestoreWindowSize()
     {
         int height = UIOptionsStore.GetOptions().height;
-        if (height >= this.MinimumSize.Height && height <= this.MaximumSize.Height)
+        if (height >= this.MinimumSize.Height && (this.MaximumSize.Height == 0 || height <= this.MaximumSize.Height))
         {
             this.Height = height;
         }
@@ -1534,7 +1535,7 @@ internal sealed partial class MainForm : IxledorForm
         }
 
         int width = UIOptionsStore.GetOptions().width;
-        if (width >= this.MinimumSize.Width && width <= this.MaximumSize.Width)
+        if (width >= this.MinimumSize.Width && (this.MaximumSize.Width == 0 || width <= this.MaximumSize.Width))
         {
             this.Width = width;
             return;
@@ -3876,7 +3877,7 @@ internal sealed partial class MainForm : IxledorForm
             }
         }
 
-        if (changedCounters)
+        if (changedCounters && ConnectionInfo != null)
         {
             clientListMenu.updatetrackerCount(ConnectionInfo.adblockTrackerBlocks, ConnectionInfo.adblockTrackerBlocksAllTime);
         }

@@ -80,6 +80,10 @@ namespace Ixledor.Tests.Tray
                 Assert.False(window.Visible);
                 Assert.False(window.IsDisposed);
                 Assert.Equal(window.MinimumSize.Height + 40, UIOptionsStore.GetOptions().height);
+                // The stored size is applied when the window is shown again.
+                UIOptionsStore.GetOptions().height = window.MinimumSize.Height + 60;
+                window.ShowMainWindow();
+                Assert.Equal(window.MinimumSize.Height + 60, window.Height);
             }
             finally
             {
