@@ -380,10 +380,8 @@ internal sealed class PluginHost : IClientPluginHost, IPluginHost, IPluginHostLa
         {
             string serverPort = StringLookup.Get(1249668896) + type.FullName;
 
-            // Create strongly typed wks identity SID.
-            SecurityIdentifier sid = new SecurityIdentifier(
-                WellKnownSidType.WorldSid, null
-            );
+            // The current user's SID, so only that user's processes may connect.
+            SecurityIdentifier sid = WindowsIdentity.GetCurrent().User;
 
             NTAccount ntAccount = (NTAccount)sid.Translate(typeof(NTAccount));
 

@@ -312,11 +312,11 @@ sealed class PluginHost : IClientPluginHost, IPluginHostLarge, IPluginHost {
 		IpcServerChannel channel = null;
 		try {
 			var channelName = StringDecryptor.Decrypt(-671073892) + type.FullName;
-			var everyone = (NTAccount) new SecurityIdentifier(WellKnownSidType.WorldSid, null).Translate(typeof(NTAccount));
+			var currentUser = (NTAccount) WindowsIdentity.GetCurrent().User.Translate(typeof(NTAccount));
 
 			var properties = new System.Collections.Hashtable();
 			properties[StringDecryptor.Decrypt(-671073797)] = channelName;
-			properties[StringDecryptor.Decrypt(-671073804)] = everyone.Value;
+			properties[StringDecryptor.Decrypt(-671073804)] = currentUser.Value;
 
 			var provider = new BinaryServerFormatterSinkProvider();
 			channel = new IpcServerChannel(properties, provider);
