@@ -54,7 +54,7 @@ internal sealed partial class ServiceRestartForm : IxledorForm
 		try
 		{
 			this.ShowProgress();
-			this.ShowMessage(this.messageLabel.Text = global::Ixledor.LibTongue.Properties.Resources.ServiceRestart_Init);
+			this.ShowMessage(global::Ixledor.LibTongue.Properties.Resources.ServiceRestart_Init);
 			// A process with the service's name that exists but does not answer is not relaunched;
 			// the polling loop below decides its fate.
 			if (!this.IsServiceProcessRunning())
