@@ -235,7 +235,7 @@ sealed partial class SettingsPanel : UserControl
                         else if (ManualCheckBox.Checked)
                         {
                             hotspotSettings.currentAPMode.mode = SharingType.VIRTUAL_ACCESS_POINT;
-                            hotspotSettings.currentAPMode.enc = EncryptionMethod.NONE;
+                            hotspotSettings.currentAPMode.enc = EncryptionMethod.WPA2_AES;
                         }
                         else if (disabledCheckBox.Checked)
                         {
@@ -752,13 +752,17 @@ sealed partial class SettingsPanel : UserControl
 
     private void OnPaintComboBoxes(object sender, PaintEventArgs e)
     {
-        Graphics formGraphics = shareOverComboBox.CreateGraphics();
-        Pen greenPen = new Pen(Brushes.Black, 2);
-        formGraphics.DrawRectangle(greenPen, shareOverComboBox.ClientRectangle);
+        using (Graphics formGraphics = shareOverComboBox.CreateGraphics())
+        using (Pen greenPen = new Pen(Brushes.Black, 2))
+        {
+            formGraphics.DrawRectangle(greenPen, shareOverComboBox.ClientRectangle);
+        }
 
-        Graphics formGraphics2 = internetComboBox.CreateGraphics();
-        Pen redPen = new Pen(Brushes.Black, 2);
-        formGraphics2.DrawRectangle(redPen, internetComboBox.ClientRectangle);
+        using (Graphics formGraphics2 = internetComboBox.CreateGraphics())
+        using (Pen redPen = new Pen(Brushes.Black, 2))
+        {
+            formGraphics2.DrawRectangle(redPen, internetComboBox.ClientRectangle);
+        }
     }
 
     private void OnSettingsPanelLoad(object sender, EventArgs e)

@@ -96,7 +96,7 @@ namespace Ixledor.Tests.Tray
                 Assert.True(TrayFixture.WaitFor(() => TrayFixture.Ask(service => service.GetStatus()) == SharingStatus.SHARING));
                 HotspotSettings settings = TrayFixture.Ask(service => service.GetState()).data;
                 // The unlicensed name keeps the product's hidden prefix before what was typed.
-                Assert.Equal(("s1249672252Cafe", "shortword", SharingType.VIRTUAL_ACCESS_POINT), (settings.ssid, settings.password, settings.currentAPMode.mode));
+                Assert.Equal(("s1249672252Cafe", "shortword", SharingType.VIRTUAL_ACCESS_POINT, EncryptionMethod.WPA2_AES), (settings.ssid, settings.password, settings.currentAPMode.mode, settings.currentAPMode.enc));
                 // The window's status shows the running hotspot's password until it is hidden; a
                 // hidden password shows as the program's mask, a hidden string.
                 Assert.True(TrayFixture.WaitFor(() => TrayFixture.Find("^shortword$") != null));
