@@ -540,9 +540,8 @@ internal sealed partial class SettingsPanel : UserControl
 		if (selectionStart > -1)
 		{
 			ssidTextBox.Text = ssidTextBox.Text.Insert(ssidTextBox.SelectionStart, emoji);
-			// Advances the caret by UTF-8 bytes / 2. A 4-byte emoji gives 2, matching its two
-			// UTF-16 chars.
-			ssidTextBox.SelectionStart = selectionStart + Encoding.UTF8.GetByteCount(emoji) / 2;
+			// Advances the caret past the emoji's UTF-16 chars.
+			ssidTextBox.SelectionStart = selectionStart + emoji.Length;
 		}
 		else
 		{

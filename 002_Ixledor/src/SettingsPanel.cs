@@ -11,7 +11,7 @@ internal sealed partial class SettingsPanel : UserControl {
         var selectionStart = ProtectedTextBox.SelectionStart;
         if (selectionStart > -1) {
             ProtectedTextBox.Text = ProtectedTextBox.Text.Insert(ProtectedTextBox.SelectionStart, str);
-            ProtectedTextBox.SelectionStart = selectionStart + Encoding.UTF8.GetByteCount(str) / 2;
+            ProtectedTextBox.SelectionStart = selectionStart + str.Length;
         } else  // insert at end
             ProtectedTextBox.Text += str;
     }
