@@ -194,6 +194,7 @@ public static partial class AppBar
     {
         AppBarData data;
         data = new AppBarData();
+        data.CbSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(AppBarData));
         size = 0;
         edge = AppBar.TaskbarEdge.Bottom;
         autoHide = false;
