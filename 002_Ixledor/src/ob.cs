@@ -42,7 +42,7 @@ internal sealed class CounterModeWriter : IByteWriter
     }
 
     /// <summary>
-    /// Writes each byte of a 64-bit integer as a counter value.
+    /// Writes each byte of a 64-bit integer to the stream.
     /// </summary>
     public void WriteLong(long x)
     {
@@ -50,7 +50,7 @@ internal sealed class CounterModeWriter : IByteWriter
         {
             for (int i = 0; i != 8; ++i)
             {
-                WriteCounter((byte)x);
+                hashFn.WriteByte((byte)x);
                 x >>= 8;
             }
         }

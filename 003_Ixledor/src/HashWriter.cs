@@ -33,11 +33,10 @@ internal sealed class HashWriter : IBufferWriter
 	{
 		lock (this)
 		{
-			// Each of the eight bytes of value, low byte first, goes through WriteCounter as its
-			// own 8-byte value.
+			// Each of the eight bytes of value, low byte first, goes to the stream.
 			for (int i = 0; i != 8; i++)
 			{
-				WriteCounter((long)(byte)value);
+				stream.Write((byte)value);
 				value >>= 8;
 			}
 		}

@@ -19,7 +19,7 @@ internal sealed class BlockWriter2 : IBlockWriter {
 		lock (this)
 		{
 			for (var i = 0; i != 8; i++) {
-				WriteCounter((byte)value);
+				writer.WriteByte((byte)value);
 				value >>= 8;
 			}
 		}
