@@ -156,10 +156,10 @@ internal sealed class ObjectHolder : StateBase {
 		return this;
 	}
 	/// <summary>
-	/// The clone keeps the same boxed value and the same jy tag as this holder.
+	/// The clone keeps its own copy of the boxed value and the same jy tag as this holder.
 	/// </summary>
 	public override StateBase __necbe91ed9d8d91c4b0141bf2() {
-		ObjectHolder copy = new ObjectHolder(value);
+		ObjectHolder copy = new ObjectHolder(System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(value));
 		copy.jy(jy());
 		return copy;
 	}
