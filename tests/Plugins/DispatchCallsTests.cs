@@ -74,6 +74,9 @@ namespace Ixledor.Tests.Plugins
             Assert.Equal((true, true, false), (info.ShouldDispatchAuto, info.IsDispatchingLocal, info.ShouldDispatchLocal));
             Assert.Equal(new[] { 2, 3, 4, 5, 7, 8, 9, 10 }, info.Allowed.Where(feature => feature <= 10));
             Assert.Equal(30u, info.AutoOffLimit);
+            // Client aggregation is refused while automatic dispatch is selected.
+            Assert.NotEqual("", calls.EnableClientAggregation());
+            Assert.False(calls.ShouldDispatchClient());
             calls.DisableAutoAggregation();
         }
 

@@ -33,7 +33,7 @@ namespace Ixledor.Dispatch
                                                         MethodBase.GetCurrentMethod().DeclaringType);
         
 		/// <summary>
-		/// Returned by EnableLocalAggregation when automatic dispatch is selected.
+		/// Returned by EnableLocalAggregation and EnableClientAggregation when automatic dispatch is selected.
 		/// </summary>
 		private static String msg_auto = Strings._L("Cannot set aggregation values while automatic dispatch is enabled");
 		/// <summary>
@@ -140,8 +140,8 @@ namespace Ixledor.Dispatch
 		/* The following distinctions are made here:
 
 		Auto on --> {client,local} aggregation requires error
-		client and local have separate errors for the calls - that is they
-		use different strings.
+		client and local enable calls return the same error string when
+		auto is selected.
 		*/
         public string EnableClientAggregation()
         {
@@ -157,6 +157,10 @@ namespace Ixledor.Dispatch
             // block this.
             if (NatControl.IsNatting() && NatControl.IsModeBridged())
                 return msg_noncap;
+
+            // Client aggregation cannot be switched on while automatic dispatch is selected.
+            if (DispatchControl.ShouldDispatchAuto())
+                return msg_auto;
 
             DispatchControl.EnableClientAggregation();
             SettingsStore.SaveSettings();
