@@ -311,6 +311,17 @@ namespace Ixledor.UiElements.EmojiControls {
                         }
                         if (lastIndex >= 0)
                             continue;
+                        if (currentLine.Length() > 0) {
+                            // No prefix fits on this line, so the part is retried on a fresh line.
+                            result.Add(currentLine);
+                            currentLine = new EmojiLine();
+                            currentWidth = drawingRect.Width;
+                            continue;
+                        }
+                        // Even a fresh line cannot hold a prefix, so the part is kept whole.
+                        s.Size = sizeStringForContext(control, g, s.String, control.control.Font);
+                        currentLine.Add(s);
+                        currentWidth -= s.Size.Width;
                     }
                 } else {
                     // The part fits, so it keeps its measured size and uses up that much of the

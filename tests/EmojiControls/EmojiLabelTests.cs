@@ -29,11 +29,14 @@ namespace Ixledor.Tests.EmojiControls
         }
 
         [Fact]
-        public void WrapsAnEmojiThatDoesNotFitOntoTheNextLine()
+        public void WrapsAnEmojiOrAWordThatDoesNotFitOntoTheNextLine()
         {
             var (text, emoji) = Paint("Hello " + Smile, 50, RightToLeft.No);
             Assert.True(emoji.Top > text.Bottom, "the picture starts a second line");
             Assert.Equal(0, emoji.Left);
+            // A word with no space to break at goes whole onto the next line.
+            (text, emoji) = Paint(Smile + "Wonderful", 90, RightToLeft.No);
+            Assert.True(text.Top > emoji.Bottom, "the word starts a second line");
         }
 
         // Paints red text on black through the label's own OnPaint and returns the bounds of the
