@@ -23,7 +23,7 @@ namespace Ixledor.UiElements.EmojiControls
 
         /// <summary>
         /// Non-null while the native text is hidden, meaning ForeColor has been set to BackColor.
-        /// When set, it always equals TextColor.
+        /// When set, it holds the color to restore, which is TextColor when that is set.
         /// </summary>
         private Color? overloadClr = null;
 
@@ -76,9 +76,9 @@ namespace Ixledor.UiElements.EmojiControls
                     {
                         if (OverloadColor != null)
                         {
-                            // OverloadColor was copied from TextColor, so this cast never sees
+                            // OverloadColor is checked just above, so this cast never sees
                             // null.
-                            ForeColor = (Color)TextColor;
+                            ForeColor = (Color)OverloadColor;
                             setOverloadColor(null);
                         }
                     }
@@ -86,7 +86,7 @@ namespace Ixledor.UiElements.EmojiControls
                     {
                         if (OverloadColor == null)
                         {
-                            setOverloadColor(TextColor);
+                            setOverloadColor(TextColor ?? ForeColor);
                             ForeColor = BackColor;
                         }
 
@@ -110,6 +110,7 @@ namespace Ixledor.UiElements.EmojiControls
                 r.Height -= 4;
 
                 EmojiControlExtensions.draw(this, gTextbox, r);
+                gTextbox.Dispose();
             }
         }
     }
