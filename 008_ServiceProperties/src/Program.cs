@@ -18,8 +18,13 @@ namespace ServiceProperties
             object[] parameters = new object[]{"Automatic"};
 
             // Win32_Service.ChangeStartMode reports failure through its return value, not an
-            // exception, and that value is ignored here.
-            classInstance.InvokeMethod("ChangeStartMode", parameters);
+            // exception, so that value is checked here.
+            uint result = Convert.ToUInt32(classInstance.InvokeMethod("ChangeStartMode", parameters));
+            if (result != 0)
+            {
+                Console.Error.WriteLine("ChangeStartMode failed with return value " + result + ".");
+                Environment.ExitCode = (int)result;
+            }
         }
     }
 }

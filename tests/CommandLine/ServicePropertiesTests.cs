@@ -12,7 +12,8 @@ namespace Ixledor.Tests.CommandLine
         {
             string exe = ProgramRunner.Exe("008_ServiceProperties", "ServiceProperties.exe");
             Registry.LocalMachine.DeleteSubKeyTree(ServiceKey, false);
-            Assert.Equal(0, ProgramRunner.Run(exe, null).Code);
+            // WMI's answer for a service that is not there is a failure the program reports.
+            Assert.NotEqual(0, ProgramRunner.Run(exe, null).Code);
             Assert.Null(Registry.LocalMachine.OpenSubKey(ServiceKey));
 
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ServiceKey))
