@@ -517,6 +517,9 @@ class Handle   {
    }
 
    public static bool operator == (Handle left, Handle right) {
+      if (ReferenceEquals(left, null) || ReferenceEquals(right, null)) {
+         return ReferenceEquals(left, right);
+      }
       return left.EqualsKey(right);
    }
 
@@ -1075,7 +1078,7 @@ class Sha1Digest : PaddedHashBase   {
       // to 15 carry state between blocks.
       for (t = 16; t < 80; t++) {
          var x = (words[t - 3] ^ words[t - 8] ^ words[t - 14] ^ words[t - 16]);
-         words[t] = ((x << 1) | (x >> 31));
+         words[t] = ((x << 1) | (int)((uint)x >> 31));
       }
       a = h1;
       b = h2;
@@ -1086,52 +1089,52 @@ class Sha1Digest : PaddedHashBase   {
       // Four groups of four passes, five steps each, make 80 steps. Each group has its own
       // function and constant, and idx walks the 80 words in order.
       for (round = 0; round < 4; round++) {
-         e += ((a << 5) | (a >> 27)) + Choose(b, c, d) + words[idx++] + 1518500249;
-         b = (b << 30) | (b >> 2);
-         d += ((e << 5) | (e >> 27)) + Choose(a, b, c) + words[idx++] + 1518500249;
-         a = (a << 30) | (a >> 2);
-         c += ((d << 5) | (d >> 27)) + Choose(e, a, b) + words[idx++] + 1518500249;
-         e = (e << 30) | (e >> 2);
-         b += ((c << 5) | (c >> 27)) + Choose(d, e, a) + words[idx++] + 1518500249;
-         d = (d << 30) | (d >> 2);
-         a += ((b << 5) | (b >> 27)) + Choose(c, d, e) + words[idx++] + 1518500249;
-         c = (c << 30) | (c >> 2);
+         e += ((a << 5) | (int)((uint)a >> 27)) + Choose(b, c, d) + words[idx++] + 1518500249;
+         b = (b << 30) | (int)((uint)b >> 2);
+         d += ((e << 5) | (int)((uint)e >> 27)) + Choose(a, b, c) + words[idx++] + 1518500249;
+         a = (a << 30) | (int)((uint)a >> 2);
+         c += ((d << 5) | (int)((uint)d >> 27)) + Choose(e, a, b) + words[idx++] + 1518500249;
+         e = (e << 30) | (int)((uint)e >> 2);
+         b += ((c << 5) | (int)((uint)c >> 27)) + Choose(d, e, a) + words[idx++] + 1518500249;
+         d = (d << 30) | (int)((uint)d >> 2);
+         a += ((b << 5) | (int)((uint)b >> 27)) + Choose(c, d, e) + words[idx++] + 1518500249;
+         c = (c << 30) | (int)((uint)c >> 2);
       }
       for (round = 0; round < 4; round++) {
-         e += ((a << 5) | (a >> 27)) + Parity(b, c, d) + words[idx++] + 1859775393;
-         b = (b << 30) | (b >> 2);
-         d += ((e << 5) | (e >> 27)) + Parity(a, b, c) + words[idx++] + 1859775393;
-         a = (a << 30) | (a >> 2);
-         c += ((d << 5) | (d >> 27)) + Parity(e, a, b) + words[idx++] + 1859775393;
-         e = (e << 30) | (e >> 2);
-         b += ((c << 5) | (c >> 27)) + Parity(d, e, a) + words[idx++] + 1859775393;
-         d = (d << 30) | (d >> 2);
-         a += ((b << 5) | (b >> 27)) + Parity(c, d, e) + words[idx++] + 1859775393;
-         c = (c << 30) | (c >> 2);
+         e += ((a << 5) | (int)((uint)a >> 27)) + Parity(b, c, d) + words[idx++] + 1859775393;
+         b = (b << 30) | (int)((uint)b >> 2);
+         d += ((e << 5) | (int)((uint)e >> 27)) + Parity(a, b, c) + words[idx++] + 1859775393;
+         a = (a << 30) | (int)((uint)a >> 2);
+         c += ((d << 5) | (int)((uint)d >> 27)) + Parity(e, a, b) + words[idx++] + 1859775393;
+         e = (e << 30) | (int)((uint)e >> 2);
+         b += ((c << 5) | (int)((uint)c >> 27)) + Parity(d, e, a) + words[idx++] + 1859775393;
+         d = (d << 30) | (int)((uint)d >> 2);
+         a += ((b << 5) | (int)((uint)b >> 27)) + Parity(c, d, e) + words[idx++] + 1859775393;
+         c = (c << 30) | (int)((uint)c >> 2);
       }
       for (round = 0; round < 4; round++) {
-         e += ((a << 5) | (a >> 27)) + Majority(b, c, d) + words[idx++] + -1894007588;
-         b = (b << 30) | (b >> 2);
-         d += ((e << 5) | (e >> 27)) + Majority(a, b, c) + words[idx++] + -1894007588;
-         a = (a << 30) | (a >> 2);
-         c += ((d << 5) | (d >> 27)) + Majority(e, a, b) + words[idx++] + -1894007588;
-         e = (e << 30) | (e >> 2);
-         b += ((c << 5) | (c >> 27)) + Majority(d, e, a) + words[idx++] + -1894007588;
-         d = (d << 30) | (d >> 2);
-         a += ((b << 5) | (b >> 27)) + Majority(c, d, e) + words[idx++] + -1894007588;
-         c = (c << 30) | (c >> 2);
+         e += ((a << 5) | (int)((uint)a >> 27)) + Majority(b, c, d) + words[idx++] + -1894007588;
+         b = (b << 30) | (int)((uint)b >> 2);
+         d += ((e << 5) | (int)((uint)e >> 27)) + Majority(a, b, c) + words[idx++] + -1894007588;
+         a = (a << 30) | (int)((uint)a >> 2);
+         c += ((d << 5) | (int)((uint)d >> 27)) + Majority(e, a, b) + words[idx++] + -1894007588;
+         e = (e << 30) | (int)((uint)e >> 2);
+         b += ((c << 5) | (int)((uint)c >> 27)) + Majority(d, e, a) + words[idx++] + -1894007588;
+         d = (d << 30) | (int)((uint)d >> 2);
+         a += ((b << 5) | (int)((uint)b >> 27)) + Majority(c, d, e) + words[idx++] + -1894007588;
+         c = (c << 30) | (int)((uint)c >> 2);
       }
       for (round = 0; round <= 3; round++) {
-         e += ((a << 5) | (a >> 27)) + Parity(b, c, d) + words[idx++] + -899497514;
-         b = (b << 30) | (b >> 2);
-         d += ((e << 5) | (e >> 27)) + Parity(a, b, c) + words[idx++] + -899497514;
-         a = (a << 30) | (a >> 2);
-         c += ((d << 5) | (d >> 27)) + Parity(e, a, b) + words[idx++] + -899497514;
-         e = (e << 30) | (e >> 2);
-         b += ((c << 5) | (c >> 27)) + Parity(d, e, a) + words[idx++] + -899497514;
-         d = (d << 30) | (d >> 2);
-         a += ((b << 5) | (b >> 27)) + Parity(c, d, e) + words[idx++] + -899497514;
-         c = (c << 30) | (c >> 2);
+         e += ((a << 5) | (int)((uint)a >> 27)) + Parity(b, c, d) + words[idx++] + -899497514;
+         b = (b << 30) | (int)((uint)b >> 2);
+         d += ((e << 5) | (int)((uint)e >> 27)) + Parity(a, b, c) + words[idx++] + -899497514;
+         a = (a << 30) | (int)((uint)a >> 2);
+         c += ((d << 5) | (int)((uint)d >> 27)) + Parity(e, a, b) + words[idx++] + -899497514;
+         e = (e << 30) | (int)((uint)e >> 2);
+         b += ((c << 5) | (int)((uint)c >> 27)) + Parity(d, e, a) + words[idx++] + -899497514;
+         d = (d << 30) | (int)((uint)d >> 2);
+         a += ((b << 5) | (int)((uint)b >> 27)) + Parity(c, d, e) + words[idx++] + -899497514;
+         c = (c << 30) | (int)((uint)c >> 2);
       }
       h1 += a;
       h2 += b;
