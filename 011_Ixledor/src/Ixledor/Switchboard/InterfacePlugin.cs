@@ -363,8 +363,17 @@ namespace Ixledor.Switchboard
                     int disconnectedCtr = 0;
                     while (monitorRun)
                     {
-                        // An exception from this call is not caught inside the thread body.
-                        int state = SwitchdOps.getState();
+                        // A failed call is logged and counted as a poll without state 2.
+                        int state;
+                        try
+                        {
+                            state = SwitchdOps.getState();
+                        }
+                        catch (Exception ex)
+                        {
+                            Host.LogError(this, "SwitchboardHubMonitor", ex);
+                            state = -1;
+                        }
                         if (state == 2 /*STATE_REGISTER*/)
                         {
                             shouldStop = false;
