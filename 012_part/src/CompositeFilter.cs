@@ -43,7 +43,7 @@ internal sealed class CompositeFilter : Block
 		body = new BlockList(seq);
 	}
 
-	public override CommandBase Build()
+	public override CommandBase Create()
 	{
 		// The output is the identifier followed by the body, in that order.
 		return new BlockList(new Block[2]
