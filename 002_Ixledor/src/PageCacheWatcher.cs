@@ -18,6 +18,7 @@ internal sealed class PageCacheWatcher
     private static ValueChangedHandler statusHandlers;
     private static ActionHandler completedHandlers;
     private static System.Timers.Timer timer;
+    private static FileSystemWatcher watcher;
 
     static PageCacheWatcher()
     {
@@ -29,7 +30,7 @@ internal sealed class PageCacheWatcher
             timer.Elapsed += new ElapsedEventHandler(OnTimerElapsed);
             string folder = Ixledor.Library.Directories.Cache(BuildInfo.CacheFolder);
             Directory.CreateDirectory(folder);
-            FileSystemWatcher watcher = new FileSystemWatcher
+            watcher = new FileSystemWatcher
             {
                 Path = folder,
                 Filter = StringLookup.cla(1249652382)

@@ -39,6 +39,7 @@ internal sealed partial class TrayApplication : IDisposable
     public static MainForm MainWindow = null;
 
     private static TrayApplication instance = null;
+    private static FileSystemWatcher singleInstanceWatcher;
 
     private static readonly ILog log = LogManager.GetLogger(typeof(TrayApplication));
 
@@ -292,7 +293,7 @@ internal sealed partial class TrayApplication : IDisposable
                 {
                     Directory.CreateDirectory(Ixledor.Library.Directories.Control(BuildInfo.CacheFolder));
                 }
-                FileSystemWatcher watcher = new FileSystemWatcher();
+                FileSystemWatcher watcher = singleInstanceWatcher = new FileSystemWatcher();
                 watcher.Path = Ixledor.Library.Directories.Control(BuildInfo.CacheFolder);
                 watcher.Filter = StringLookup.cla(1249662784);
                 // Creating the watched file from outside makes this instance clean up and exit.

@@ -23,6 +23,7 @@ internal sealed class CredentialStore
     private static readonly ILog log; // Initialize in static constructor after log4net initialized
     private static object syncRoot;
     private static L reloadTimer;
+    private static FileSystemWatcher watcher;
     private static ChangedHandler changed;
     public delegate void ChangedHandler(string p0, string p1);
 
@@ -65,6 +66,7 @@ internal sealed class CredentialStore
             // Renamed is handled too, so replacing the file by rename also triggers a reload.
             fileSystemWatcher.Renamed += new RenamedEventHandler(CredentialStore.OnWatchedFileChanged);
             fileSystemWatcher.EnableRaisingEvents = true;
+            watcher = fileSystemWatcher;
         }
         catch (Exception exception)
         {
