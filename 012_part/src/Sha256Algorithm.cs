@@ -46,22 +46,22 @@ internal sealed class Sha256Algorithm : BlockDigest
 
     private static int Sum0(int x)
     {
-        return (x >> 2 | x << 30) ^ (x >> 13 | x << 19) ^ (x >> 22 | x << 10);
+        return (int)(((uint)x >> 2 | (uint)x << 30) ^ ((uint)x >> 13 | (uint)x << 19) ^ ((uint)x >> 22 | (uint)x << 10));
     }
 
     private static int Sum1(int x)
     {
-        return (x >> 6 | x << 26) ^ (x >> 11 | x << 21) ^ (x >> 25 | x << 7);
+        return (int)(((uint)x >> 6 | (uint)x << 26) ^ ((uint)x >> 11 | (uint)x << 21) ^ ((uint)x >> 25 | (uint)x << 7));
     }
 
     private static int Theta0(int x)
     {
-        return (x >> 7 | x << 25) ^ (x >> 18 | x << 14) ^ (x >> 3);
+        return (int)(((uint)x >> 7 | (uint)x << 25) ^ ((uint)x >> 18 | (uint)x << 14) ^ ((uint)x >> 3));
     }
 
     private static int Theta1(int x)
     {
-        return (x >> 17 | x << 15) ^ (x >> 19 | x << 13) ^ (x >> 10);
+        return (int)(((uint)x >> 17 | (uint)x << 15) ^ ((uint)x >> 19 | (uint)x << 13) ^ ((uint)x >> 10));
     }
 
     private void UnpackWord(int word, byte[] output, int offset)
