@@ -75,11 +75,11 @@ internal sealed partial class ServiceRestartForm : IxledorForm
 				}
 			}
 			this.ShowMessage(string.Format(global::Ixledor.LibTongue.Properties.Resources.ServiceRestart_Restarting, ThemeProvider.GetTheme().NameLong));
-			bool flag = false;
+			bool serviceAnswered = false;
 			// At most 30 polls, each sleeping 1 s before connecting, so at least 30 s pass before
 			// giving up.
-			int num = 30;
-			for (int i = 0; i < num; i++)
+			int maxPolls = 30;
+			for (int i = 0; i < maxPolls; i++)
 			{
 				Thread.Sleep(1000);
 				IxledorWCFClient ixledorWCFClient = null;
@@ -95,7 +95,7 @@ internal sealed partial class ServiceRestartForm : IxledorForm
 						// After the first good answer there is a further 5 s wait before the
 						// restart is announced.
 						Thread.Sleep(5000);
-						flag = true;
+						serviceAnswered = true;
 						break;
 					}
 					catch (Exception)
@@ -121,7 +121,7 @@ internal sealed partial class ServiceRestartForm : IxledorForm
 					}
 				}
 			}
-			if (flag)
+			if (serviceAnswered)
 			{
 				this.HideProgress();
 				this.ShowCloseButton();

@@ -277,7 +277,7 @@ internal sealed partial class SettingsPanel : UserControl
         {
             return;
         }
-        bool flag = false;
+        bool changed = false;
         // With no captured settings nothing can be compared, so the state is left as it is.
         if (this.hotspotSettings == null)
         {
@@ -292,7 +292,7 @@ internal sealed partial class SettingsPanel : UserControl
             {
                 if (!this.ssidTextBox.Text.Equals(this.hotspotSettings.ssid))
                 {
-                    flag = true;
+                    changed = true;
                 }
             }
             catch (Exception ex)
@@ -303,7 +303,7 @@ internal sealed partial class SettingsPanel : UserControl
             {
                 if (!this.passwordTextBox.Text.Equals(this.hotspotSettings.password))
                 {
-                    flag = true;
+                    changed = true;
                 }
             }
             catch (Exception ex2)
@@ -323,7 +323,7 @@ internal sealed partial class SettingsPanel : UserControl
                         InterfaceData interfaceData = (IxledorNOWServiceClient.InterfaceData)selectedItem.Tag;
                         if (!Comparators.CompareGuidStrings(interfaceData.Guid, this.hotspotSettings.currentAPGuid))
                         {
-                            flag = true;
+                            changed = true;
                         }
                     }
                 }
@@ -337,7 +337,7 @@ internal sealed partial class SettingsPanel : UserControl
         {
             if ((this.autoCheckBox.Checked && this.hotspotSettings.currentAPMode.mode != IxledorNOWServiceClient.SharingType.NAT_LAN) || (this.ManualCheckBox.Checked && this.hotspotSettings.currentAPMode.mode != IxledorNOWServiceClient.SharingType.NAT_WLAN) || (this.disabledCheckBox.Checked && this.hotspotSettings.currentAPMode.mode != IxledorNOWServiceClient.SharingType.REPEATER))
             {
-                flag = true;
+                changed = true;
             }
         }
         catch (Exception ex4)
@@ -348,7 +348,7 @@ internal sealed partial class SettingsPanel : UserControl
         {
             if ((this.GetSelectedProfileName().Equals(SettingsPanel.BridgeAdapterName) && !this.hotspotSettings.bridged) || (this.GetSelectedProfileName().Equals(SettingsPanel.HotspotAdapterName) && this.hotspotSettings.bridged))
             {
-                flag = true;
+                changed = true;
             }
         }
         catch (Exception ex5)
@@ -373,13 +373,13 @@ internal sealed partial class SettingsPanel : UserControl
                                 {
                                     if (!this.hotspotSettings.internetGuid.Equals(Resources.SettingsPanel_SettingsStart_Disabled))
                                     {
-                                        flag = true;
+                                        changed = true;
                                     }
                                 }
                             }
                             else if (!this.hotspotSettings.internetGuid.Equals(Resources.SettingsPanel_SettingsStart_Automatic))
                             {
-                                flag = true;
+                                changed = true;
                             }
                         }
                     }
@@ -388,7 +388,7 @@ internal sealed partial class SettingsPanel : UserControl
                         InterfaceData interfaceData2 = (IxledorNOWServiceClient.InterfaceData)internetItem.Tag;
                         if (!interfaceData2.Guid.Equals(this.hotspotSettings.internetGuid))
                         {
-                            flag = true;
+                            changed = true;
                         }
                     }
                 }
@@ -408,7 +408,7 @@ internal sealed partial class SettingsPanel : UserControl
                     IxledorNOWServiceClient.WindowsSavedProfilesClonableProfile windowsSavedProfilesClonableProfile = (IxledorNOWServiceClient.WindowsSavedProfilesClonableProfile)repeaterItem.Tag;
                     if (!windowsSavedProfilesClonableProfile.profileName.Equals(this.hotspotSettings.repeatedProfile))
                     {
-                        flag = true;
+                        changed = true;
                     }
                 }
             }
@@ -417,7 +417,7 @@ internal sealed partial class SettingsPanel : UserControl
         {
             SettingsPanel.log.Error("profileName settings couldn't be retrieved", ex7);
         }
-        if (flag)
+        if (changed)
         {
             MainForm.GetInstance().SetServiceState(MainForm.ServiceState.Update);
             return;

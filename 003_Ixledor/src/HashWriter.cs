@@ -56,28 +56,24 @@ internal sealed class HashWriter : IBufferWriter
 	{
 		lock (this)
 		{
-			int num = 0;
+			int position = 0;
 			ReadState(state);
-			int num2 = offset + length;
-			for (int i = offset; i < num2; i++)
+			int end = offset + length;
+			for (int i = offset; i < end; i++)
 			{
-				if (num == state.Length)
+				if (position == state.Length)
 				{
-					long num3;
-					counter = (num3 = counter) + 1;
-					WriteCounter(num3);
+					WriteCounter(counter++);
 					WriteBytes(state);
 					ReadState(state);
-					num = 0;
+					position = 0;
 				}
-				data[i] = state[num++];
+				data[i] = state[position++];
 			}
 			// Feeding the counter and the last state in after the loop changes the stream's input
 			// before the next call. This step still runs when length is 0, so the counter always
 			// advances by at least one.
-			long num4;
-			counter = (num4 = counter) + 1;
-			WriteCounter(num4);
+			WriteCounter(counter++);
 			WriteBytes(state);
 		}
 	}
