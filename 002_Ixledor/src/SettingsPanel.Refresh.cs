@@ -21,14 +21,14 @@ using WindowsSavedProfilesProfileConnectionStatus = Ixledor.ServiceComms.Ixledor
 internal sealed partial class SettingsPanel : UserControl
 {
     /// <summary>
-    /// Shows the network error and returns it in text when the bridge profile is selected but
-    /// bridging cannot be used. A public-IP internet adapter only raises an adapter warning. Sets
-    /// window to true on an error and never back to false, so a flag passed through several
-    /// validators stays true once any of them fails.
+    /// Shows the network error and returns it in errorDetailTooltip when the bridge profile is
+    /// selected but bridging cannot be used. A public-IP internet adapter only raises an adapter
+    /// warning. Sets hasIssue to true on an error and never back to false, so a flag passed
+    /// through several validators stays true once any of them fails.
     /// </summary>
-    private void ValidateBridge(ref bool window, ref string text)
+    private void ValidateBridge(ref bool hasIssue, ref string errorDetailTooltip)
     {
-        var flag = false;
+        var failed = false;
         var warned = false;
         try
         {
@@ -54,134 +54,134 @@ internal sealed partial class SettingsPanel : UserControl
             // order, allowed stays false and bridging is refused.
             if (!allowed)
             {
-                text = Resources.SettingsPanel_Bridge_Unavailable + MainForm.GetMaxFeatureMessage();
-                ShowNetworkError(MainForm.GetMaxFeatureMessage(), text, null);
-                flag = true;
+                errorDetailTooltip = Resources.SettingsPanel_Bridge_Unavailable + MainForm.GetMaxFeatureMessage();
+                ShowNetworkError(MainForm.GetMaxFeatureMessage(), errorDetailTooltip, null);
+                failed = true;
                 return;
             }
 
             if (internetComboBox.SelectedItem != null)
             {
-                var imagedComboBoxItem = internetComboBox.SelectedItem;
-                if (imagedComboBoxItem != null)
+                var selectedItem = internetComboBox.SelectedItem;
+                if (selectedItem != null)
                 {
                     // String tags mark the two fixed entries that RefreshInternetInterfaces adds:
                     // the automatic choice and no internet sharing. Neither names a real adapter
                     // to bridge to.
-                    if (imagedComboBoxItem.Tag is string tag)
+                    if (selectedItem.Tag is string tag)
                     {
                         if (tag == StringLookup.cla(1249644487))
                         {
-                            text = Resources.SettingsPanel_Bridge_Auto;
-                            ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, text, null);
-                            flag = true;
+                            errorDetailTooltip = Resources.SettingsPanel_Bridge_Auto;
+                            ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, errorDetailTooltip, null);
+                            failed = true;
                             return;
                         }
 
                         if (tag == StringLookup.cla(1249644536))
                         {
-                            text = Resources.SettingsPanel_Bridge_NoInet;
-                            ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, text, null);
-                            flag = true;
+                            errorDetailTooltip = Resources.SettingsPanel_Bridge_NoInet;
+                            ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, errorDetailTooltip, null);
+                            failed = true;
                             return;
                         }
                     }
 
                     // These two checks use the displayed text, so they apply whatever kind of tag
                     // the item carries. They also run before any state check.
-                    var text2 = imagedComboBoxItem.Text;
-                    if (ContainsMarkerA(text2))
+                    var itemText = selectedItem.Text;
+                    if (ContainsMarkerA(itemText))
                     {
-                        text = Resources.SettingsPanel_Bridge_Speedify;
-                        ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, text, null);
-                        flag = true;
+                        errorDetailTooltip = Resources.SettingsPanel_Bridge_Speedify;
+                        ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, errorDetailTooltip, null);
+                        failed = true;
                         return;
                     }
 
-                    if (IsKnownName(text2))
+                    if (IsKnownName(itemText))
                     {
-                        text = Resources.SettingsPanel_Bridge_Dispatch;
-                        ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, text, null);
-                        flag = true;
+                        errorDetailTooltip = Resources.SettingsPanel_Bridge_Dispatch;
+                        ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, errorDetailTooltip, null);
+                        failed = true;
                         return;
                     }
 
-                    if (imagedComboBoxItem.Tag is InterfaceData tag2)
+                    if (selectedItem.Tag is InterfaceData selectedInterface)
                     {
-                        if (tag2.State == InterfaceState.Disconnected)
+                        if (selectedInterface.State == InterfaceState.Disconnected)
                         {
-                            text = Resources.SettingsPanel_Bridge_Disconnected;
-                            ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, text, null);
-                            flag = true;
+                            errorDetailTooltip = Resources.SettingsPanel_Bridge_Disconnected;
+                            ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, errorDetailTooltip, null);
+                            failed = true;
                             return;
                         }
 
-                        if (tag2.State == InterfaceState.Disabled || tag2.State == InterfaceState.Unplugged)
+                        if (selectedInterface.State == InterfaceState.Disabled || selectedInterface.State == InterfaceState.Unplugged)
                         {
-                            text = Resources.SettingsPanel_Bridge_Disconnected;
-                            ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, text, null);
-                            flag = true;
+                            errorDetailTooltip = Resources.SettingsPanel_Bridge_Disconnected;
+                            ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, errorDetailTooltip, null);
+                            failed = true;
                             return;
                         }
 
-                        if (tag2.State == InterfaceState.Unknown)
+                        if (selectedInterface.State == InterfaceState.Unknown)
                         {
-                            text = Resources.SettingsPanel_Bridge_Disconnected;
-                            ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, text, null);
-                            flag = true;
+                            errorDetailTooltip = Resources.SettingsPanel_Bridge_Disconnected;
+                            ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, errorDetailTooltip, null);
+                            failed = true;
                             return;
                         }
 
                         // A Wi-Fi adapter that reports channel -1 gets the same message as a
                         // disconnected one.
-                        if (tag2.Type == InterfaceType.WiFi && tag2.ExtraData != null &&
-                            tag2.ExtraData.wii != null &&
-                            tag2.ExtraData.wii.Channel == -1)
+                        if (selectedInterface.Type == InterfaceType.WiFi && selectedInterface.ExtraData != null &&
+                            selectedInterface.ExtraData.wii != null &&
+                            selectedInterface.ExtraData.wii.Channel == -1)
                         {
-                            text = Resources.SettingsPanel_Bridge_Disconnected;
-                            ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, text, null);
-                            flag = true;
+                            errorDetailTooltip = Resources.SettingsPanel_Bridge_Disconnected;
+                            ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, errorDetailTooltip, null);
+                            failed = true;
                             return;
                         }
 
-                        switch (tag2.Type)
+                        switch (selectedInterface.Type)
                         {
                             case InterfaceType.GsmUsb:
                             case InterfaceType.CdmaUsb:
                             case InterfaceType.HilinkUsb:
-                                text = Resources.SettingsPanel_Bridge_Mobile;
-                                ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, text, null);
-                                flag = true;
+                                errorDetailTooltip = Resources.SettingsPanel_Bridge_Mobile;
+                                ShowNetworkError(Resources.SettingsPanel_Bridge_Unavailable, errorDetailTooltip, null);
+                                failed = true;
                                 return;
                         }
 
-                        // A non-private address is only a warning. The window flag stays
+                        // A non-private address is only a warning. The hasIssue flag stays
                         // untouched, so saving can go ahead.
-                        if (!IpFunctions.IsPrivateIpRange(tag2.Ip))
+                        if (!IpFunctions.IsPrivateIpRange(selectedInterface.Ip))
                         {
-                            text = Resources.SettingsPanel_Bridge_Public;
-                            ShowAdapterError(Resources.SettingsPanel_Bridge_PublicShort, text, null);
+                            errorDetailTooltip = Resources.SettingsPanel_Bridge_Public;
+                            ShowAdapterError(Resources.SettingsPanel_Bridge_PublicShort, errorDetailTooltip, null);
                             warned = true;
                         }
                     }
                 }
             }
         }
-        catch (Exception ex3)
+        catch (Exception ex)
         {
-            text = Resources.SettingsPanel_Bridge_Error;
-            log.Error(StringLookup.cla(1249660278), ex3);
-            ShowNetworkError(Resources.SettingsPanel_Unknown, text, null);
-            flag = true;
+            errorDetailTooltip = Resources.SettingsPanel_Bridge_Error;
+            log.Error(StringLookup.cla(1249660278), ex);
+            ShowNetworkError(Resources.SettingsPanel_Unknown, errorDetailTooltip, null);
+            failed = true;
         }
         finally
         {
             // Every exit runs this block, including the early return when bridging isn't selected.
             // On success it clears the network error. It clears the adapter warning unless the
             // public-IP check raised it just now.
-            if (flag)
+            if (failed)
             {
-                window = true;
+                hasIssue = true;
             }
             else
             {
@@ -199,12 +199,12 @@ internal sealed partial class SettingsPanel : UserControl
     {
         try
         {
-            bool foo1 = false;
-            string foo2 = string.Empty;
+            bool hasIssue = false;
+            string errorDetailTooltip = string.Empty;
             // Internet runs before bridge, and both share one flag, so a failure in either leaves
             // it true.
-            this.ValidateInternet(ref foo1, ref foo2);
-            this.ValidateBridge(ref foo1, ref foo2);
+            this.ValidateInternet(ref hasIssue, ref errorDetailTooltip);
+            this.ValidateBridge(ref hasIssue, ref errorDetailTooltip);
             this.CheckSettingsChanged();
         }
         catch (Exception ex)
@@ -224,9 +224,9 @@ internal sealed partial class SettingsPanel : UserControl
     {
         try
         {
-            var value = false;
-            var object2 = string.Empty;
-            this.ValidateRepeater(ref value, ref object2);
+            var hasIssue = false;
+            var errorDetailTooltip = string.Empty;
+            this.ValidateRepeater(ref hasIssue, ref errorDetailTooltip);
             this.CheckSettingsChanged();
         }
         catch (Exception ex)
@@ -244,13 +244,13 @@ internal sealed partial class SettingsPanel : UserControl
     {
         try
         {
-            var value = false;
-            var object2 = string.Empty;
-            this.ValidateMode(ref value, ref object2);
+            var hasIssue = false;
+            var errorDetailTooltip = string.Empty;
+            this.ValidateMode(ref hasIssue, ref errorDetailTooltip);
             // When ValidateMode reports an error, all mode-specific panels are hidden first. The
             // flag then carries through the remaining validators, so it stays true even if they
             // pass.
-            if (value)
+            if (hasIssue)
             {
                 adapterPanel.Visible = false;
                 directPanel.Visible = false;
@@ -259,13 +259,13 @@ internal sealed partial class SettingsPanel : UserControl
                 disabledPanel.Visible = false;
             }
 
-            this.ValidateFiveGhz(ref value, ref object2);
-            this.ValidatePassword(ref value, ref object2);
-            this.ValidateInternet(ref value, ref object2);
-            this.ValidateBridge(ref value, ref object2);
-            this.ValidateShareOver(ref value, ref object2);
-            this.ValidateSsid(ref value, ref object2);
-            this.ValidateRepeater(ref value, ref object2);
+            this.ValidateFiveGhz(ref hasIssue, ref errorDetailTooltip);
+            this.ValidatePassword(ref hasIssue, ref errorDetailTooltip);
+            this.ValidateInternet(ref hasIssue, ref errorDetailTooltip);
+            this.ValidateBridge(ref hasIssue, ref errorDetailTooltip);
+            this.ValidateShareOver(ref hasIssue, ref errorDetailTooltip);
+            this.ValidateSsid(ref hasIssue, ref errorDetailTooltip);
+            this.ValidateRepeater(ref hasIssue, ref errorDetailTooltip);
             this.ApplyPassTooltips();
             this.ApplySsidTooltips();
             this.CheckSettingsChanged();
@@ -285,13 +285,13 @@ internal sealed partial class SettingsPanel : UserControl
     {
         try
         {
-            bool foo1 = false;
-            string foo2 = string.Empty;
-            this.ValidatePassword(ref foo1, ref foo2);
+            bool hasIssue = false;
+            string errorDetailTooltip = string.Empty;
+            this.ValidatePassword(ref hasIssue, ref errorDetailTooltip);
             // Clears the text so ValidateSsid starts from an empty string rather than what
             // ValidatePassword left. The flag is not reset and carries over.
-            foo2 = string.Empty;
-            this.ValidateSsid(ref foo1, ref foo2);
+            errorDetailTooltip = string.Empty;
+            this.ValidateSsid(ref hasIssue, ref errorDetailTooltip);
             this.CheckSettingsChanged();
         }
         catch (Exception ex)
@@ -309,10 +309,10 @@ internal sealed partial class SettingsPanel : UserControl
     {
         try
         {
-            var value = false;
-            var object2 = string.Empty;
-            this.ValidateShareOver(ref value, ref object2);
-            this.ValidateInternet(ref value, ref object2);
+            var hasIssue = false;
+            var errorDetailTooltip = string.Empty;
+            this.ValidateShareOver(ref hasIssue, ref errorDetailTooltip);
+            this.ValidateInternet(ref hasIssue, ref errorDetailTooltip);
             this.CheckSettingsChanged();
         }
         catch (Exception ex)
@@ -330,9 +330,9 @@ internal sealed partial class SettingsPanel : UserControl
     {
         try
         {
-            var value = false;
-            var object2 = string.Empty;
-            this.ValidateFiveGhz(ref value, ref object2);
+            var hasIssue = false;
+            var errorDetailTooltip = string.Empty;
+            this.ValidateFiveGhz(ref hasIssue, ref errorDetailTooltip);
             this.CheckSettingsChanged();
         }
         catch (Exception ex)
@@ -350,9 +350,9 @@ internal sealed partial class SettingsPanel : UserControl
     {
         try
         {
-            var value = false;
-            var object2 = string.Empty;
-            this.ValidateBridge(ref value, ref object2);
+            var hasIssue = false;
+            var errorDetailTooltip = string.Empty;
+            this.ValidateBridge(ref hasIssue, ref errorDetailTooltip);
             this.CheckSettingsChanged();
         }
         catch (Exception ex)
@@ -370,9 +370,9 @@ internal sealed partial class SettingsPanel : UserControl
     {
         try
         {
-            bool foo1 = false;
-            string foo2 = string.Empty;
-            this.ValidateSsid(ref foo1, ref foo2);
+            bool hasIssue = false;
+            string errorDetailTooltip = string.Empty;
+            this.ValidateSsid(ref hasIssue, ref errorDetailTooltip);
             this.CheckSettingsChanged();
         }
         catch (Exception ex)
@@ -394,38 +394,38 @@ internal sealed partial class SettingsPanel : UserControl
         repeaterComboBox.Items.Clear();
         if (profiles != null)
         {
-            ImagedComboBoxItem[] array = new ImagedComboBoxItem[internetComboBox.Items.Count];
-            var num = 0;
+            ImagedComboBoxItem[] existingItems = new ImagedComboBoxItem[internetComboBox.Items.Count];
+            var index = 0;
             foreach (ImagedComboBoxItem ifo in internetComboBox.Items)
             {
-                array[num] = ifo;
-                num++;
+                existingItems[index] = ifo;
+                index++;
             }
 
-            ImagedComboBoxItem[] array2 = array;
-            foreach (ImagedComboBoxItem imagedComboBoxItem in array2)
+            ImagedComboBoxItem[] itemsToCheck = existingItems;
+            foreach (ImagedComboBoxItem item in itemsToCheck)
             {
-                bool flag = false;
+                bool keep = false;
                 try
                 {
-                    var ifo = imagedComboBoxItem;
+                    var ifo = item;
                     if (ifo.Tag == null)
                     {
-                        flag = true;
+                        keep = true;
                     }
                     else
                     {
-                        if (ifo.Tag is WindowsSavedProfilesClonableProfile windowsSavedProfilesClonableProfile)
+                        if (ifo.Tag is WindowsSavedProfilesClonableProfile itemProfile)
                         {
-                            WindowsSavedProfilesClonableProfile[] array3 = profiles;
-                            foreach (var wspcp in array3)
+                            WindowsSavedProfilesClonableProfile[] currentProfiles = profiles;
+                            foreach (var wspcp in currentProfiles)
                             {
-                                if (!windowsSavedProfilesClonableProfile.profileName.Equals(wspcp.profileName))
+                                if (!itemProfile.profileName.Equals(wspcp.profileName))
                                 {
                                     continue;
                                 }
 
-                                flag = true;
+                                keep = true;
                                 break;
                             }
                         }
@@ -435,15 +435,15 @@ internal sealed partial class SettingsPanel : UserControl
                 {
                 }
 
-                if (!flag)
+                if (!keep)
                 {
-                    repeaterComboBox.Items.Remove(imagedComboBoxItem);
+                    repeaterComboBox.Items.Remove(item);
                 }
             }
 
             Graphics graphics = internetComboBox.CreateGraphics();
-            var val = (float)internetComboBox.Width;
-            ImagedComboBoxItem imagedComboBoxItem2 = null;
+            var dropDownWidth = (float)internetComboBox.Width;
+            ImagedComboBoxItem selectedItem = null;
             foreach (var wspcp in profiles)
             {
                 // Null entries in profiles are skipped.
@@ -452,77 +452,77 @@ internal sealed partial class SettingsPanel : UserControl
                     continue;
                 }
 
-                var flag2 = false;
-                foreach (ImagedComboBoxItem imagedComboBoxItem3 in repeaterComboBox.Items)
+                var found = false;
+                foreach (ImagedComboBoxItem existingItem in repeaterComboBox.Items)
                 {
-                    if (imagedComboBoxItem3 != null &&
-                        imagedComboBoxItem3.Tag is WindowsSavedProfilesClonableProfile windowsSavedProfilesClonableProfile2 &&
-                        wspcp.profileName.Equals(windowsSavedProfilesClonableProfile2.profileName))
+                    if (existingItem != null &&
+                        existingItem.Tag is WindowsSavedProfilesClonableProfile existingProfile &&
+                        wspcp.profileName.Equals(existingProfile.profileName))
                     {
-                        flag2 = true;
-                        if (!wspcp.ssid.Equals(windowsSavedProfilesClonableProfile2.ssid) ||
-                            wspcp.Status != windowsSavedProfilesClonableProfile2.Status)
+                        found = true;
+                        if (!wspcp.ssid.Equals(existingProfile.ssid) ||
+                            wspcp.Status != existingProfile.Status)
                         {
                             if (wspcp.Status !=
                                 WindowsSavedProfilesProfileConnectionStatus.DISCONNECTED)
                             {
-                                imagedComboBoxItem3.Icon = statusImageList.Images[1];
+                                existingItem.Icon = statusImageList.Images[1];
                             }
 
-                            imagedComboBoxItem3.Text = wspcp.ssid;
+                            existingItem.Text = wspcp.ssid;
                             switch (wspcp.Status)
                             {
                                 case WindowsSavedProfilesProfileConnectionStatus.CONNECTED_2_4:
-                                    imagedComboBoxItem3.Text +=
+                                    existingItem.Text +=
                                         Resources.SettingsPanel_24GHz;
                                     break;
                                 case WindowsSavedProfilesProfileConnectionStatus.CONNECTED_5:
-                                    imagedComboBoxItem3.Text +=
+                                    existingItem.Text +=
                                         Resources.SettingsPanel_5GHz;
                                     break;
                             }
 
-                            float num2 = graphics.MeasureString(wspcp.ssid, repeaterComboBox.Font).Width;
-                            if (num2 > val)
+                            float textWidth = graphics.MeasureString(wspcp.ssid, repeaterComboBox.Font).Width;
+                            if (textWidth > dropDownWidth)
                             {
-                                val = num2;
+                                dropDownWidth = textWidth;
                             }
                         }
 
-                        imagedComboBoxItem3.Tag = wspcp;
+                        existingItem.Tag = wspcp;
                         if (wspcp.Status != WindowsSavedProfilesProfileConnectionStatus.DISCONNECTED)
                         {
-                            repeaterComboBox.Items.Insert(0, imagedComboBoxItem3);
+                            repeaterComboBox.Items.Insert(0, existingItem);
                         }
 
                         if (wspcp.profileName.Equals(selectedProfile))
                         {
-                            imagedComboBoxItem2 = imagedComboBoxItem3;
+                            selectedItem = existingItem;
                         }
 
                         break;
                     }
                 }
 
-                if (flag2)
+                if (found)
                 {
                     continue;
                 }
 
                 try
                 {
-                    var imagedComboBoxItem4 = new ImagedComboBoxItem();
-                    imagedComboBoxItem4.Text = wspcp.ssid;
-                    imagedComboBoxItem4.Tag = wspcp;
+                    var newItem = new ImagedComboBoxItem();
+                    newItem.Text = wspcp.ssid;
+                    newItem.Tag = wspcp;
                     // Connected profiles are inserted at the top and disconnected ones appended.
                     // Connected entries therefore come first, the last one seen on top.
                     if (wspcp.Status != WindowsSavedProfilesProfileConnectionStatus.DISCONNECTED)
                     {
-                        imagedComboBoxItem4.Icon = statusImageList.Images[3];
+                        newItem.Icon = statusImageList.Images[3];
                     }
                     else
                     {
-                        imagedComboBoxItem4.Icon = statusImageList.Images[2];
+                        newItem.Icon = statusImageList.Images[2];
                     }
 
                     // Only the two connected statuses add a band suffix. Other statuses leave the
@@ -530,31 +530,31 @@ internal sealed partial class SettingsPanel : UserControl
                     switch (wspcp.Status)
                     {
                         case WindowsSavedProfilesProfileConnectionStatus.CONNECTED_2_4:
-                            imagedComboBoxItem4.Text += Resources.SettingsPanel_24GHz;
+                            newItem.Text += Resources.SettingsPanel_24GHz;
                             break;
                         case WindowsSavedProfilesProfileConnectionStatus.CONNECTED_5:
-                            imagedComboBoxItem4.Text += Resources.SettingsPanel_5GHz;
+                            newItem.Text += Resources.SettingsPanel_5GHz;
                             break;
                     }
 
                     if (wspcp.Status != WindowsSavedProfilesProfileConnectionStatus.DISCONNECTED)
                     {
-                        repeaterComboBox.Items.Insert(0, imagedComboBoxItem4);
+                        repeaterComboBox.Items.Insert(0, newItem);
                     }
                     else
                     {
-                        repeaterComboBox.Items.Add(imagedComboBoxItem4);
+                        repeaterComboBox.Items.Add(newItem);
                     }
 
                     if (wspcp.profileName.Equals(selectedProfile))
                     {
-                        imagedComboBoxItem2 = imagedComboBoxItem4;
+                        selectedItem = newItem;
                     }
 
-                    float num3 = graphics.MeasureString(wspcp.ssid, repeaterComboBox.Font).Width;
-                    if (num3 > val)
+                    float textWidth = graphics.MeasureString(wspcp.ssid, repeaterComboBox.Font).Width;
+                    if (textWidth > dropDownWidth)
                     {
-                        val = num3;
+                        dropDownWidth = textWidth;
                     }
                 }
                 catch (Exception ex)
@@ -565,9 +565,9 @@ internal sealed partial class SettingsPanel : UserControl
 
             // The previously selected profile is kept if present, otherwise the first entry. An
             // empty list leaves the selection alone.
-            if (imagedComboBoxItem2 != null)
+            if (selectedItem != null)
             {
-                repeaterComboBox.SelectedIndex = repeaterComboBox.Items.IndexOf(imagedComboBoxItem2);
+                repeaterComboBox.SelectedIndex = repeaterComboBox.Items.IndexOf(selectedItem);
             }
             else if (repeaterComboBox.Items.Count > 0)
             {
@@ -576,7 +576,7 @@ internal sealed partial class SettingsPanel : UserControl
 
             // The drop-down is at least as wide as the combo, and widens to the longest measured
             // SSID. The band suffix is not measured.
-            repeaterComboBox.DropDownWidth = Convert.ToInt32(val);
+            repeaterComboBox.DropDownWidth = Convert.ToInt32(dropDownWidth);
         }
 
         repeaterComboBox.ResumeLayout();
@@ -584,23 +584,23 @@ internal sealed partial class SettingsPanel : UserControl
 
     private void RefreshInternetInterfaces(string selectedGuid, InterfaceData[] interfaces)
     {
-        var list = new List<string>();
-        var list2 = new List<string>();
-        var flag3 = false;
-        var flag4 = false;
+        var gatewayMacs = new List<string>();
+        var restrictedAdapterNames = new List<string>();
+        var hasRestrictedLink = false;
+        var suppressGatewayMessage = false;
         internetComboBox.SuspendLayout();
-        int num2;
+        int index;
         // With no adapters, the list holds only the two fixed entries. No selection or drop-down
         // width is set. The warnings below still run, but nothing was collected for them.
         if (interfaces == null || interfaces.Length < 1)
         {
             internetComboBox.Items.Clear();
-            num2 = internetComboBox.Items.Add(new ImagedComboBoxItem
+            index = internetComboBox.Items.Add(new ImagedComboBoxItem
             {
                 Text = Resources.SettingsPanel_NoInternetSharing,
                 Tag = StringLookup.cla(1249644536)
             });
-            num2 = internetComboBox.Items.Add(new ImagedComboBoxItem
+            index = internetComboBox.Items.Add(new ImagedComboBoxItem
             {
                 Text = AutomaticLabelText(),
                 Tag = StringLookup.cla(1249644487)
@@ -610,41 +610,41 @@ internal sealed partial class SettingsPanel : UserControl
         {
             // The items are copied to an array first, so entries can be removed without changing
             // the collection being enumerated.
-            ImagedComboBoxItem[] array = new ImagedComboBoxItem[internetComboBox.Items.Count];
-            num2 = 0;
+            ImagedComboBoxItem[] existingItems = new ImagedComboBoxItem[internetComboBox.Items.Count];
+            index = 0;
             foreach (ImagedComboBoxItem ifo in internetComboBox.Items)
             {
-                array[num2] = ifo;
-                num2++;
+                existingItems[index] = ifo;
+                index++;
             }
 
-            ImagedComboBoxItem[] array2 = array;
-            foreach (ImagedComboBoxItem imagedComboBoxItem in array2)
+            ImagedComboBoxItem[] itemsToCheck = existingItems;
+            foreach (ImagedComboBoxItem item in itemsToCheck)
             {
-                bool flag = false;
+                bool keep = false;
                 try
                 {
-                    var ifo = imagedComboBoxItem;
+                    var ifo = item;
                     // The fixed string-tagged entries are always kept. Adapter entries stay only
                     // while an adapter with the same Guid is still present. Items with any other
                     // tag, or whose comparison throws, are removed.
                     if (ifo.Tag is string)
                     {
-                        flag = true;
+                        keep = true;
                     }
                     else
                     {
-                        if (ifo.Tag is InterfaceData interfaceData)
+                        if (ifo.Tag is InterfaceData itemInterface)
                         {
-                            InterfaceData[] array3 = interfaces;
-                            foreach (InterfaceData interfaceData2 in array3)
+                            InterfaceData[] currentInterfaces = interfaces;
+                            foreach (InterfaceData currentInterface in currentInterfaces)
                             {
-                                if (!Comparators.CompareGuidStrings(interfaceData.Guid, interfaceData2.Guid))
+                                if (!Comparators.CompareGuidStrings(itemInterface.Guid, currentInterface.Guid))
                                 {
                                     continue;
                                 }
 
-                                flag = true;
+                                keep = true;
                                 break;
                             }
                         }
@@ -654,155 +654,155 @@ internal sealed partial class SettingsPanel : UserControl
                 {
                 }
 
-                if (!flag)
+                if (!keep)
                 {
-                    internetComboBox.Items.Remove(imagedComboBoxItem);
+                    internetComboBox.Items.Remove(item);
                 }
             }
 
             Graphics graphics = internetComboBox.CreateGraphics();
-            var val = (float)internetComboBox.Width;
-            foreach (InterfaceData interfaceData3 in interfaces)
+            var dropDownWidth = (float)internetComboBox.Width;
+            foreach (InterfaceData adapter in interfaces)
             {
                 // These adapter types are neither listed nor counted toward the restricted-link or
                 // gateway warnings.
-                if (interfaceData3 == null || interfaceData3.Type == InterfaceType.NdisLwf ||
-                    interfaceData3.Type == InterfaceType.NatMultiply)
+                if (adapter == null || adapter.Type == InterfaceType.NdisLwf ||
+                    adapter.Type == InterfaceType.NatMultiply)
                 {
                     continue;
                 }
 
-                if (interfaceData3.HardwareId ==
+                if (adapter.HardwareId ==
                     StringLookup.cla(1249672092))
                 {
                     // Seeing this hardware id anywhere in the set suppresses the several-gateways
                     // message below.
-                    flag4 = true;
+                    suppressGatewayMessage = true;
                 }
 
                 // Collects distinct gateway MACs of internet-bearing adapters, leaving out Wan
                 // ones. Two adapters behind one gateway give a count of 1. Two behind different
                 // gateways give 2, which triggers the message at the end.
-                if (interfaceData3.hasInternet)
+                if (adapter.hasInternet)
                 {
-                    var type = interfaceData3.Type;
-                    if (type != InterfaceType.Wan && !list.Contains(interfaceData3.GwMac))
+                    var type = adapter.Type;
+                    if (type != InterfaceType.Wan && !gatewayMacs.Contains(adapter.GwMac))
                     {
-                        list.Add(interfaceData3.GwMac);
+                        gatewayMacs.Add(adapter.GwMac);
                     }
                 }
 
                 // Restricted links are remembered by name for the one-time notice after the list
                 // is built.
-                if (interfaceData3.ExtraData.rii != null && interfaceData3.ExtraData.rii.Restricted)
+                if (adapter.ExtraData.rii != null && adapter.ExtraData.rii.Restricted)
                 {
-                    flag3 = true;
-                    list2.Add(interfaceData3.Name);
+                    hasRestrictedLink = true;
+                    restrictedAdapterNames.Add(adapter.Name);
                 }
 
-                var flag5 = false;
-                foreach (ImagedComboBoxItem imagedComboBoxItem2 in internetComboBox.Items)
+                var found = false;
+                foreach (ImagedComboBoxItem item in internetComboBox.Items)
                 {
-                    if (imagedComboBoxItem2 == null)
+                    if (item == null)
                     {
                         continue;
                     }
 
-                    ImagedComboBoxItem imagedComboBoxItem3 = imagedComboBoxItem2;
-                    if (imagedComboBoxItem3.Tag is InterfaceData interfaceData4 &&
-                        Comparators.CompareGuidStrings(interfaceData4.Guid, interfaceData3.Guid))
+                    ImagedComboBoxItem existingItem = item;
+                    if (existingItem.Tag is InterfaceData existingInterface &&
+                        Comparators.CompareGuidStrings(existingInterface.Guid, adapter.Guid))
                     {
                         // The icon is recomputed only when type or internet availability changed,
                         // since GetInterfacePriority picks the image index from those.
-                        if (interfaceData4.Type != interfaceData3.Type ||
-                            interfaceData4.hasInternet != interfaceData3.hasInternet)
+                        if (existingInterface.Type != adapter.Type ||
+                            existingInterface.hasInternet != adapter.hasInternet)
                         {
-                            imagedComboBoxItem3.Icon =
-                                statusImageList.Images[this.GetInterfacePriority(interfaceData3)];
+                            existingItem.Icon =
+                                statusImageList.Images[this.GetInterfacePriority(adapter)];
                         }
 
-                        var flag6 = false;
-                        var str2 = string.Empty;
-                        if (interfaceData4.ExtraData.wii != null)
+                        var networkNameChanged = false;
+                        var oldNetworkName = string.Empty;
+                        if (existingInterface.ExtraData.wii != null)
                         {
-                            str2 = interfaceData4.ExtraData.wii.NetworkName;
+                            oldNetworkName = existingInterface.ExtraData.wii.NetworkName;
                         }
 
-                        var str3 = string.Empty;
-                        if (interfaceData3.ExtraData.wii != null)
+                        var newNetworkName = string.Empty;
+                        if (adapter.ExtraData.wii != null)
                         {
-                            str3 = interfaceData3.ExtraData.wii.NetworkName;
+                            newNetworkName = adapter.ExtraData.wii.NetworkName;
                         }
 
-                        if (!Comparators.areStringsEqual(str2, str3))
+                        if (!Comparators.areStringsEqual(oldNetworkName, newNetworkName))
                         {
-                            flag6 = true;
+                            networkNameChanged = true;
                         }
 
                         // The label is rebuilt only when the Wi-Fi network name or the adapter
                         // name changed. With a network name it reads network name, separator,
                         // adapter name, closing text. Without one it is just the adapter name.
-                        if (flag6 || !Comparators.areStringsEqual(interfaceData4.Name, interfaceData3.Name))
+                        if (networkNameChanged || !Comparators.areStringsEqual(existingInterface.Name, adapter.Name))
                         {
-                            if (!string.IsNullOrEmpty(str3))
+                            if (!string.IsNullOrEmpty(newNetworkName))
                             {
-                                imagedComboBoxItem3.Text = str3 +
+                                existingItem.Text = newNetworkName +
                                                            StringLookup.cla(1249646348) +
-                                                           interfaceData3.Name +
+                                                           adapter.Name +
                                                            StringLookup.cla(1249651829);
                             }
                             else
                             {
-                                imagedComboBoxItem3.Text = interfaceData3.Name;
+                                existingItem.Text = adapter.Name;
                             }
                         }
 
                         // The tag always takes the fresh data, so the next refresh and the
                         // validators compare against the current state.
-                        imagedComboBoxItem3.Tag = interfaceData3;
-                        flag5 = true;
+                        existingItem.Tag = adapter;
+                        found = true;
                         // Only for the currently selected entry is the internet choice
                         // revalidated, so its messages follow the adapter's new state. The result
                         // flag and text are discarded.
-                        if (internetComboBox.SelectedItem != imagedComboBoxItem2)
+                        if (internetComboBox.SelectedItem != item)
                         {
                             break;
                         }
 
-                        var value = false;
-                        var object2 = string.Empty;
-                        this.ValidateInternet(ref value, ref object2);
+                        var hasIssue = false;
+                        var errorDetailTooltip = string.Empty;
+                        this.ValidateInternet(ref hasIssue, ref errorDetailTooltip);
                         break;
                     }
                 }
 
-                if (flag5)
+                if (found)
                 {
                     continue;
                 }
 
                 try
                 {
-                    var imagedComboBoxItem4 = new ImagedComboBoxItem();
-                    var text = string.Empty;
-                    if (interfaceData3.ExtraData.wii != null)
+                    var newItem = new ImagedComboBoxItem();
+                    var networkName = string.Empty;
+                    if (adapter.ExtraData.wii != null)
                     {
-                        text = interfaceData3.ExtraData.wii.NetworkName;
+                        networkName = adapter.ExtraData.wii.NetworkName;
                     }
 
-                    if (string.IsNullOrEmpty(text))
+                    if (string.IsNullOrEmpty(networkName))
                     {
-                        imagedComboBoxItem4.Text = interfaceData3.Name;
+                        newItem.Text = adapter.Name;
                     }
                     else
                     {
-                        imagedComboBoxItem4.Text = text + StringLookup.cla(1249646348) +
-                                                   interfaceData3.Name + StringLookup.cla(1249651829);
+                        newItem.Text = networkName + StringLookup.cla(1249646348) +
+                                                   adapter.Name + StringLookup.cla(1249651829);
                     }
 
                     // A restricted link gets the pro-feature suffix when the filter with Order 3
                     // refuses. Entries that already exist are not given the suffix here.
-                    if (interfaceData3.ExtraData.rii != null && interfaceData3.ExtraData.rii.Restricted)
+                    if (adapter.ExtraData.rii != null && adapter.ExtraData.rii.Restricted)
                     {
                         ProductCatalog catalog = ProductCatalog.LoadFromResource();
                         var allowed = false;
@@ -817,26 +817,26 @@ internal sealed partial class SettingsPanel : UserControl
 
                         if (!allowed)
                         {
-                            imagedComboBoxItem4.Text += MainForm.GetProFeatureMessage();
+                            newItem.Text += MainForm.GetProFeatureMessage();
                         }
                     }
 
-                    imagedComboBoxItem4.Icon = statusImageList.Images[this.GetInterfacePriority(interfaceData3)];
-                    imagedComboBoxItem4.Tag = interfaceData3;
-                    internetComboBox.Items.Add(imagedComboBoxItem4);
+                    newItem.Icon = statusImageList.Images[this.GetInterfacePriority(adapter)];
+                    newItem.Tag = adapter;
+                    internetComboBox.Items.Add(newItem);
                     // The width is measured on the adapter name only. It starts at the combo's own
                     // width, so with a 200 px combo and a 260 px widest name, DropDownWidth
                     // becomes 260.
-                    SizeF sizeF = graphics.MeasureString(interfaceData3.Name, internetComboBox.Font);
-                    var num3 = sizeF.Width;
-                    if (num3 > val)
+                    SizeF sizeF = graphics.MeasureString(adapter.Name, internetComboBox.Font);
+                    var textWidth = sizeF.Width;
+                    if (textWidth > dropDownWidth)
                     {
-                        val = num3;
+                        dropDownWidth = textWidth;
                     }
                 }
-                catch (Exception ex4)
+                catch (Exception ex)
                 {
-                    log.Error(ex4);
+                    log.Error(ex);
                 }
             }
 
@@ -848,9 +848,9 @@ internal sealed partial class SettingsPanel : UserControl
                 {
                     this.SelectBestInterface();
                 }
-                catch (Exception ex5)
+                catch (Exception ex)
                 {
-                    log.Error(StringLookup.cla(1249660252), ex5);
+                    log.Error(StringLookup.cla(1249660252), ex);
                 }
             }
             else
@@ -858,7 +858,7 @@ internal sealed partial class SettingsPanel : UserControl
                 // The match uses hotspotSettings.internetGuid. selectedGuid only decides which
                 // branch runs. A string-tagged entry matches only when the setting holds that same
                 // marker.
-                num2 = 0;
+                index = 0;
                 foreach (ImagedComboBoxItem ifo2 in internetComboBox.Items)
                 {
                     if (ifo2 == null)
@@ -867,13 +867,13 @@ internal sealed partial class SettingsPanel : UserControl
                     }
 
                     var pg = ifo2;
-                    if (pg.Tag is InterfaceData interfaceData5)
+                    if (pg.Tag is InterfaceData itemInterface)
                     {
-                        if (Comparators.CompareGuidStrings(interfaceData5.Guid, hotspotSettings.internetGuid))
+                        if (Comparators.CompareGuidStrings(itemInterface.Guid, hotspotSettings.internetGuid))
                         {
-                            if (internetComboBox.SelectedIndex != num2)
+                            if (internetComboBox.SelectedIndex != index)
                             {
-                                internetComboBox.SelectedIndex = num2;
+                                internetComboBox.SelectedIndex = index;
                             }
 
                             break;
@@ -881,39 +881,39 @@ internal sealed partial class SettingsPanel : UserControl
                     }
                     else
                     {
-                        if (pg.Tag is string text2 && (hotspotSettings.internetGuid == StringLookup.cla(1249644536) &&
-                                                       text2 == StringLookup.cla(1249644536) ||
+                        if (pg.Tag is string tag && (hotspotSettings.internetGuid == StringLookup.cla(1249644536) &&
+                                                       tag == StringLookup.cla(1249644536) ||
                                                        hotspotSettings.internetGuid == StringLookup.cla(1249644487) &&
-                                                       text2 == StringLookup.cla(1249644487)))
+                                                       tag == StringLookup.cla(1249644487)))
                         {
-                            if (internetComboBox.SelectedIndex != num2)
+                            if (internetComboBox.SelectedIndex != index)
                             {
-                                internetComboBox.SelectedIndex = num2;
+                                internetComboBox.SelectedIndex = index;
                             }
 
                             break;
                         }
                     }
 
-                    num2++;
+                    index++;
                 }
 
-                // If the loop finishes without a match, num2 equals the item count and the first
-                // entry is selected. For example, 4 items and no match give num2 4, so index 0.
-                if (num2 == internetComboBox.Items.Count && internetComboBox.Items.Count > 0)
+                // If the loop finishes without a match, index equals the item count and the first
+                // entry is selected. For example, 4 items and no match give index 4, so index 0.
+                if (index == internetComboBox.Items.Count && internetComboBox.Items.Count > 0)
                 {
                     internetComboBox.SelectedIndex = 0;
                 }
             }
 
-            internetComboBox.DropDownWidth = Convert.ToInt32(val);
+            internetComboBox.DropDownWidth = Convert.ToInt32(dropDownWidth);
         }
 
         internetComboBox.ResumeLayout();
 
         // mobileWarningShown is set before the option is read. Turning the option off therefore
         // still uses up the single notice.
-        if (!mobileWarningShown && flag3)
+        if (!mobileWarningShown && hasRestrictedLink)
         {
             mobileWarningShown = true;
             if (UIOptionsStore.GetOptions().show3GMessage)
@@ -932,7 +932,7 @@ internal sealed partial class SettingsPanel : UserControl
                 if (!allowed)
                 {
                     var names = string.Empty;
-                    foreach (string name in list2)
+                    foreach (string name in restrictedAdapterNames)
                     {
                         // The separator follows every name, the last one included. The joined list
                         // is URL-encoded before being passed on.
@@ -950,10 +950,10 @@ internal sealed partial class SettingsPanel : UserControl
 
         // pendingSave limits the gateway message to one time. It is set even when the hardware-id
         // flag or the option suppresses the message.
-        if (!pendingSave && list.Count > 1)
+        if (!pendingSave && gatewayMacs.Count > 1)
         {
             pendingSave = true;
-            if (!flag4 && UIOptionsStore.GetOptions().showSpeedifyMessage)
+            if (!suppressGatewayMessage && UIOptionsStore.GetOptions().showSpeedifyMessage)
             {
                 Lib.DoN(StringLookup.cla(1249660157), (NameValueCollection)null);
             }
