@@ -118,7 +118,7 @@ internal sealed partial class MainMenuBuilder
 
 		try{
 			ToolStripMenuItem showIxledorToolMenu = new ToolStripMenuItem(
-				String.Format(Ixledor.LibTongue.Properties.Resources.MainMenu_flowMenu_Show__0_, ((Theme)ThemeProvider.GetTheme()).NameShort),
+				String.Format(Ixledor.LibTongue.Properties.Resources.MainMenu_flowMenu_Show__0_, ThemeProvider.GetTheme().NameShort),
 				null,
 				new EventHandler(OnToggleService)
 			);
@@ -419,7 +419,7 @@ internal sealed partial class MainMenuBuilder
 		try {
 		// The theme flag controls both update items. Without it, autoUpdateCheckToolMenus stays
 		// empty and ConstructAutoUpdateCheck never runs.
-		if (((Ixledor.Branding.Theme)ThemeProvider.GetTheme ()).ShowUpdateCheck) {
+		if (ThemeProvider.GetTheme ().ShowUpdateCheck) {
 			theMainHelpMenu.DropDownItems.Add (Ixledor.LibTongue.Properties.Resources.MainMenu_ConstructHelpMenu_Check_for_Updates, null, new EventHandler (OnCheckForUpdates));
 				ToolStripMenuItem autoUpdateCheck = new ToolStripMenuItem (
 					Ixledor.LibTongue.Properties.Resources.MainMenu_ConstructHelpMenu_Automatic_Update_Check,

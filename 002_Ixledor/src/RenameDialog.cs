@@ -39,7 +39,7 @@ internal sealed class RenameDialog : IxledorForm
 
     private void RenameDialog_Load(object sender, EventArgs e)
     {
-        Icon = ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).AppIcon;
+        Icon = ThemeProvider.GetTheme().AppIcon;
     }
 
     protected override void Dispose(bool disposing)

@@ -92,7 +92,7 @@ sealed partial class SettingsPanel : UserControl
                     log.Error(StringLookup.cla(1249673049), x);
                     blocked = true;
                 }
-                string nameShort = ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort;
+                string nameShort = ThemeProvider.GetTheme().NameShort;
                 if (blocked)
                 {
                     ErrorReporter.ShowError(new Errors
@@ -314,7 +314,7 @@ sealed partial class SettingsPanel : UserControl
                     if (hotspotSettings.internetGuid.Equals(StringLookup.cla(1249644536)))
                     {
                         string noSharingWarningMessages = Ixledor.LibTongue.Properties.Resources.SettingsPanel_doStartButtonClick_NoInternetSharing;
-                        string nameShort = ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort;
+                        string nameShort = ThemeProvider.GetTheme().NameShort;
 
                         if (UIOptionsStore.GetOptions().showNoSharingWarning)
                         {
@@ -337,7 +337,7 @@ sealed partial class SettingsPanel : UserControl
                         if (InterfaceHelper.byp(hotspotSettings.internetGuid, MainForm.GetInstance().ClientState.interfaceList))
                         {
                             string slowInternetWarningMessages = Ixledor.LibTongue.Properties.Resources.SettingsPanel_doStartButtonClick_slowinternet;
-                            string nameShort = ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort;
+                            string nameShort = ThemeProvider.GetTheme().NameShort;
 
                             if (UIOptionsStore.GetOptions().showSlowInternetWarning)
                             {
@@ -385,7 +385,7 @@ sealed partial class SettingsPanel : UserControl
                         if (m_noInternet)
                         {
                             string nointernetwarningMessages = Ixledor.LibTongue.Properties.Resources.SettingsPanel_doStartButtonClick_nointernetwarning;
-                            string nameShort = ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort;
+                            string nameShort = ThemeProvider.GetTheme().NameShort;
 
                             if (UIOptionsStore.GetOptions().showNoInternetWarning)
                             {
@@ -452,7 +452,7 @@ sealed partial class SettingsPanel : UserControl
                     if (m_noInternetCurrent)
                     {
                         string internetdisconnectedWarningMessages = Ixledor.LibTongue.Properties.Resources.SettingsPanel_doStartButtonClick_internetdisconnected;
-                        string nameShort = ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort;
+                        string nameShort = ThemeProvider.GetTheme().NameShort;
 
                         if (UIOptionsStore.GetOptions().showInternetDisconnectWarning)
                         {

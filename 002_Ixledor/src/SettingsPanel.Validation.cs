@@ -215,8 +215,8 @@ internal sealed partial class SettingsPanel : UserControl {
         // The filter requirement is checked first and blocks both sharing modes regardless of the
         // chosen connection.
         if (NdisFilterRequired) {
-          errorDetailTooltip = string.Format(Resources.SettingsPanel_Inet_Blocked, ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort);
-          ShowInternetError(string.Format(Resources.SettingsPanel_Inet_Blocked_Title, ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort), errorDetailTooltip, null);
+          errorDetailTooltip = string.Format(Resources.SettingsPanel_Inet_Blocked, ThemeProvider.GetTheme().NameShort);
+          ShowInternetError(string.Format(Resources.SettingsPanel_Inet_Blocked_Title, ThemeProvider.GetTheme().NameShort), errorDetailTooltip, null);
           foundProblem = true;
           return;
         }
@@ -375,7 +375,7 @@ internal sealed partial class SettingsPanel : UserControl {
       }
 
       if (repeaterComboBox.Items.Count == 0) {
-        errorDetailTooltip = string.Format(Resources.SettingsPanel_Repeater_WPA, ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort);
+        errorDetailTooltip = string.Format(Resources.SettingsPanel_Repeater_WPA, ThemeProvider.GetTheme().NameShort);
         ShowRepeaterError(Resources.SettingsPanel_Repeater_NoneFound, errorDetailTooltip, null);
         problem = true;
         return;

@@ -229,7 +229,7 @@ internal sealed partial class TrayApplication : IDisposable
         {
             m_trayIcon.ContextMenuStrip = this.m_ixledorTrayIconContextMenu;
             m_trayIcon.Icon = new Icon(typeof(TrayApplication).Assembly.GetManifestResourceStream(StringLookup.cla(1249659363)));
-            m_trayIcon.Text = ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort + StringLookup.cla(1249659002);
+            m_trayIcon.Text = ThemeProvider.GetTheme().NameShort + StringLookup.cla(1249659002);
             m_trayIcon.Visible = true;
         }
         catch (Exception ex)
@@ -437,7 +437,7 @@ internal sealed partial class TrayApplication : IDisposable
         }
 
         m_trayIcon.Icon = OriginalIcon;
-        m_trayIcon.Text = ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort + StringLookup.cla(1249662541);
+        m_trayIcon.Text = ThemeProvider.GetTheme().NameShort + StringLookup.cla(1249662541);
         m_trayIcon.Visible = true;
         // Here balloon clicks toggle the service without setting m_trayClicked.
         m_trayIcon.BalloonTipClicked += new EventHandler(MainMenuBuilder.GetInstance().OnToggleService);
@@ -503,7 +503,7 @@ internal sealed partial class TrayApplication : IDisposable
                 if (m_trayIcon != null)
                 {
                     m_trayIcon.Icon = new Icon(typeof(TrayApplication).Assembly.GetManifestResourceStream(StringLookup.cla(1249659363)));
-                    SetTrayToolTipText(m_trayIcon, String.Format(Properties.Resources.NewUI_Status_PausedTop, ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort) + suffix);
+                    SetTrayToolTipText(m_trayIcon, String.Format(Properties.Resources.NewUI_Status_PausedTop, ThemeProvider.GetTheme().NameShort) + suffix);
                 }
                 m_balloonOk = true;
                 break;
@@ -512,7 +512,7 @@ internal sealed partial class TrayApplication : IDisposable
                 if (m_trayIcon != null)
                 {
                     m_trayIcon.Icon = new Icon(typeof(TrayApplication).Assembly.GetManifestResourceStream(StringLookup.cla(1249659363)));
-                    SetTrayToolTipText(m_trayIcon, String.Format(Properties.Resources.NewUI_Status_Disabled, ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort) + suffix);
+                    SetTrayToolTipText(m_trayIcon, String.Format(Properties.Resources.NewUI_Status_Disabled, ThemeProvider.GetTheme().NameShort) + suffix);
                 }
                 m_balloonOk = true;
                 break;
@@ -521,7 +521,7 @@ internal sealed partial class TrayApplication : IDisposable
                 if (m_trayIcon != null)
                 {
                     m_trayIcon.Icon = new Icon(typeof(TrayApplication).Assembly.GetManifestResourceStream(StringLookup.cla(1249659363)));
-                    SetTrayToolTipText(m_trayIcon, String.Format(Properties.Resources.NewUI_Status_Stopping, ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort) + suffix);
+                    SetTrayToolTipText(m_trayIcon, String.Format(Properties.Resources.NewUI_Status_Stopping, ThemeProvider.GetTheme().NameShort) + suffix);
                 }
                 m_balloonOk = true;
                 break;
@@ -530,7 +530,7 @@ internal sealed partial class TrayApplication : IDisposable
                 if (m_trayIcon != null)
                 {
                     m_trayIcon.Icon = new Icon(typeof(TrayApplication).Assembly.GetManifestResourceStream(StringLookup.cla(1249659363)));
-                    SetTrayToolTipText(m_trayIcon, String.Format(Properties.Resources.NewUI_Status_Starting, ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort) + suffix);
+                    SetTrayToolTipText(m_trayIcon, String.Format(Properties.Resources.NewUI_Status_Starting, ThemeProvider.GetTheme().NameShort) + suffix);
                 }
                 m_balloonOk = true;
                 break;
@@ -539,7 +539,7 @@ internal sealed partial class TrayApplication : IDisposable
                 if (m_trayIcon != null)
                 {
                     m_trayIcon.Icon = new Icon(typeof(TrayApplication).Assembly.GetManifestResourceStream(StringLookup.cla(1249659363)));
-                    SetTrayToolTipText(m_trayIcon, String.Format(Properties.Resources.NewUI_Status_Restarting, ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort) + suffix);
+                    SetTrayToolTipText(m_trayIcon, String.Format(Properties.Resources.NewUI_Status_Restarting, ThemeProvider.GetTheme().NameShort) + suffix);
                 }
                 m_balloonOk = true;
                 break;
@@ -603,7 +603,7 @@ internal sealed partial class TrayApplication : IDisposable
                 }
                 else
                 {
-                    ShowBalloon(1000, text, string.Format(Properties.Resources.SysTray_Bubble_ClickToOpen, ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort), ToolTipIcon.Info);
+                    ShowBalloon(1000, text, string.Format(Properties.Resources.SysTray_Bubble_ClickToOpen, ThemeProvider.GetTheme().NameShort), ToolTipIcon.Info);
                 }
                 // Clearing m_tipOK stops ShowTrayHint from adding its "running in tray" hint after
                 // a status balloon.
@@ -628,7 +628,7 @@ internal sealed partial class TrayApplication : IDisposable
             // this hint is not shown again. Toast notifications leave the title untouched.
             if (headListTt == null || headListTt.Equals(String.Empty))
             {
-                ShowBalloon(1000, String.Format(Properties.Resources.SysTray_Bubble_RunningInTray, ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort), Properties.Resources.SysTray_Bubble_ClickToStart, ToolTipIcon.Info);
+                ShowBalloon(1000, String.Format(Properties.Resources.SysTray_Bubble_RunningInTray, ThemeProvider.GetTheme().NameShort), Properties.Resources.SysTray_Bubble_ClickToStart, ToolTipIcon.Info);
                 m_tipOK = false;                
             }
         }
@@ -645,10 +645,10 @@ internal sealed partial class TrayApplication : IDisposable
         // uptime or clients.
         if (MainWindow.GetConnectionInfo() == null)
         {
-            return String.Format(Properties.Resources.SysTray_Bubble_Running, ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort);
+            return String.Format(Properties.Resources.SysTray_Bubble_Running, ThemeProvider.GetTheme().NameShort);
         }
                                 
-        string baseText = String.Format(Properties.Resources.SysTray_Bubble_Running, ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort);
+        string baseText = String.Format(Properties.Resources.SysTray_Bubble_Running, ThemeProvider.GetTheme().NameShort);
         string sharingInterface = string.Empty;
         string clients = string.Empty;
         string upTimeText = string.Empty;
