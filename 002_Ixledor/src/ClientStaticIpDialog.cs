@@ -495,7 +495,7 @@ public sealed class ClientStaticIpDialog : IxledorForm
         set
         {
             base.Site = value;
-            ComponentSupport.pl(value);
+            ComponentSupport.RegisterSite(value);
         }
     }
 

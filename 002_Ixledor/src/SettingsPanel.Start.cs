@@ -318,10 +318,10 @@ sealed partial class SettingsPanel : UserControl
 
                         if (UIOptionsStore.GetOptions().showNoSharingWarning)
                         {
-                            WarningDialogResult dialogResult2 = ConfirmDialog.Show(nameShort, noSharingWarningMessages);
-                            if (dialogResult2.cwt == DialogResult.OK)
+                            WarningDialogResult answer = ConfirmDialog.Show(nameShort, noSharingWarningMessages);
+                            if (answer.dialogResult == DialogResult.OK)
                             {
-                                UIOptionsStore.GetOptions().showNoSharingWarning = !dialogResult2.cws;
+                                UIOptionsStore.GetOptions().showNoSharingWarning = !answer.dontShowAgain;
                                 UIOptionsStore.SaveCurrentOptions();
                             }
                             else
@@ -341,10 +341,10 @@ sealed partial class SettingsPanel : UserControl
 
                             if (UIOptionsStore.GetOptions().showSlowInternetWarning)
                             {
-                                WarningDialogResult dialogResult2 = ConfirmDialog.Show(nameShort, slowInternetWarningMessages);
-                                if (dialogResult2.cwt == DialogResult.OK)
+                                WarningDialogResult answer = ConfirmDialog.Show(nameShort, slowInternetWarningMessages);
+                                if (answer.dialogResult == DialogResult.OK)
                                 {
-                                    UIOptionsStore.GetOptions().showSlowInternetWarning = !dialogResult2.cws;
+                                    UIOptionsStore.GetOptions().showSlowInternetWarning = !answer.dontShowAgain;
                                     UIOptionsStore.SaveCurrentOptions();
                                 }
                                 else
@@ -389,10 +389,10 @@ sealed partial class SettingsPanel : UserControl
 
                             if (UIOptionsStore.GetOptions().showNoInternetWarning)
                             {
-                                WarningDialogResult dialogResult2 = ConfirmDialog.Show(nameShort, nointernetwarningMessages);
-                                if (dialogResult2.cwt == DialogResult.OK)
+                                WarningDialogResult answer = ConfirmDialog.Show(nameShort, nointernetwarningMessages);
+                                if (answer.dialogResult == DialogResult.OK)
                                 {
-                                    UIOptionsStore.GetOptions().showNoInternetWarning = !dialogResult2.cws;
+                                    UIOptionsStore.GetOptions().showNoInternetWarning = !answer.dontShowAgain;
                                     UIOptionsStore.SaveCurrentOptions();
                                 }
                                 else
@@ -456,10 +456,10 @@ sealed partial class SettingsPanel : UserControl
 
                         if (UIOptionsStore.GetOptions().showInternetDisconnectWarning)
                         {
-                            WarningDialogResult dialogResult2 = ConfirmDialog.Show(nameShort, internetdisconnectedWarningMessages);
-                            if (dialogResult2.cwt == DialogResult.OK)
+                            WarningDialogResult answer = ConfirmDialog.Show(nameShort, internetdisconnectedWarningMessages);
+                            if (answer.dialogResult == DialogResult.OK)
                             {
-                                UIOptionsStore.GetOptions().showInternetDisconnectWarning = !dialogResult2.cws;
+                                UIOptionsStore.GetOptions().showInternetDisconnectWarning = !answer.dontShowAgain;
                                 UIOptionsStore.SaveCurrentOptions();
                             }
                             else

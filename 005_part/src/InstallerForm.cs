@@ -201,7 +201,7 @@ public sealed partial class InstallerForm : IxledorForm
         set
         {
             base.Site = value;
-            b.kp(value);
+            ComponentSupport.RegisterSite(value);
         }
     }
 

@@ -4,14 +4,14 @@ using System.Windows.Forms;
 namespace Ixledor.UiElements
 {
     /// <summary>
-    /// What the person chose in a ConfirmDialog: cwt is the button (OK or Cancel) and cws is true
-    /// when "Don't show this again" was ticked.
+    /// What the person chose in a ConfirmDialog: dialogResult is the button (OK or Cancel) and
+    /// dontShowAgain is true when "Don't show this again" was ticked.
     /// </summary>
     public sealed class WarningDialogResult
     {
-        public bool cws;
+        public bool dontShowAgain;
 
-        public DialogResult cwt;
+        public DialogResult dialogResult;
     }
 
     /// <summary>
@@ -69,8 +69,8 @@ namespace Ixledor.UiElements
             using (ConfirmDialog dialog = new ConfirmDialog(title, message))
             {
                 WarningDialogResult result = new WarningDialogResult();
-                result.cwt = dialog.ShowDialog();
-                result.cws = dialog.dontShowAgain.Checked;
+                result.dialogResult = dialog.ShowDialog();
+                result.dontShowAgain = dialog.dontShowAgain.Checked;
                 return result;
             }
         }
