@@ -1,9 +1,8 @@
 using System.Drawing;
 
 /// <summary>
-/// The window's icons and button images, by the names its callers use (aib/aid/aic a button's
-/// rest, hover and pressed images, ahy/aia/ahz the info button's, aig and aiw the error and
-/// warning marks). The art is not in the sources: each is a blank 16x16 placeholder.
+/// The window's icons and button images, by the names its callers use (aig and aiw the two marks
+/// of the error boxes). The art is not in the sources: each is a blank 16x16 placeholder.
 /// </summary>
 internal static class IconResources
 {
@@ -18,12 +17,12 @@ internal static class IconResources
     public static Bitmap GetDownloadSpeedIcon() => Blank();
     public static Bitmap GetInternetIcon() => Blank();
     public static Bitmap GetIncompatibleIcon() => Blank();
-    public static Bitmap ahy() => Blank();
-    public static Bitmap ahz() => Blank();
-    public static Bitmap aia() => Blank();
-    public static Bitmap aib() => Blank();
-    public static Bitmap aic() => Blank();
-    public static Bitmap aid() => Blank();
+    public static Bitmap GetInfoButtonIcon() => Blank();
+    public static Bitmap GetInfoButtonPressedIcon() => Blank();
+    public static Bitmap GetInfoButtonHoverIcon() => Blank();
+    public static Bitmap GetButtonIcon() => Blank();
+    public static Bitmap GetButtonPressedIcon() => Blank();
+    public static Bitmap GetButtonHoverIcon() => Blank();
     public static Bitmap aig() => Blank();
     public static Bitmap aiw() => Blank();
 }

@@ -486,18 +486,18 @@ sealed partial class SettingsPanel : UserControl {
         PasswordCheckBox.UseVisualStyleBackColor = true;
         PasswordCheckBox.CheckStateChanged += new EventHandler(ForwardServiceEventOne);
         // EditButton
-        EditButton.ActiveImage = IconResources.aib();
+        EditButton.ActiveImage = IconResources.GetButtonIcon();
         EditButton.Anchor = AnchorStyles.Right;
         EditButton.DisabledImage = null;
-        EditButton.HoverImage = IconResources.aid();
-        EditButton.Image = IconResources.aib();
+        EditButton.HoverImage = IconResources.GetButtonHoverIcon();
+        EditButton.Image = IconResources.GetButtonIcon();
         EditButton.Location = new Point(484, 33);
         EditButton.Margin = new Padding(6, 2, 12, 2);
         EditButton.MaximumSize = new Size(64, 33);
         EditButton.MinimumSize = new Size(64, 33);
         EditButton.Name = StringLookup.cla(1249658822);
-        EditButton.PressedImage = IconResources.aic();
-        EditButton.RestImage = IconResources.aib();
+        EditButton.PressedImage = IconResources.GetButtonPressedIcon();
+        EditButton.RestImage = IconResources.GetButtonIcon();
         EditButton.Size = new Size(64, 33);
         EditButton.SizeMode = PictureBoxSizeMode.Zoom;
         EditButton.TabIndex = 5;
@@ -508,18 +508,18 @@ sealed partial class SettingsPanel : UserControl {
         EditButton.Visible = false;
         EditButton.Click += new EventHandler(OnHelpLinkClick);
         // ResetButton
-        ResetButton.ActiveImage = IconResources.aib();
+        ResetButton.ActiveImage = IconResources.GetButtonIcon();
         ResetButton.Anchor = AnchorStyles.Right;
         ResetButton.DisabledImage = null;
-        ResetButton.HoverImage = IconResources.aid();
-        ResetButton.Image = IconResources.aib();
+        ResetButton.HoverImage = IconResources.GetButtonHoverIcon();
+        ResetButton.Image = IconResources.GetButtonIcon();
         ResetButton.Location = new Point(484, 72);
         ResetButton.Margin = new Padding(6, 2, 12, 2);
         ResetButton.MaximumSize = new Size(64, 33);
         ResetButton.MinimumSize = new Size(64, 33);
         ResetButton.Name = StringLookup.cla(1249658786);
-        ResetButton.PressedImage = IconResources.aic();
-        ResetButton.RestImage = IconResources.aib();
+        ResetButton.PressedImage = IconResources.GetButtonPressedIcon();
+        ResetButton.RestImage = IconResources.GetButtonIcon();
         ResetButton.Size = new Size(64, 33);
         ResetButton.SizeMode = PictureBoxSizeMode.Zoom;
         ResetButton.TabIndex = 6;
@@ -901,18 +901,18 @@ sealed partial class SettingsPanel : UserControl {
         ProfileComboBox.SelectedIndexChanged += new EventHandler(OnProfileChanged2);
         ProfileComboBox.MouseEnter += new EventHandler(FocusPanelOnActivate);
         // InfoButton
-        InfoButton.ActiveImage = IconResources.ahy();
+        InfoButton.ActiveImage = IconResources.GetInfoButtonIcon();
         InfoButton.Anchor = AnchorStyles.Right;
         InfoButton.DisabledImage = null;
-        InfoButton.HoverImage = IconResources.aia();
-        InfoButton.Image = IconResources.ahy();
+        InfoButton.HoverImage = IconResources.GetInfoButtonHoverIcon();
+        InfoButton.Image = IconResources.GetInfoButtonIcon();
         InfoButton.Location = new Point(478, 105);
         InfoButton.Margin = new Padding(6, 2, 8, 2);
         InfoButton.MaximumSize = new Size(64, 33);
         InfoButton.MinimumSize = new Size(64, 33);
         InfoButton.Name = StringLookup.cla(1249658111);
-        InfoButton.PressedImage = IconResources.ahz();
-        InfoButton.RestImage = IconResources.ahy();
+        InfoButton.PressedImage = IconResources.GetInfoButtonPressedIcon();
+        InfoButton.RestImage = IconResources.GetInfoButtonIcon();
         InfoButton.Size = new Size(64, 33);
         InfoButton.SizeMode = PictureBoxSizeMode.Zoom;
         InfoButton.TabIndex = 26;
@@ -1205,11 +1205,11 @@ sealed partial class SettingsPanel : UserControl {
         emojiButton.UseVisualStyleBackColor = true;
         emojiButton.Click += new EventHandler(OnEmojiButtonClick);
         // HelpButton
-        HelpButton.ActiveImage = IconResources.aib();
+        HelpButton.ActiveImage = IconResources.GetButtonIcon();
         HelpButton.Anchor = AnchorStyles.Right;
         HelpButton.DisabledImage = null;
-        HelpButton.HoverImage = IconResources.aid();
-        HelpButton.Image = IconResources.aib();
+        HelpButton.HoverImage = IconResources.GetButtonHoverIcon();
+        HelpButton.Image = IconResources.GetButtonIcon();
         HelpButton.Location = new Point(478, 2);
         // The bottom margin of 12 matches the text box's bottom margin of 13 closely, so the row
         // height is set by the text box.
@@ -1217,8 +1217,8 @@ sealed partial class SettingsPanel : UserControl {
         HelpButton.MaximumSize = new Size(64, 33);
         HelpButton.MinimumSize = new Size(64, 33);
         HelpButton.Name = StringLookup.cla(1249657601);
-        HelpButton.PressedImage = IconResources.aic();
-        HelpButton.RestImage = IconResources.aib();
+        HelpButton.PressedImage = IconResources.GetButtonPressedIcon();
+        HelpButton.RestImage = IconResources.GetButtonIcon();
         HelpButton.Size = new Size(64, 33);
         HelpButton.SizeMode = PictureBoxSizeMode.Zoom;
         HelpButton.TabIndex = 9;
