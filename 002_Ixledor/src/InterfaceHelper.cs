@@ -4,8 +4,7 @@ using InterfaceType = Ixledor.NAT.Interfaces.InterfaceType;
 
 /// <summary>
 /// What the windows say about adapters: a mobile-broadband or dial-up adapter counts as a slow
-/// Internet connection (byp is IsSpeedTooLow under its other name), and a sharing type is named
-/// by the mode that uses it.
+/// Internet connection, and a sharing type is named by the mode that uses it.
 /// </summary>
 internal static class InterfaceHelper
 {
@@ -34,11 +33,6 @@ internal static class InterfaceHelper
             }
         }
         return false;
-    }
-
-    public static bool byp(string guid, InterfaceData[] adapters)
-    {
-        return IsSpeedTooLow(guid, adapters);
     }
 
     /// <summary>The mode's name; there is one text for each, so shortName changes nothing.</summary>

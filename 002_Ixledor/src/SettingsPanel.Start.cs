@@ -334,7 +334,7 @@ sealed partial class SettingsPanel : UserControl
                     }
                     else if (!hotspotSettings.internetGuid.Equals(StringLookup.cla(1249644487)))
                     {
-                        if (InterfaceHelper.byp(hotspotSettings.internetGuid, MainForm.GetInstance().ClientState.interfaceList))
+                        if (InterfaceHelper.IsSpeedTooLow(hotspotSettings.internetGuid, MainForm.GetInstance().ClientState.interfaceList))
                         {
                             string slowInternetWarningMessages = Ixledor.LibTongue.Properties.Resources.SettingsPanel_doStartButtonClick_slowinternet;
                             string nameShort = ThemeProvider.GetTheme().NameShort;
