@@ -66,7 +66,7 @@ internal sealed partial class MainForm
     }
 
     /// <summary>Shows the message in a dialog; true once it was acknowledged.</summary>
-    internal bool cqz(string message, NameValueCollection data)
+    internal bool ShowMessage(string message, NameValueCollection data)
     {
         return MessageBox.Show(this, message, ThemeProvider.GetTheme().NameShort, MessageBoxButtons.OK, MessageBoxIcon.Information) == DialogResult.OK;
     }

@@ -108,11 +108,11 @@ internal sealed partial class SettingsPanel : UserControl
 
     private void OnSsidExtensionViolation()
     {
-        // The prompt appears only while profilesLoaded is false. The flag takes whatever cqz
-        // returns, so a false result lets the next violation prompt again.
-        if (!this.profilesLoaded)
+        // The prompt appears only while restartPromptAcknowledged is false. The flag takes whatever
+        // ShowMessage returns, so a false result lets the next violation prompt again.
+        if (!this.restartPromptAcknowledged)
         {
-            this.profilesLoaded = MainForm.GetInstance().cqz(Resources.SettingsPanel_SettingsPanel_A_restart_is_needed_to_apply_your_firewall_change, (NameValueCollection)null);
+            this.restartPromptAcknowledged = MainForm.GetInstance().ShowMessage(Resources.SettingsPanel_SettingsPanel_A_restart_is_needed_to_apply_your_firewall_change, null);
         }
     }
 
@@ -508,7 +508,7 @@ internal sealed partial class SettingsPanel : UserControl
     private IxledorNOWServiceClient.HotspotSettings hotspotSettings;
     private IxledorNOWServiceClient.InterfaceData[] interfaceList;
     private IxledorNOWServiceClient.WindowsSavedProfilesClonableProfile[] savedProfiles;
-    private bool profilesLoaded;
+    private bool restartPromptAcknowledged;
     private uint retryCount;
     private int imageCount;
     private List<Tuple<string, Image>> imageEntries = new List<Tuple<string, Image>>();
