@@ -6,7 +6,7 @@ static partial class ServiceHelpers
     private sealed partial class Holder
     {
         /// <summary>Parses a gaming-mode value: one of the mode words, in its stored spelling, or null.</summary>
-        public string bao(string a)
+        public string ParseGamingMode(string a)
         {
             return MatchIgnoreCase(a, new string[] { StringTable.yv(2140611434), StringTable.yv(2140611358), StringTable.yv(2140611331), StringTable.yv(2140611381), StringTable.yv(2140611391) });
         }
@@ -18,7 +18,7 @@ static partial class ServiceHelpers
         /// Ends the wait after a start: when sharing runs, or when the service stopped again after
         /// it was seen busy (the last result then says why).
         /// </summary>
-        public bool baq(SharingStatus status, int attempt)
+        public bool IsStartDone(SharingStatus status, int attempt)
         {
             if (status == SharingStatus.SHARING)
             {

@@ -19,7 +19,7 @@ static partial class ServiceHelpers
     };
 
     public static readonly OptionRule[] FullRules = new OptionRule[] {
-        new OptionRule(StringTable.yv(2140611558), StringTable.yv(2140611479), new Func<string, string>(Holder.Instance.bao)),
+        new OptionRule(StringTable.yv(2140611558), StringTable.yv(2140611479), new Func<string, string>(Holder.Instance.ParseGamingMode)),
         new OptionRule(StringTable.yv(2140611361), StringTable.yv(2140611536), new Func<string, string>(NormalizeYesNo)),
         new OptionRule(StringTable.yv(2140611520), StringTable.yv(2140611536), new Func<string, string>(NormalizeYesNo)),
         new OptionRule(StringTable.yv(2140611504), StringTable.yv(2140611493), new Func<string, string>(NormalizeIdOrNone))
@@ -363,7 +363,7 @@ static partial class ServiceHelpers
     {
         PredicateState state = new PredicateState();
         state.Flag = false;
-        return new Func<SharingStatus, int, bool>(state.baq);
+        return new Func<SharingStatus, int, bool>(state.IsStartDone);
     }
 
     public static string NormalizeYesNo(string a)

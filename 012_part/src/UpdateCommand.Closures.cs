@@ -6,13 +6,13 @@ internal sealed partial class UpdateCommand
 	private sealed partial class ServiceFilterCache
 	{
 		/// <summary>Keeps the adapters that have an id.</summary>
-		public bool pa(ServiceComms.InterfaceData iface)
+		public bool HasGuid(ServiceComms.InterfaceData iface)
 		{
 			return iface != null && !string.IsNullOrEmpty(iface.Guid);
 		}
 
 		/// <summary>The adapter's id, the GUID that the settings name it by.</summary>
-		public string brs(ServiceComms.InterfaceData iface)
+		public string GetGuid(ServiceComms.InterfaceData iface)
 		{
 			return iface.Guid;
 		}
@@ -20,7 +20,7 @@ internal sealed partial class UpdateCommand
 
 	private sealed partial class ClientHolder
 	{
-		public ServiceComms.SharingStatus pc()
+		public ServiceComms.SharingStatus GetStatus()
 		{
 			return Client.GetStatus();
 		}

@@ -36,8 +36,8 @@ internal sealed partial class UpdateCommand : CommandBase2
 				List<string> ifaceIDs = curState.interfaceList == null
 					? null
 					: curState.interfaceList
-						.Where(ServiceFilterCache.InterfaceFilter ?? (ServiceFilterCache.InterfaceFilter = ServiceFilterCache.Instance.pa))
-						.Select(ServiceFilterCache.InterfaceNameSelector ?? (ServiceFilterCache.InterfaceNameSelector = ServiceFilterCache.Instance.brs))
+						.Where(ServiceFilterCache.InterfaceFilter ?? (ServiceFilterCache.InterfaceFilter = ServiceFilterCache.Instance.HasGuid))
+						.Select(ServiceFilterCache.InterfaceNameSelector ?? (ServiceFilterCache.InterfaceNameSelector = ServiceFilterCache.Instance.GetGuid))
 						.ToList();
 				// A non-null return is a validation message. The command then stops before
 				// anything is started, and the message becomes the error text.
@@ -67,7 +67,7 @@ internal sealed partial class UpdateCommand : CommandBase2
 			{
 				// Status is polled through a delegate bound to this same client, so polling uses
 				// the already open channel.
-				ServiceComms.ActionResult ar = ServiceHelpers.WaitForStatus(new Func<ServiceComms.SharingStatus>(new ClientHolder { Client = thisComm }.pc),
+				ServiceComms.ActionResult ar = ServiceHelpers.WaitForStatus(new Func<ServiceComms.SharingStatus>(new ClientHolder { Client = thisComm }.GetStatus),
 				                                   ServiceHelpers.CreateWaitPredicate(),
 				                                   Thread.Sleep,
 				                                   3000,
