@@ -92,7 +92,7 @@ sealed partial class SettingsPanel : UserControl
                     log.Error(StringLookup.cla(1249673049), x);
                     blocked = true;
                 }
-                string nameShort = ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort;
+                string nameShort = ThemeProvider.GetTheme().NameShort;
                 if (blocked)
                 {
                     ErrorReporter.ShowError(new Errors
@@ -235,7 +235,7 @@ sealed partial class SettingsPanel : UserControl
                         else if (ManualCheckBox.Checked)
                         {
                             hotspotSettings.currentAPMode.mode = SharingType.VIRTUAL_ACCESS_POINT;
-                            hotspotSettings.currentAPMode.enc = EncryptionMethod.NONE;
+                            hotspotSettings.currentAPMode.enc = EncryptionMethod.WPA2_AES;
                         }
                         else if (disabledCheckBox.Checked)
                         {
@@ -314,14 +314,14 @@ sealed partial class SettingsPanel : UserControl
                     if (hotspotSettings.internetGuid.Equals(StringLookup.cla(1249644536)))
                     {
                         string noSharingWarningMessages = Ixledor.LibTongue.Properties.Resources.SettingsPanel_doStartButtonClick_NoInternetSharing;
-                        string nameShort = ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort;
+                        string nameShort = ThemeProvider.GetTheme().NameShort;
 
                         if (UIOptionsStore.GetOptions().showNoSharingWarning)
                         {
-                            WarningDialogResult dialogResult2 = ConfirmDialog.Show(nameShort, noSharingWarningMessages);
-                            if (dialogResult2.cwt == DialogResult.OK)
+                            WarningDialogResult answer = ConfirmDialog.Show(nameShort, noSharingWarningMessages);
+                            if (answer.dialogResult == DialogResult.OK)
                             {
-                                UIOptionsStore.GetOptions().showNoSharingWarning = !dialogResult2.cws;
+                                UIOptionsStore.GetOptions().showNoSharingWarning = !answer.dontShowAgain;
                                 UIOptionsStore.SaveCurrentOptions();
                             }
                             else
@@ -334,17 +334,17 @@ sealed partial class SettingsPanel : UserControl
                     }
                     else if (!hotspotSettings.internetGuid.Equals(StringLookup.cla(1249644487)))
                     {
-                        if (InterfaceHelper.byp(hotspotSettings.internetGuid, MainForm.GetInstance().ClientState.interfaceList))
+                        if (InterfaceHelper.IsSpeedTooLow(hotspotSettings.internetGuid, MainForm.GetInstance().ClientState.interfaceList))
                         {
                             string slowInternetWarningMessages = Ixledor.LibTongue.Properties.Resources.SettingsPanel_doStartButtonClick_slowinternet;
-                            string nameShort = ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort;
+                            string nameShort = ThemeProvider.GetTheme().NameShort;
 
                             if (UIOptionsStore.GetOptions().showSlowInternetWarning)
                             {
-                                WarningDialogResult dialogResult2 = ConfirmDialog.Show(nameShort, slowInternetWarningMessages);
-                                if (dialogResult2.cwt == DialogResult.OK)
+                                WarningDialogResult answer = ConfirmDialog.Show(nameShort, slowInternetWarningMessages);
+                                if (answer.dialogResult == DialogResult.OK)
                                 {
-                                    UIOptionsStore.GetOptions().showSlowInternetWarning = !dialogResult2.cws;
+                                    UIOptionsStore.GetOptions().showSlowInternetWarning = !answer.dontShowAgain;
                                     UIOptionsStore.SaveCurrentOptions();
                                 }
                                 else
@@ -385,14 +385,14 @@ sealed partial class SettingsPanel : UserControl
                         if (m_noInternet)
                         {
                             string nointernetwarningMessages = Ixledor.LibTongue.Properties.Resources.SettingsPanel_doStartButtonClick_nointernetwarning;
-                            string nameShort = ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort;
+                            string nameShort = ThemeProvider.GetTheme().NameShort;
 
                             if (UIOptionsStore.GetOptions().showNoInternetWarning)
                             {
-                                WarningDialogResult dialogResult2 = ConfirmDialog.Show(nameShort, nointernetwarningMessages);
-                                if (dialogResult2.cwt == DialogResult.OK)
+                                WarningDialogResult answer = ConfirmDialog.Show(nameShort, nointernetwarningMessages);
+                                if (answer.dialogResult == DialogResult.OK)
                                 {
-                                    UIOptionsStore.GetOptions().showNoInternetWarning = !dialogResult2.cws;
+                                    UIOptionsStore.GetOptions().showNoInternetWarning = !answer.dontShowAgain;
                                     UIOptionsStore.SaveCurrentOptions();
                                 }
                                 else
@@ -452,14 +452,14 @@ sealed partial class SettingsPanel : UserControl
                     if (m_noInternetCurrent)
                     {
                         string internetdisconnectedWarningMessages = Ixledor.LibTongue.Properties.Resources.SettingsPanel_doStartButtonClick_internetdisconnected;
-                        string nameShort = ((Ixledor.Branding.Theme)ThemeProvider.GetTheme()).NameShort;
+                        string nameShort = ThemeProvider.GetTheme().NameShort;
 
                         if (UIOptionsStore.GetOptions().showInternetDisconnectWarning)
                         {
-                            WarningDialogResult dialogResult2 = ConfirmDialog.Show(nameShort, internetdisconnectedWarningMessages);
-                            if (dialogResult2.cwt == DialogResult.OK)
+                            WarningDialogResult answer = ConfirmDialog.Show(nameShort, internetdisconnectedWarningMessages);
+                            if (answer.dialogResult == DialogResult.OK)
                             {
-                                UIOptionsStore.GetOptions().showInternetDisconnectWarning = !dialogResult2.cws;
+                                UIOptionsStore.GetOptions().showInternetDisconnectWarning = !answer.dontShowAgain;
                                 UIOptionsStore.SaveCurrentOptions();
                             }
                             else
@@ -752,13 +752,17 @@ sealed partial class SettingsPanel : UserControl
 
     private void OnPaintComboBoxes(object sender, PaintEventArgs e)
     {
-        Graphics formGraphics = shareOverComboBox.CreateGraphics();
-        Pen greenPen = new Pen(Brushes.Black, 2);
-        formGraphics.DrawRectangle(greenPen, shareOverComboBox.ClientRectangle);
+        using (Graphics formGraphics = shareOverComboBox.CreateGraphics())
+        using (Pen greenPen = new Pen(Brushes.Black, 2))
+        {
+            formGraphics.DrawRectangle(greenPen, shareOverComboBox.ClientRectangle);
+        }
 
-        Graphics formGraphics2 = internetComboBox.CreateGraphics();
-        Pen redPen = new Pen(Brushes.Black, 2);
-        formGraphics2.DrawRectangle(redPen, internetComboBox.ClientRectangle);
+        using (Graphics formGraphics2 = internetComboBox.CreateGraphics())
+        using (Pen redPen = new Pen(Brushes.Black, 2))
+        {
+            formGraphics2.DrawRectangle(redPen, internetComboBox.ClientRectangle);
+        }
     }
 
     private void OnSettingsPanelLoad(object sender, EventArgs e)
