@@ -402,23 +402,20 @@ internal sealed partial class SettingsPanel : UserControl
                 index++;
             }
 
-            ImagedComboBoxItem[] itemsToCheck = existingItems;
-            foreach (ImagedComboBoxItem item in itemsToCheck)
+            foreach (ImagedComboBoxItem item in existingItems)
             {
                 bool keep = false;
                 try
                 {
-                    var ifo = item;
-                    if (ifo.Tag == null)
+                    if (item.Tag == null)
                     {
                         keep = true;
                     }
                     else
                     {
-                        if (ifo.Tag is WindowsSavedProfilesClonableProfile itemProfile)
+                        if (item.Tag is WindowsSavedProfilesClonableProfile itemProfile)
                         {
-                            WindowsSavedProfilesClonableProfile[] currentProfiles = profiles;
-                            foreach (var wspcp in currentProfiles)
+                            foreach (var wspcp in profiles)
                             {
                                 if (!itemProfile.profileName.Equals(wspcp.profileName))
                                 {
@@ -618,26 +615,23 @@ internal sealed partial class SettingsPanel : UserControl
                 index++;
             }
 
-            ImagedComboBoxItem[] itemsToCheck = existingItems;
-            foreach (ImagedComboBoxItem item in itemsToCheck)
+            foreach (ImagedComboBoxItem item in existingItems)
             {
                 bool keep = false;
                 try
                 {
-                    var ifo = item;
                     // The fixed string-tagged entries are always kept. Adapter entries stay only
                     // while an adapter with the same Guid is still present. Items with any other
                     // tag, or whose comparison throws, are removed.
-                    if (ifo.Tag is string)
+                    if (item.Tag is string)
                     {
                         keep = true;
                     }
                     else
                     {
-                        if (ifo.Tag is InterfaceData itemInterface)
+                        if (item.Tag is InterfaceData itemInterface)
                         {
-                            InterfaceData[] currentInterfaces = interfaces;
-                            foreach (InterfaceData currentInterface in currentInterfaces)
+                            foreach (InterfaceData currentInterface in interfaces)
                             {
                                 if (!Comparators.CompareGuidStrings(itemInterface.Guid, currentInterface.Guid))
                                 {
@@ -708,8 +702,7 @@ internal sealed partial class SettingsPanel : UserControl
                         continue;
                     }
 
-                    ImagedComboBoxItem existingItem = item;
-                    if (existingItem.Tag is InterfaceData existingInterface &&
+                    if (item.Tag is InterfaceData existingInterface &&
                         Comparators.CompareGuidStrings(existingInterface.Guid, adapter.Guid))
                     {
                         // The icon is recomputed only when type or internet availability changed,
@@ -717,7 +710,7 @@ internal sealed partial class SettingsPanel : UserControl
                         if (existingInterface.Type != adapter.Type ||
                             existingInterface.hasInternet != adapter.hasInternet)
                         {
-                            existingItem.Icon =
+                            item.Icon =
                                 statusImageList.Images[this.GetInterfacePriority(adapter)];
                         }
 
@@ -746,20 +739,20 @@ internal sealed partial class SettingsPanel : UserControl
                         {
                             if (!string.IsNullOrEmpty(newNetworkName))
                             {
-                                existingItem.Text = newNetworkName +
+                                item.Text = newNetworkName +
                                                            StringLookup.cla(1249646348) +
                                                            adapter.Name +
                                                            StringLookup.cla(1249651829);
                             }
                             else
                             {
-                                existingItem.Text = adapter.Name;
+                                item.Text = adapter.Name;
                             }
                         }
 
                         // The tag always takes the fresh data, so the next refresh and the
                         // validators compare against the current state.
-                        existingItem.Tag = adapter;
+                        item.Tag = adapter;
                         found = true;
                         // Only for the currently selected entry is the internet choice
                         // revalidated, so its messages follow the adapter's new state. The result
