@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using Microsoft.Win32;
 
 /// <summary>
@@ -713,10 +714,12 @@ internal sealed class Launcher
 		else if (command == StringDecoder.GetString(1141613594))
 		{
 			// Relaunches this same executable with the remaining arguments and no console window.
+			// Each argument is quoted (backslashes before a quote or the end doubled), so one with
+			// spaces, such as a path, reaches the new process whole.
 			Process.Start(new ProcessStartInfo
 			{
 				FileName = Assembly.GetExecutingAssembly().Location,
-				Arguments = string.Join(StringDecoder.GetString(1141613930), args, 1, args.Length - 1),
+				Arguments = string.Join(StringDecoder.GetString(1141613930), Array.ConvertAll(args, argument => "\"" + Regex.Replace(Regex.Replace(argument, @"(\\*)""", @"$1$1\"""), @"(\\+)$", "$1$1") + "\""), 1, args.Length - 1),
 				CreateNoWindow = true,
 				UseShellExecute = false
 			});

@@ -160,7 +160,9 @@ internal sealed partial class MainMenuBuilder
                    try {
                        IMenuPlugin plugin = (IMenuPlugin)availablePlugin.Instance;
                        menuStrip.Items.Add(plugin.Menu);
-                       contextMenu.Items.Add(plugin.Menu);
+                       // The plugin gives one item, which only one strip can hold, so the tray menu
+                       // gets an item that shares its drop-down and passes its click on.
+                       contextMenu.Items.Add(new ToolStripMenuItem(plugin.Menu.Text, plugin.Menu.Image, (sender, e) => plugin.Menu.PerformClick()) { DropDown = plugin.Menu.DropDown });
                    } catch (Exception iex) {
                        DEBUG.Error("Error loading plugin into menu." + availablePlugin.Instance.Name, iex);
                    }

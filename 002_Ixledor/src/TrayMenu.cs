@@ -126,7 +126,8 @@ sealed class TrayMenu{
 				try {
 					var menuPlugin = ((IMenuPlugin)p.Instance);
 					menuStrip.Items.Add(menuPlugin.Menu);
-					contextMenu.Items.Add(menuPlugin.Menu);
+					// One item fits one strip: the tray menu's shares its drop-down and passes its click on.
+					contextMenu.Items.Add(new ToolStripMenuItem(menuPlugin.Menu.Text, menuPlugin.Menu.Image, (sender, e) => menuPlugin.Menu.PerformClick()) { DropDown = menuPlugin.Menu.DropDown });
 				} catch (Exception e) {
 					log.Error(StringDecryptor.aca(-671067836) + p.Instance.Name, e);
 				}

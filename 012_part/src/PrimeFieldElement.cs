@@ -27,7 +27,7 @@ internal sealed class PrimeFieldElement : Bound
 
     public override Bound Multiply(Bound b)
     {
-        return new PrimeFieldElement(this.modulus, this.value.se(b.ToBigNumber()).sl(this.modulus));
+        return new PrimeFieldElement(this.modulus, this.value.sn(b.ToBigNumber()).sl(this.modulus));
     }
 
     public override Bound Divide(Bound b)
@@ -106,17 +106,17 @@ internal sealed class PrimeFieldElement : Bound
 
     public override Bound Negate()
     {
-        return new PrimeFieldElement(this.modulus, this.value.sm(this.modulus));
+        return new PrimeFieldElement(this.modulus, this.value.bsp().sl(this.modulus));
     }
 
     public override Bound Add(Bound b)
     {
-        return new PrimeFieldElement(this.modulus, this.value.sn(b.ToBigNumber()).sl(this.modulus));
+        return new PrimeFieldElement(this.modulus, this.value.se(b.ToBigNumber()).sl(this.modulus));
     }
 
     public override Bound Inverse()
     {
-        return new PrimeFieldElement(this.modulus, this.value.bsp().sl(this.modulus));
+        return new PrimeFieldElement(this.modulus, this.value.sm(this.modulus));
     }
 
     /// <summary>

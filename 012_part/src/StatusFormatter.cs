@@ -23,6 +23,6 @@ static class StatusFormatter {
         if (getSetFlag && yesSetFlag)
             return JsonCommands.HELPBOTH;
         // else
-        return FormatStatus(getSetFlag, settingsArg);
+        return FormatStatus(yesSetFlag, settingsArg);
     }
 }

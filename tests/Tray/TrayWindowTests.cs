@@ -1,7 +1,10 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Ixledor.LibTongue.Properties;
+using Ixledor.Plugin;
+using Ixledor.Plugin.UI;
 using Ixledor.Tests.Core;
 using Xunit;
 
@@ -58,6 +61,37 @@ namespace Ixledor.Tests.Tray
             finally
             {
                 LicenseManager2.validationPassed = false;
+                MainMenuBuilder.GetInstance().RebuildMenus();
+            }
+        }
+
+        private sealed class MenuPlugin : IMenuPlugin
+        {
+            public ToolStripMenuItem Menu { get; } = new ToolStripMenuItem("Plug-in", null, new ToolStripMenuItem("Plug-in item"));
+            public string Name => "menu";
+            public string Description => "";
+            public string Author => "";
+            public string Version => "";
+            public Guid GUID => Guid.Empty;
+        }
+
+        [Fact]
+        public void AMenuPluginsMenuStandsInTheMenuBarAndInTheTrayMenu()
+        {
+            AvailablePlugins loaded = PluginHost.GetInstance().MenuPlugins();
+            MenuPlugin plugin = new MenuPlugin();
+            PluginHost.GetInstance().MenuPlugins(new AvailablePlugins { new AvailablePlugin { Instance = plugin } });
+            try
+            {
+                MainMenuBuilder.GetInstance().RebuildMenus();
+                Assert.Same(plugin.Menu, Item(MainMenuBuilder.GetInstance().GetMenuStrip().Items, "Plug-in"));
+                Assert.Same(MainMenuBuilder.GetInstance().GetMenuStrip(), plugin.Menu.Owner);
+                // The tray's copy opens the same items.
+                Assert.Equal("Plug-in item", Item(MainMenuBuilder.GetInstance().GetContextMenuStrip().Items, "Plug-in").DropDownItems[0].Text);
+            }
+            finally
+            {
+                PluginHost.GetInstance().MenuPlugins(loaded);
                 MainMenuBuilder.GetInstance().RebuildMenus();
             }
         }
